@@ -1,0 +1,19 @@
+using System;
+
+namespace MIVEZA.CPUInstaller
+{
+	public class InformationMessage : CPUInstallerMessage
+	{
+		protected Enum reason;
+		
+		/// <summary>
+		/// Reports the enum member name of the stored reason, not a localized text.
+		/// </summary>
+		public override string GetReason()
+		{
+			string text = reason.ToString();
+			GC.KeepAlive((object)this);
+			return text;
+		}
+	}
+}
