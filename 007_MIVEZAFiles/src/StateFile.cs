@@ -353,7 +353,7 @@ namespace MIVEZA.Files
             {
                 // Assumes the path contains a backslash; with none, LastIndexOf returns -1 and
                 // Substring throws. That exception is caught below, so nothing is written.
-                Directory.CreateDirectory(_path.Substring(0, _path.LastIndexOf("\\", StringComparison.Ordinal)));
+                System.IO.Directory.CreateDirectory(_path.Substring(0, _path.LastIndexOf("\\", StringComparison.Ordinal)));
                 writer = new XmlTextWriter(_path, Encoding.UTF8) { Formatting = Formatting.Indented };
                 writer.WriteStartDocument();
                 if (String.IsNullOrEmpty(_version) == false)

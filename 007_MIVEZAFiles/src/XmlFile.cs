@@ -30,7 +30,7 @@ namespace MIVEZA.Files
 			// separator is at position 0, creates no directory.
 			int separatorIndex = path.LastIndexOf("\\", StringComparison.Ordinal);
 			if (separatorIndex > 0)
-				Directory.CreateDirectory(path.Substring(0, separatorIndex));
+				System.IO.Directory.CreateDirectory(path.Substring(0, separatorIndex));
 			// Opening the writer can throw outside the try block, and that exception is not turned
 			// into a false return.
 			XmlTextWriter writer = new XmlTextWriter(path, Encoding.UTF8);

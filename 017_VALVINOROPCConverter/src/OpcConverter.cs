@@ -7,7 +7,7 @@ using System.Xml;
 using VALVINOR.OPC.Declaration.Model.Mapping;
 using VALVINOR.OPC.Declaration.Model;
 using VALVINOR.OPC.Declaration.Model.Tags;
-using VALVINOR.OPC.Declaration.Model.AlarmDefinitions;
+using VALVINOR.OPC.Declaration.Model.Alarms;
 using VALVINOR.OPC.Declaration.Model.Parser;
 using VALVINOR.OPC.Declaration.Model.Parser.Dom.Building;
 using VALVINOR.OPC.Declaration.Model.Parser.Dom.Mapping;
@@ -137,7 +137,7 @@ class OpcConverter
         }
 
         // Strings are always vectors, whatever column 15 says.
-        if (sOpcParameter[13].Equals(OpcTag.OpcTagDataTypes.OPCString.ToString()))
+        if (sOpcParameter[13].Equals(OpcTag.OpcTagDataTypes.STRING.ToString()))
         {
             sIsVector = OPCS_KEY_TRUE;
         }
@@ -164,7 +164,7 @@ class OpcConverter
 
         // A string's element count is its vector count times its length: 3 strings of length 20
         // give ElementCount 60, and a scalar string of length 20 gives 20.
-        if (sOpcParameter[13].Equals(OpcTag.OpcTagDataTypes.OPCString.ToString()))
+        if (sOpcParameter[13].Equals(OpcTag.OpcTagDataTypes.STRING.ToString()))
         {
             int nDataLength = 1;
             try
@@ -477,7 +477,7 @@ class OpcConverter
         tagPviNode.SetAttribute("Name", sPviName);
 
         // Type                                                    
-        tagPviNode.SetAttribute("Type", PviProcessObjectDomParser.dictPviTypes[PviProcessObject.PviTypes.var_item]);
+        tagPviNode.SetAttribute("Type", PviProcessObjectDomParser.dictPviTypes[PviProcessObject.PviTypes.POBJ_PVAR]);
 
         // ObjectDescriptor                                                                 
         tagPviNode.SetAttribute("ObjectDescriptor", csLinkDescriptor);
@@ -821,7 +821,7 @@ class OpcConverter
         {
             sPviName = "@/Pvi";
             PviNode.SetAttribute("Name", sPviName);
-            PviNode.SetAttribute("Type", PviProcessObjectDomParser.dictPviTypes[PviProcessObject.PviTypes.pvi]);
+            PviNode.SetAttribute("Type", PviProcessObjectDomParser.dictPviTypes[PviProcessObject.PviTypes.POBJ_PVI]);
         }
         PviNode.SetAttribute("ObjectDescriptor", "");
 

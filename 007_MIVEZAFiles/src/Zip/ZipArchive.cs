@@ -344,7 +344,7 @@ namespace MIVEZA.Files.Zip
                                 if (item.IsDirectory)
                                 {
                                     EnsureInsideTargetFolder(targetFolder, pathName, item.Name);
-                                    Directory.CreateDirectory(pathName);
+                                    System.IO.Directory.CreateDirectory(pathName);
                                     continue; //Directory() has no contents
                                 }
 
@@ -358,7 +358,7 @@ namespace MIVEZA.Files.Zip
                                 // Checked after relocation, so the final path must lie under the
                                 // target folder.
                                 EnsureInsideTargetFolder(targetFolder, pathName, item.Name);
-                                Directory.CreateDirectory(Path.GetDirectoryName(pathName));
+                                System.IO.Directory.CreateDirectory(Path.GetDirectoryName(pathName));
 
                                 var zipStream = archive.GetInputStream(item);
                                 var bufferSize = 8192;

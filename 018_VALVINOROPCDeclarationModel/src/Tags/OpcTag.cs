@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Text;
-using VALVINOR.OPC.Declaration.Controller;
 using System.Xml.Serialization;
 using VALVINOR.OPC.Declaration.Model.Alarms;
-using VALVINOR.OPC.Declaration.Model.Tags.Variables;
 
 namespace VALVINOR.OPC.Declaration.Model.Tags
 {

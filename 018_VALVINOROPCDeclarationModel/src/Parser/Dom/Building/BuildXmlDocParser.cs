@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using VALVINOR.OPC.Declaration.Model.Services.ApplicationVersions;
 
 namespace VALVINOR.OPC.Declaration.Model.Parser.Dom.Building
 {

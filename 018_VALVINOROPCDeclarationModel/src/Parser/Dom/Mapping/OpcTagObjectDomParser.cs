@@ -106,11 +106,11 @@ namespace VALVINOR.OPC.Declaration.Model.Parser.Dom.Mapping
         {
           // The password has to be read before Save, because Save overwrites the file with plain
           // XML. The file is then encrypted again with that same password.
-          if(AS.Files.Encryptor.IsEncrypted(path))
+          if(MIVEZA.Files.Encryptor.IsEncrypted(path))
             {
-              string password = AS.Files.Encryptor.GetFilePassword(path);
+              string password = MIVEZA.Files.Encryptor.GetFilePassword(path);
               xmlDoc.Save(path);
-              AS.Files.Encryptor.Encrypt(path, password);
+              MIVEZA.Files.Encryptor.Encrypt(path, password);
             }
           else
             {

@@ -99,7 +99,7 @@ namespace VALVINOR.OPC.Declaration.Model.Parser.Dom.Mapping
 
             // In full mode, boolean, string, data and struct types or vectors cannot select a
             // single bit, so the default bit number replaces the model value.
-            if (((pvObject.DataType == PvObject.PvDataTypes.vt_bool) ||
+            if (((pvObject.DataType == PvObject.PvDataTypes.vt_boolean) ||
                  (pvObject.DataType == PvObject.PvDataTypes.vt_string) ||
                  (pvObject.DataType == PvObject.PvDataTypes.vt_data)   ||
                  (pvObject.DataType == PvObject.PvDataTypes.vt_struct) || (true == pvObject.IsVector)) && (false == isMonitored))
