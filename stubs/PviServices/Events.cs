@@ -1,0 +1,62 @@
+// STAND-IN: the controller communication SDK: event arguments and handlers (see Simulation.cs).
+using System;
+
+namespace VALVINOR.AN.PviServices
+{
+    public delegate void PviEventHandler(object sender, PviEventArgs e);
+
+    public delegate void CpuEventHandler(object sender, CpuEventArgs e);
+
+    public delegate void VariableEventHandler(object sender, VariableEventArgs e);
+
+    public enum Action
+    {
+        Connect,
+        Connected,
+        Disconnected,
+        ChangeConnection,
+        Read,
+        Write
+    }
+
+    public class PviEventArgs : EventArgs
+    {
+        public PviEventArgs(string name, string address, int errorCode, string language, Action action)
+        {
+            Name = name;
+            Address = address;
+            ErrorCode = errorCode;
+            Action = action;
+            ErrorText = errorCode == 0 ? "" : "Error " + errorCode + ": " + address + " does not exist";
+        }
+
+        public string Name { get; private set; }
+
+        public string Address { get; private set; }
+
+        public int ErrorCode { get; private set; }
+
+        public string ErrorText { get; private set; }
+
+        public Action Action { get; private set; }
+    }
+
+    public class CpuEventArgs : PviEventArgs
+    {
+        public CpuEventArgs(string name, string address, int errorCode, string language, Action action, DateTime dateTime)
+            : base(name, address, errorCode, language, action)
+        {
+            DateTime = dateTime;
+        }
+
+        public DateTime DateTime { get; private set; }
+    }
+
+    public class VariableEventArgs : PviEventArgs
+    {
+        public VariableEventArgs(string name, string address, int errorCode, string language, Action action)
+            : base(name, address, errorCode, language, action)
+        {
+        }
+    }
+}
