@@ -95,7 +95,7 @@ namespace VALVINOR.Core.Extensions
                 if (fsItem is DirectoryInfo && recursive != false)
                 {
                     // Copy the Directory recursively
-                    String tPath = Path.Combine(destDirectoryName, fsItem.Name);
+                    String tPath = System.IO.Path.Combine(destDirectoryName, fsItem.Name);
                     // The folder is created before the recursion, so an empty source subfolder
                     // still appears at the destination.
                     Directory.CreateDirectory(tPath);
@@ -109,7 +109,7 @@ namespace VALVINOR.Core.Extensions
                     Directory.CreateDirectory(destDirectoryName);
                     // Path.Combine is used here, so a rooted fsItem.Name would replace the
                     // destination; directory names from GetFileSystemInfos are never rooted.
-                    var destFileName = Path.Combine(destDirectoryName, fsItem.Name);
+                    var destFileName = System.IO.Path.Combine(destDirectoryName, fsItem.Name);
 
                     // If target exists and readonly reset attributes
                     if (overwrite && File.Exists(destFileName))

@@ -173,7 +173,7 @@ namespace VALVINOR.Core.Extensions
             }
             // Path.Combine returns newFileName as it stands if that name is rooted, so the file
             // may be moved out of its folder.
-            var newPath = Path.Combine(instance.DirectoryName, newFileName);
+            var newPath = System.IO.Path.Combine(instance.DirectoryName, newFileName);
             if (File.Exists(newPath))
             {
                 if (overwriteExistingFile)

@@ -1,0 +1,4 @@
+namespace VALVINOR.Core.IO
+{
+    public delegate void ExtendedFileSystemWatcherEventHandler(object sender, ExtendedFileSystemWatcherEventArgs e);
+}
