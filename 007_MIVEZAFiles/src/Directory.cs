@@ -1096,7 +1096,7 @@ namespace MIVEZA.Files
                 {
                     reservedNames = new StringCollection();
                     var sb = new StringBuilder(Application.StartupPath);
-                    sb.Length = Application.StartupPath.LastIndexOf("\\", StringComparison.Ordinal);
+                    sb.Length = Application.StartupPath.LastIndexOf(Path.DirectorySeparatorChar);
                     sb.Append(@"\As\ReservedNames.txt");
                     var file = new StreamReader(sb.ToString());
                     string line;

@@ -101,6 +101,14 @@ namespace MIVEZA.Forms
 			return (IComboBoxItem) Items[index];
 		}
 
+		IComboBoxItem IComboBoxCfg.this[int index]
+		{
+			get
+			{
+				return get_ItemIf(index);
+			}
+		}
+
 		/// <summary>The backing field of the <see cref="Items"/> property.</summary>
 		protected ArrayList items = new ArrayList();
 
