@@ -3,7 +3,7 @@ namespace MIVEZA.License.Gateways.Tests
     #region using...
 
     using Microsoft.VisualStudio.TestTools.UnitTesting;
-    using Parameters;
+    using MIVEZA.License.Gateways.Parameters;
     using MIVEZA.License.Gateways.Results;
     using System;
     using System.Collections.Generic;
@@ -31,7 +31,10 @@ namespace MIVEZA.License.Gateways.Tests
 
         #region Additional test attributes
 
-        private const string GatewayUrl = "https://licensing.example/gatewaysExt";
+        /// <summary>
+        /// The licence portal's gateway address: the setting LICENSE_PORTAL_URL, else the live portal.
+        /// </summary>
+        private static readonly string GatewayUrl = Environment.GetEnvironmentVariable("LICENSE_PORTAL_URL") ?? "https://licensing.example/gatewaysExt";
         /// <summary>
         /// Placeholder-shaped ident; the positive ticket tests expect the server to know it and
         /// answer with return code 0.
@@ -106,7 +109,7 @@ namespace MIVEZA.License.Gateways.Tests
         {
             #region arrange
             var target = new GetTicketInformationParameters(GatewayUrl, TestTicketIdent,
-                GetTicketInformationParameters.GetTicketInformationDetails.TicketMedium);
+                GetTicketInformationParameters.GetTicketInformationDetails.Medium);
             #endregion arrange
 
             //Act
@@ -123,7 +126,7 @@ namespace MIVEZA.License.Gateways.Tests
         {
             #region arrange
             var target = new GetTicketInformationParameters(GatewayUrl, TestTicketIdent,
-                GetTicketInformationParameters.GetTicketInformationDetails.TicketSmall);
+                GetTicketInformationParameters.GetTicketInformationDetails.Small);
             #endregion arrange
 
             //Act
@@ -140,7 +143,7 @@ namespace MIVEZA.License.Gateways.Tests
         {
             #region arrange
             var target = new GetTicketInformationParameters(GatewayUrl, TestTicketIdent,
-                GetTicketInformationParameters.GetTicketInformationDetails.TicketLarge);
+                GetTicketInformationParameters.GetTicketInformationDetails.Large);
             #endregion arrange
 
             //Act
@@ -205,7 +208,7 @@ namespace MIVEZA.License.Gateways.Tests
 
                 GetCustomerTicketsResult customerTicketsResult =
                     Call.GetCustomerTickets(new GetCustomerTicketsParameters(GatewayUrl, customer,
-                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.TicketsAll));
+                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.All));
                 Assert.IsNotNull(customerTicketsResult);
                 Assert.IsNotNull(customerTicketsResult.Result.TicketList);
 
@@ -231,7 +234,7 @@ namespace MIVEZA.License.Gateways.Tests
                     // linearly with the customer's ticket count.
                     GetTicketInformationResult ticketInformationResult =
                         Call.GetTicketInformation(new GetTicketInformationParameters(GatewayUrl,
-                            ticketId, GetTicketInformationParameters.GetTicketInformationDetails.TicketMedium));
+                            ticketId, GetTicketInformationParameters.GetTicketInformationDetails.Medium));
                     Assert.IsNotNull(ticketInformationResult);
                     Assert.IsNotNull(ticketInformationResult.Result);
                     #endregion act
@@ -268,7 +271,7 @@ namespace MIVEZA.License.Gateways.Tests
 
                 GetCustomerTicketsResult customerTicketsResult =
                     Call.GetCustomerTickets(new GetCustomerTicketsParameters(GatewayUrl, customer,
-                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.TicketsWaiting));
+                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.Locked));
                 Assert.IsNotNull(customerTicketsResult);
                 Assert.IsNotNull(customerTicketsResult.Result.TicketList);
 
@@ -292,7 +295,7 @@ namespace MIVEZA.License.Gateways.Tests
 
                 GetCustomerTicketsResult customerTicketsResult =
                     Call.GetCustomerTickets(new GetCustomerTicketsParameters(GatewayUrl, customer,
-                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.TicketsActivated));
+                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.Activated));
                 Assert.IsNotNull(customerTicketsResult);
                 Assert.IsNotNull(customerTicketsResult.Result.TicketList);
 
@@ -316,7 +319,7 @@ namespace MIVEZA.License.Gateways.Tests
 
                 GetCustomerTicketsResult customerTicketsResult =
                     Call.GetCustomerTickets(new GetCustomerTicketsParameters(GatewayUrl, customer,
-                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.TicketsNotactivated));
+                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.Notactivated));
                 Assert.IsNotNull(customerTicketsResult);
                 Assert.IsNotNull(customerTicketsResult.Result.TicketList);
 
@@ -334,7 +337,7 @@ namespace MIVEZA.License.Gateways.Tests
         {
             GetCustomerTicketsResult customerTicketsResult =
                     Call.GetCustomerTickets(new GetCustomerTicketsParameters(GatewayUrl, TestCustomerId,
-                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.TicketsAll, TestDongleSerialNumber));
+                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.All, TestDongleSerialNumber));
             Assert.IsNotNull(customerTicketsResult);
             Assert.IsNotNull(customerTicketsResult.Result.TicketList);
             // For this customer and dongle the list is expected to be empty but not null; an empty
@@ -350,7 +353,7 @@ namespace MIVEZA.License.Gateways.Tests
         {
             GetCustomerTicketsResult customerTicketsResult =
                     Call.GetCustomerTickets(new GetCustomerTicketsParameters(GatewayUrl, TestCustomerId,
-                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.TicketsWaiting, TestDongleSerialNumber));
+                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.Locked, TestDongleSerialNumber));
             Assert.IsNotNull(customerTicketsResult);
             Assert.IsNotNull(customerTicketsResult.Result.TicketList);
             Assert.AreEqual(0, customerTicketsResult.Result.TicketList.Length);
@@ -364,7 +367,7 @@ namespace MIVEZA.License.Gateways.Tests
         {
             GetCustomerTicketsResult customerTicketsResult =
                     Call.GetCustomerTickets(new GetCustomerTicketsParameters(GatewayUrl, TestCustomerId,
-                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.TicketsActivated, TestDongleSerialNumber));
+                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.Activated, TestDongleSerialNumber));
             Assert.IsNotNull(customerTicketsResult);
             Assert.IsNotNull(customerTicketsResult.Result.TicketList);
             Assert.AreEqual(0, customerTicketsResult.Result.TicketList.Length);
@@ -378,7 +381,7 @@ namespace MIVEZA.License.Gateways.Tests
         {
             GetCustomerTicketsResult customerTicketsResult =
                     Call.GetCustomerTickets(new GetCustomerTicketsParameters(GatewayUrl, TestCustomerId,
-                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.TicketsNotactivated, TestDongleSerialNumber));
+                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.Notactivated, TestDongleSerialNumber));
             Assert.IsNotNull(customerTicketsResult);
             Assert.IsNotNull(customerTicketsResult.Result.TicketList);
             Assert.AreEqual(0, customerTicketsResult.Result.TicketList.Length);
@@ -406,7 +409,7 @@ namespace MIVEZA.License.Gateways.Tests
 
                 GetTicketInformationResult ticketInformationResult =
                     Call.GetTicketInformation(new GetTicketInformationParameters(GatewayUrl,
-                        ticketId, GetTicketInformationParameters.GetTicketInformationDetails.TicketMedium));
+                        ticketId, GetTicketInformationParameters.GetTicketInformationDetails.Medium));
                 Assert.IsNotNull(ticketInformationResult);
                 Assert.IsNotNull(ticketInformationResult.Result);
                 customerTicketInformationResults.Add(ticketInformationResult);
@@ -439,7 +442,7 @@ namespace MIVEZA.License.Gateways.Tests
 
             GetCustomerTicketsResult result =
                     Call.GetCustomerTickets(new GetCustomerTicketsParameters(GatewayUrl, customerName,
-                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.TicketsAll));
+                        GetCustomerTicketsParameters.GetCustomerTicketsDetails.All));
             Assert.IsNotNull(result);
             Assert.IsNotNull(result.Result.TicketList);
 
@@ -485,7 +488,7 @@ namespace MIVEZA.License.Gateways.Tests
         {
             //Arrange
             var target = new GetTicketInformationParameters(GatewayUrl, WrongTestTicketIdent,
-            GetTicketInformationParameters.GetTicketInformationDetails.TicketMedium);
+            GetTicketInformationParameters.GetTicketInformationDetails.Medium);
 
             //Act
             GetTicketInformationResult actual = Call.GetTicketInformation(target);
@@ -501,8 +504,8 @@ namespace MIVEZA.License.Gateways.Tests
         {
             // A URL that does not exist on the server; a 404 should still yield a non-null result
             // with an empty ticket array, not an exception.
-            var getCustomerTicketsParameter = new GetCustomerTicketsParameters("https://licensing.example/gatewaysExtWrongUrl", TestCustomerId,
-                GetCustomerTicketsParameters.GetCustomerTicketsDetails.TicketsAll);
+            var getCustomerTicketsParameter = new GetCustomerTicketsParameters(GatewayUrl + "WrongUrl", TestCustomerId,
+                GetCustomerTicketsParameters.GetCustomerTicketsDetails.All);
 
             GetCustomerTicketsResult actual = Call.GetCustomerTickets(getCustomerTicketsParameter);
 
@@ -522,7 +525,7 @@ namespace MIVEZA.License.Gateways.Tests
             // Against a non-existent URL the call is expected to report 404 in RequestResult
             // rather than throw, even with null in the fourth argument.
             var multipleLicensesParameters = new MultipleLicensesParameters(
-                MultipleLicensesParameters.MultipleLicensesOperation.ActivateMultipleLicenses, "https://licensing.example/gatewaysExtWrongUrl", 123456, null, "TestContext");
+                MultipleLicensesParameters.MultipleLicensesOperation.Activate, GatewayUrl + "WrongUrl", 123456, null, "TestContext");
 
             MultipleLicensesResult actual = Call.ActivateMultipleLicenses(multipleLicensesParameters);
             
@@ -537,7 +540,7 @@ namespace MIVEZA.License.Gateways.Tests
         public void NegativeReturnMultipleLicensesTest()
         {
             var multipleLicensesParameters = new MultipleLicensesParameters(
-                MultipleLicensesParameters.MultipleLicensesOperation.ReturnMultipleLicenses, "https://licensing.example/gatewaysExtWrongUrl", 123456, null, "TestContext");
+                MultipleLicensesParameters.MultipleLicensesOperation.Return, GatewayUrl + "WrongUrl", 123456, null, "TestContext");
 
             MultipleLicensesResult actual = Call.ReturnMultipleLicenses(multipleLicensesParameters);
 
@@ -573,7 +576,7 @@ namespace MIVEZA.License.Gateways.Tests
 
             var parameters = new BaseParameters
                                  {
-                                     Url = "https://licensing.example/gatewaysExt/activateMultipleLicenses_LB.php",
+                                     Url = GatewayUrl + "/activateMultipleLicenses_LB.php",
                                      Query = empty
                                  };
             var actural = HttpWrapper.DoRequest(parameters);
@@ -585,7 +588,7 @@ namespace MIVEZA.License.Gateways.Tests
 
             var parameters2 = new BaseParameters
                                   {
-                                      Url = "https://licensing.example/gatewaysExt/getCustomerId.php",
+                                      Url = GatewayUrl + "/getCustomerId.php",
                                       Query = empty
                                   };
             var actural2 = HttpWrapper.DoRequest(parameters2);
@@ -597,7 +600,7 @@ namespace MIVEZA.License.Gateways.Tests
 
             var parameters3 = new BaseParameters
                                   {
-                                      Url = "https://licensing.example/gatewaysExt/getCustomerTickets.php",
+                                      Url = GatewayUrl + "/getCustomerTickets.php",
                                       Query = empty
                                   };
             var actural3 = HttpWrapper.DoRequest(parameters3);
@@ -609,7 +612,7 @@ namespace MIVEZA.License.Gateways.Tests
 
             var parameters4 = new BaseParameters
                                   {
-                                      Url = "https://licensing.example/gatewaysExt/getTicketInformation.php",
+                                      Url = GatewayUrl + "/getTicketInformation.php",
                                       Query = empty
                                   };
             var actural4 = HttpWrapper.DoRequest(parameters4);
@@ -621,7 +624,7 @@ namespace MIVEZA.License.Gateways.Tests
 
             var parameters5 = new BaseParameters
                                   {
-                                      Url = "https://licensing.example/gatewaysExt/ReadContextData.php",
+                                      Url = GatewayUrl + "/ReadContextData.php",
                                       Query = empty
                                   };
             var actural5 = HttpWrapper.DoRequest(parameters5);
@@ -633,7 +636,7 @@ namespace MIVEZA.License.Gateways.Tests
 
             var parameters6 = new BaseParameters
                                   {
-                                      Url = "https://licensing.example/gatewaysExt/returnMultipleLicenses_LB.php",
+                                      Url = GatewayUrl + "/returnMultipleLicenses_LB.php",
                                       Query = empty
                                   };
             var actural6 = HttpWrapper.DoRequest(parameters6);
@@ -645,7 +648,7 @@ namespace MIVEZA.License.Gateways.Tests
 
             var parameters7 = new BaseParameters
                                   {
-                                      Url = "https://licensing.example/gatewaysExt/sendReceiptMultipleTickets_LB.php",
+                                      Url = GatewayUrl + "/sendReceiptMultipleTickets_LB.php",
                                       Query = empty
                                   };
             var actural7 = HttpWrapper.DoRequest(parameters7);

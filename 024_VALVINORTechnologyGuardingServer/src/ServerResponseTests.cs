@@ -164,7 +164,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
             // Index 0 to 3 match Ticket1 to Ticket4; the array holds exactly four IDs, so an index
             // past 3 would throw IndexOutOfRangeException.
             string ticketId = _testTicketIds[0];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.SmallData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Small;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
 
@@ -172,7 +172,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
         public void GetTicketInformation_Ticket1_Medium_Test()
         {
             string ticketId = _testTicketIds[0];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.MediumData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Medium;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
 
@@ -180,7 +180,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
         public void GetTicketInformation_Ticket1_Large_Test()
         {
             string ticketId = _testTicketIds[0];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.LargeData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Large;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
 
@@ -192,7 +192,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
         public void GetTicketInformation_Ticket2_Small_Test()
         {
             string ticketId = _testTicketIds[1];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.SmallData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Small;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
 
@@ -200,7 +200,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
         public void GetTicketInformation_Ticket2_Medium_Test()
         {
             string ticketId = _testTicketIds[1];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.MediumData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Medium;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
 
@@ -208,7 +208,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
         public void GetTicketInformation_Ticket2_Large_Test()
         {
             string ticketId = _testTicketIds[1];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.LargeData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Large;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
 
@@ -220,7 +220,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
         public void GetTicketInformation_Ticket3_Small_Test()
         {
             string ticketId = _testTicketIds[2];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.SmallData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Small;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
 
@@ -228,7 +228,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
         public void GetTicketInformation_Ticket3_Medium_Test()
         {
             string ticketId = _testTicketIds[2];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.MediumData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Medium;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
 
@@ -236,7 +236,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
         public void GetTicketInformation_Ticket3_Large_Test()
         {
             string ticketId = _testTicketIds[2];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.LargeData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Large;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
   
@@ -248,7 +248,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
         public void GetTicketInformation_Ticket4_Small_Test()
         {
             string ticketId = _testTicketIds[3];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.SmallData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Small;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
 
@@ -256,7 +256,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
         public void GetTicketInformation_Ticket4_Medium_Test()
         {
             string ticketId = _testTicketIds[3];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.MediumData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Medium;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
 
@@ -264,7 +264,7 @@ namespace VALVINOR.TechnologyGuarding.ServerResponse.Tests
         public void GetTicketInformation_Ticket4_Large_Test()
         {
             string ticketId = _testTicketIds[3];
-            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.LargeData;
+            GetTicketInformationParameters.GetTicketInformationDetails mode = GetTicketInformationParameters.GetTicketInformationDetails.Large;
             GetTicketInformation_TicketX_Test(ServerUrl, CompareServerUrl, ticketId, mode);
         }
 

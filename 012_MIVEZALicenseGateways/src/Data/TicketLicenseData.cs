@@ -5,6 +5,23 @@ namespace MIVEZA.License.Gateways.Data
     /// </summary>
     public class TicketLicenseData
     {
+        public int ActivationCountCurrent { get; set; }
+
+        public string ActivationType { get; set; }
+
+        /// <summary>CanBeActivated as the portal sends it, for callers that filter on it.</summary>
+        public bool CanBeActivatedAsBool => CanBeActivated;
+
+        public bool LicensingSystemSwitchAllowed { get; set; }
+
+        public string NextActivation { get; set; }
+
+        public bool ReturnAllowed { get; set; }
+
+        public bool SplitAllowed { get; set; }
+
+        public int SplitLicenseQuantity { get; set; }
+
         public LicenseActivationData[] Activation { get; set; }
 
         public bool CanBeActivated { get; set; }

@@ -41,7 +41,7 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
         {
             // Each status value maps to its lowercase name in the query, followed by the dongle
             // number and a fixed lang=en at the end.
-            GetCustomerTicketsParameters getCustTicketsParameters = new GetCustomerTicketsParameters(TestUrl, CustomerId, GetCustomerTicketsParameters.GetCustomerTicketsDetails.ACTIVATED , DongleSerialNumber);
+            GetCustomerTicketsParameters getCustTicketsParameters = new GetCustomerTicketsParameters(TestUrl, CustomerId, GetCustomerTicketsParameters.GetCustomerTicketsDetails.Activated , DongleSerialNumber);
 
             // The third argument true makes the comparison case-insensitive, so the status and key
             // casing may change without failing this test.
@@ -57,7 +57,7 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
         [TestMethod()]
         public void GetNotactivatedCustomerTicketsParametersConstructorTest()
         {
-            GetCustomerTicketsParameters getCustTicketsParameters = new GetCustomerTicketsParameters(TestUrl, CustomerId, GetCustomerTicketsParameters.GetCustomerTicketsDetails.NOTACTIVATED , DongleSerialNumber);
+            GetCustomerTicketsParameters getCustTicketsParameters = new GetCustomerTicketsParameters(TestUrl, CustomerId, GetCustomerTicketsParameters.GetCustomerTicketsDetails.Notactivated , DongleSerialNumber);
 
             Assert.AreEqual("CUSTOMERID=TestCustomerID&STATUS=notactivated&DONGLE=2-123456&lang=en", getCustTicketsParameters.Query, true);
             Assert.AreEqual("http://tickets.example/gatewaysExt/getcustomerTickets.php", getCustTicketsParameters.Url, true);
@@ -69,7 +69,7 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
         [TestMethod()]
         public void GetAllCustomerTicketsParametersConstructorTest()
         {
-            GetCustomerTicketsParameters getCustTicketsParameters = new GetCustomerTicketsParameters(TestUrl, CustomerId, GetCustomerTicketsParameters.GetCustomerTicketsDetails.ALL , DongleSerialNumber);
+            GetCustomerTicketsParameters getCustTicketsParameters = new GetCustomerTicketsParameters(TestUrl, CustomerId, GetCustomerTicketsParameters.GetCustomerTicketsDetails.All , DongleSerialNumber);
 
             Assert.AreEqual("CUSTOMERID=TestCustomerID&STATUS=all&DONGLE=2-123456&lang=en", getCustTicketsParameters.Query, true);
             Assert.AreEqual("http://tickets.example/gatewaysExt/getcustomerTickets.php", getCustTicketsParameters.Url, true);
@@ -81,7 +81,7 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
         [TestMethod()]
         public void GetLockedCustomerTicketsParametersConstructorTest()
         {
-            GetCustomerTicketsParameters getCustTicketsParameters = new GetCustomerTicketsParameters(TestUrl, CustomerId, GetCustomerTicketsParameters.GetCustomerTicketsDetails.LOCKED , DongleSerialNumber);
+            GetCustomerTicketsParameters getCustTicketsParameters = new GetCustomerTicketsParameters(TestUrl, CustomerId, GetCustomerTicketsParameters.GetCustomerTicketsDetails.Locked , DongleSerialNumber);
 
             Assert.AreEqual("CUSTOMERID=TestCustomerID&STATUS=locked&DONGLE=2-123456&lang=en", getCustTicketsParameters.Query, true);
             Assert.AreEqual("http://tickets.example/gatewaysExt/getcustomerTickets.php", getCustTicketsParameters.Url, true);

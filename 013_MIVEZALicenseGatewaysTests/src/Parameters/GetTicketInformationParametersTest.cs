@@ -35,7 +35,7 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
         {
             // The detail level is the only input that varies across these tests; the Url stays the
             // same for all three sizes.
-            GetTicketInformationParameters getTicketInfoParameters = new GetTicketInformationParameters(TestUrl, TestTicketId, GetTicketInformationParameters.GetTicketInformationDetails.LARGE);
+            GetTicketInformationParameters getTicketInfoParameters = new GetTicketInformationParameters(TestUrl, TestTicketId, GetTicketInformationParameters.GetTicketInformationDetails.Large);
 
             // Unlike the customer tests, AreEqual<string> compares with exact case, so the detail
             // level must come out lowercase and the key order id, details, lang must hold.
@@ -49,7 +49,7 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
         [TestMethod()]
         public void GetSmallTicketInformationParametersConstructorTest()
         {
-            GetTicketInformationParameters getTicketInfoParameters = new GetTicketInformationParameters(TestUrl, TestTicketId, GetTicketInformationParameters.GetTicketInformationDetails.SMALL);
+            GetTicketInformationParameters getTicketInfoParameters = new GetTicketInformationParameters(TestUrl, TestTicketId, GetTicketInformationParameters.GetTicketInformationDetails.Small);
 
             Assert.AreEqual<string>("id=abcd-defg&details=small&lang=en", getTicketInfoParameters.Query);
             Assert.AreEqual<string>("http://tickets.example/gatewaysExt/getTicketInformation.php", getTicketInfoParameters.Url); ;
@@ -61,7 +61,7 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
         [TestMethod()]
         public void GetMediumTicketInformationParametersConstructorTest()
         {
-            GetTicketInformationParameters getTicketInfoParameters = new GetTicketInformationParameters(TestUrl, TestTicketId, GetTicketInformationParameters.GetTicketInformationDetails.MEDIUM);
+            GetTicketInformationParameters getTicketInfoParameters = new GetTicketInformationParameters(TestUrl, TestTicketId, GetTicketInformationParameters.GetTicketInformationDetails.Medium);
 
             Assert.AreEqual<string>("id=abcd-defg&details=medium&lang=en", getTicketInfoParameters.Query);
             Assert.AreEqual<string>("http://tickets.example/gatewaysExt/getTicketInformation.php", getTicketInfoParameters.Url); ;

@@ -33,7 +33,7 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
         [TestMethod()]
         public void SendReceiptMultipleLicensesParametersConstructorTest()
         {
-            MultipleLicensesParametersConstructorTest(MultipleLicensesParameters.MultipleLicensesOperation.SENDRECEIPT);
+            MultipleLicensesParametersConstructorTest(MultipleLicensesParameters.MultipleLicensesOperation.SendReceipt);
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
         [TestMethod()]
         public void ActivateMultipleLicensesParametersConstructorTest()
         {
-            MultipleLicensesParametersConstructorTest(MultipleLicensesParameters.MultipleLicensesOperation.ACTIVATE );
+            MultipleLicensesParametersConstructorTest(MultipleLicensesParameters.MultipleLicensesOperation.Activate );
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
         [TestMethod()]
         public void ReturnMultipleLicensesParametersConstructorTest()
         {
-            MultipleLicensesParametersConstructorTest(MultipleLicensesParameters.MultipleLicensesOperation.RETURN);
+            MultipleLicensesParametersConstructorTest(MultipleLicensesParameters.MultipleLicensesOperation.Return);
         }
 
         /// <summary>
@@ -73,10 +73,10 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
 
             switch (operationType)
             {
-                case MultipleLicensesParameters.MultipleLicensesOperation.RETURN:
+                case MultipleLicensesParameters.MultipleLicensesOperation.Return:
                     expectedURL = TestUrl + "/returnMultipleLicenses_LB.php";
                     break;
-                case MultipleLicensesParameters.MultipleLicensesOperation.ACTIVATE:
+                case MultipleLicensesParameters.MultipleLicensesOperation.Activate:
                     expectedURL = TestUrl + "/activateMultipleLicenses_LB.php";
                     break;
                 // Any value other than RETURN and ACTIVATE is expected to use the receipt page,
@@ -88,7 +88,7 @@ namespace MIVEZA.License.Gateways.Tests.Parameters
 
             // Receipt queries leave out FIRMCODE even though a firm code is passed in; the other
             // two operations place it right after TICKET_COUNT.
-            string expectedQuery = operationType == MultipleLicensesParameters.MultipleLicensesOperation.SENDRECEIPT ?
+            string expectedQuery = operationType == MultipleLicensesParameters.MultipleLicensesOperation.SendReceipt ?
                 "TICKET_COUNT=2&TICKET1=Ticket1&LICENSEID1=1_2_3&TICKET2=Ticket2&LICENSEID2=4_5_6&CONTEXT=This is a test context." :
                 "TICKET_COUNT=2&FIRMCODE=123456&TICKET1=Ticket1&LICENSEID1=1_2_3&TICKET2=Ticket2&LICENSEID2=4_5_6&CONTEXT=This is a test context.";
 
