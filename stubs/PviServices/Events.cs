@@ -9,6 +9,12 @@ namespace VALVINOR.AN.PviServices
 
     public delegate void VariableEventHandler(object sender, VariableEventArgs e);
 
+    public delegate void ModuleEventHandler(object sender, ModuleEventArgs e);
+
+    public delegate void ErrorEventHandler(object sender, ErrorEventArgs e);
+
+    public delegate void CollectionErrorEventHandler(object sender, CollectionErrorEventArgs e);
+
     public enum Action
     {
         Connect,
@@ -16,7 +22,10 @@ namespace VALVINOR.AN.PviServices
         Disconnected,
         ChangeConnection,
         Read,
-        Write
+        Write,
+        Download,
+        Cancel,
+        Search
     }
 
     public class PviEventArgs : EventArgs
@@ -58,5 +67,37 @@ namespace VALVINOR.AN.PviServices
             : base(name, address, errorCode, language, action)
         {
         }
+    }
+
+    public class ModuleEventArgs : PviEventArgs
+    {
+        public ModuleEventArgs(string name, string address, int errorCode, string language, Action action, int percentage)
+            : base(name, address, errorCode, language, action)
+        {
+            Percentage = percentage;
+        }
+
+        /// <summary>How much of a download is done, 0 to 100.</summary>
+        public int Percentage { get; private set; }
+    }
+
+    public class ErrorEventArgs : PviEventArgs
+    {
+        public ErrorEventArgs(string name, string address, int errorCode, string language, Action action)
+            : base(name, address, errorCode, language, action)
+        {
+        }
+    }
+
+    public class CollectionErrorEventArgs : ErrorEventArgs
+    {
+        public CollectionErrorEventArgs(string name, string address, int errorCode, string language, Action action, System.Collections.ICollection newItems)
+            : base(name, address, errorCode, language, action)
+        {
+            NewItems = newItems;
+        }
+
+        /// <summary>The names of the items that came into the collection.</summary>
+        public System.Collections.ICollection NewItems { get; private set; }
     }
 }

@@ -1,9 +1,14 @@
 // STAND-IN: the controller communication SDK (a device). An in-process simulated controller: no network is
 // used and no address that a caller names is ever contacted. Events are raised asynchronously, one after the
-// other, on the stand-in's own event thread, as the real SDK raises them from its callbacks.
-// Variable values come from the text file named by the environment variable PVI_SIMULATION:
+// other, as the real SDK raises them from its callbacks: on the thread of the synchronization context (e.g. the
+// UI thread) that was current when their Service was made, else on the stand-in's own event thread.
+// The simulation file, named by the environment variable PVI_SIMULATION, has one entry a line:
 //   # comment
 //   <variable name> <value read 1> <value read 2> ...     (the last value repeats; a written value is kept)
+//   @RuntimeVersion <version>                              (the controller's runtime version, e.g. A4.90)
+//   @BootMode <Run|Service|Diagnose|...>                   (the controller's boot mode; Run when not given)
+//   @ANSL 0                                                 (the controller does not answer ANSL connections)
+//   @snmp <MAC address> <name>=<value> ...                  (a network adapter that an SNMP search finds)
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -17,8 +22,21 @@ namespace VALVINOR.AN.PviServices
         /// <summary>The error code of a connection to an object that the simulation does not hold.</summary>
         public const int ObjectNotFound = 11020;
 
+        /// <summary>The error code of an ANSL connection to a controller that does not answer ANSL.</summary>
+        public const int NoAnslResponse = 11030;
+
+        /// <summary>The error code of a change to the connection that is already in use.</summary>
+        public const int SameConnection = 4804;
+
+        /// <summary>The error code of a module download whose file does not exist.</summary>
+        public const int FileNotFound = 11040;
+
         private static readonly BlockingCollection<System.Action> Events = new BlockingCollection<System.Action>();
         private static readonly Dictionary<string, Queue<object>> Values = new Dictionary<string, Queue<object>>();
+        private static readonly Dictionary<string, string> Settings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>The network adapters that an SNMP search finds: MAC address, then variable name and value.</summary>
+        public static readonly Dictionary<string, Dictionary<string, object>> Adapters = new Dictionary<string, Dictionary<string, object>>();
 
         static Simulation()
         {
@@ -29,15 +47,32 @@ namespace VALVINOR.AN.PviServices
                 {
                     string[] fields = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                     if (fields.Length == 0 || fields[0].StartsWith("#")) continue;
-                    var values = new Queue<object>();
-                    for (int i = 1; i < fields.Length; i++) values.Enqueue(Parse(fields[i]));
-                    Values[fields[0]] = values;
+                    if (fields[0].Equals("@snmp", StringComparison.OrdinalIgnoreCase) && fields.Length > 1)
+                    {
+                        var variables = new Dictionary<string, object>();
+                        for (int i = 2; i < fields.Length; i++)
+                        {
+                            int equals = fields[i].IndexOf('=');
+                            if (equals > 0) variables[fields[i].Substring(0, equals)] = Parse(fields[i].Substring(equals + 1));
+                        }
+                        Adapters[fields[1]] = variables;
+                    }
+                    else if (fields[0].StartsWith("@"))
+                    {
+                        Settings[fields[0].Substring(1)] = fields.Length > 1 ? fields[1] : "";
+                    }
+                    else
+                    {
+                        var values = new Queue<object>();
+                        for (int i = 1; i < fields.Length; i++) values.Enqueue(Parse(fields[i]));
+                        Values[fields[0]] = values;
+                    }
                 }
             }
             new Thread(() => { foreach (var raise in Events.GetConsumingEnumerable()) raise(); }) { IsBackground = true, Name = "PVI events" }.Start();
         }
 
-        private static object Parse(string text)
+        internal static object Parse(string text)
         {
             int integer;
             double real;
@@ -48,10 +83,28 @@ namespace VALVINOR.AN.PviServices
             return text;
         }
 
-        /// <summary>Raises an event later, on the event thread.</summary>
-        public static void Post(System.Action raise)
+        /// <summary>A setting of the simulated controller (an @ line), or the default.</summary>
+        public static string Setting(string name, string defaultValue)
         {
-            Events.Add(raise);
+            string value;
+            return Settings.TryGetValue(name, out value) ? value : defaultValue;
+        }
+
+        /// <summary>Raises an event later, in the service's synchronization context or on the event thread.</summary>
+        public static void Post(Service service, System.Action raise)
+        {
+            var context = service == null ? null : service.Context;
+            if (context != null)
+                context.Post(state => raise(), null);
+            else
+                Events.Add(raise);
+        }
+
+        /// <summary>Raises an event after the given time.</summary>
+        public static void PostAfter(Service service, int milliseconds, System.Action raise)
+        {
+            Timer timer = null;
+            timer = new Timer(state => { timer.Dispose(); Post(service, raise); }, null, milliseconds, Timeout.Infinite);
         }
 
         public static bool Exists(string variable)

@@ -3,7 +3,10 @@
  * (kernel32, user32, MIVEZA.Traverse.dll), for Linux. Built by native.targets with the machine's gcc
  * into libwinapi.so and mapped by Mono dllmap entries in each calling assembly's .dll.config.
  */
+#include <stdint.h>
 #include <stdio.h>
+#include <stdlib.h>
+#include <ctype.h>
 #include <string.h>
 #include <strings.h>
 #include <unistd.h>
@@ -65,4 +68,114 @@ int TrCheckModulName(const char *name, const char *installDirectory, int caseSen
     }
     fclose(file);
     return result;
+}
+
+/* kernel32: INI files. Sections "[name]", entries "key=value"; names compare without case; ';' starts a comment. */
+static char *trim(char *text)
+{
+    char *end;
+    while (isspace((unsigned char)*text)) text++;
+    end = text + strlen(text);
+    while (end > text && isspace((unsigned char)end[-1])) *--end = '\0';
+    return text;
+}
+
+/* Appends name and its NUL to a list buffer; returns 0 when it does not fit. */
+static int append_name(char *out, int size, int *used, const char *name)
+{
+    int length = (int)strlen(name);
+    if (*used + length + 2 > size) return 0;
+    memcpy(out + *used, name, length + 1);
+    *used += length + 1;
+    return 1;
+}
+
+/* section NULL: the section names; key NULL: the section's key names (each NUL-ended, then a NUL); else the
+ * value. Returns the number of characters written without the last NUL, or -1 when the value is not found. */
+static int ini_read(const char *file, const char *section, const char *key, char *out, int size)
+{
+    char line[4096];
+    int used = 0, inSection = 0, result = -1;
+    FILE *ini;
+    if (out == NULL || size <= 0 || file == NULL || (ini = fopen(file, "r")) == NULL)
+        return section == NULL || key == NULL ? 0 : -1;
+    while (fgets(line, sizeof line, ini) != NULL) {
+        char *text = trim(line), *equals;
+        if (*text == ';' || *text == '#' || *text == '\0') continue;
+        if (*text == '[') {
+            char *close = strchr(text, ']');
+            if (close == NULL) continue;
+            *close = '\0';
+            text = trim(text + 1);
+            if (section == NULL) { if (!append_name(out, size, &used, text)) break; }
+            else inSection = strcasecmp(text, section) == 0;
+            continue;
+        }
+        if (!inSection || (equals = strchr(text, '=')) == NULL) continue;
+        *equals = '\0';
+        if (key == NULL) { if (!append_name(out, size, &used, trim(text))) break; continue; }
+        if (strcasecmp(trim(text), key) == 0) {
+            char *value = trim(equals + 1);
+            size_t length = strlen(value);
+            if (length >= 2 && (value[0] == '"' || value[0] == '\'') && value[length - 1] == value[0]) {
+                value[length - 1] = '\0';
+                value++;
+            }
+            snprintf(out, size, "%s", value);
+            result = (int)strlen(out);
+            break;
+        }
+    }
+    fclose(ini);
+    if (section == NULL || key == NULL) {
+        out[used < size ? used : size - 1] = '\0';
+        return used;
+    }
+    return result;
+}
+
+unsigned int GetPrivateProfileIntA(const char *section, const char *key, int defaultValue, const char *file)
+{
+    char value[256];
+    if (section == NULL || key == NULL || ini_read(file, section, key, value, sizeof value) < 0)
+        return (unsigned int)defaultValue;
+    return (unsigned int)strtol(value, NULL, 10);
+}
+
+int GetPrivateProfileStringA(const char *section, const char *key, const char *defaultValue, char *out, int size, const char *file)
+{
+    int length = ini_read(file, section, key, out, size);
+    if (length >= 0)
+        return length;
+    snprintf(out, size, "%s", defaultValue ? defaultValue : "");
+    return (int)strlen(out);
+}
+
+static char *to_utf8(const uint16_t *text)
+{
+    size_t length = 0, i;
+    char *result, *out;
+    if (text == NULL) return NULL;
+    while (text[length]) length++;
+    out = result = malloc(length * 3 + 1);
+    for (i = 0; i < length; i++) {
+        unsigned int c = text[i];
+        if (c < 0x80) *out++ = (char)c;
+        else if (c < 0x800) { *out++ = (char)(0xC0 | c >> 6); *out++ = (char)(0x80 | (c & 0x3F)); }
+        else { *out++ = (char)(0xE0 | c >> 12); *out++ = (char)(0x80 | ((c >> 6) & 0x3F)); *out++ = (char)(0x80 | (c & 0x3F)); }
+    }
+    *out = '\0';
+    return result;
+}
+
+/* The UTF-16 form: the result, NULs included, is written into the caller's characters. */
+int GetPrivateProfileStringW(const uint16_t *section, const uint16_t *key, const uint16_t *defaultValue, uint16_t *out, int size, const uint16_t *file)
+{
+    char *s = to_utf8(section), *k = to_utf8(key), *d = to_utf8(defaultValue), *f = to_utf8(file);
+    char *buffer = calloc(size > 0 ? size : 1, 1);
+    int length = GetPrivateProfileStringA(s, k, d, buffer, size, f), i;
+    for (i = 0; i <= length && i < size; i++)
+        out[i] = (unsigned char)buffer[i];
+    free(s); free(k); free(d); free(f); free(buffer);
+    return length;
 }

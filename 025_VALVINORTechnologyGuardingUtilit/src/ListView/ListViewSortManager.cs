@@ -1,5 +1,5 @@
 using System;
-using VALVINOR.TechnologyGuarding.Utility.Extensions.Forms;
+using VALVINOR.Core.Extensions.Forms;
 
 namespace VALVINOR.TechnologyGuarding.Utility.ListView
 {

@@ -27,6 +27,7 @@ namespace VALVINOR.TechnologyGuarding.Utility.Logging
         Information,
         Warning,
         Error,
-        Debug
+        Debug,
+        Trace
     }
 }
