@@ -36,7 +36,7 @@ namespace VALVINOR.AN.PviServices
             Address = address;
             ErrorCode = errorCode;
             Action = action;
-            ErrorText = errorCode == 0 ? "" : "Error " + errorCode + ": " + address + " does not exist";
+            ErrorText = Simulation.ErrorText(errorCode);
         }
 
         public string Name { get; private set; }

@@ -155,6 +155,11 @@ namespace VALVINOR.AN.PviServices
             Connect();
         }
 
+        public string GetErrorText(int errorCode)
+        {
+            return Simulation.ErrorText(errorCode);
+        }
+
         public void RemoveArchive(string path)
         {
         }
@@ -264,8 +269,8 @@ namespace VALVINOR.AN.PviServices
 
         public bool DataValid { get; private set; }
 
-        /// <summary>How often, in ms, an active variable is read for ValueChanged.</summary>
-        public int RefreshTime { get; set; }
+        /// <summary>How often, in ms, an active variable is read for ValueChanged (100 unless set).</summary>
+        public int RefreshTime { get; set; } = 100;
 
         /// <summary>While active and connected, the variable is read every RefreshTime and raises ValueChanged on a change.</summary>
         public bool Active

@@ -31,6 +31,20 @@ namespace VALVINOR.AN.PviServices
         /// <summary>The error code of a module download whose file does not exist.</summary>
         public const int FileNotFound = 11040;
 
+        /// <summary>The text of an error code of the simulation.</summary>
+        public static string ErrorText(int errorCode)
+        {
+            switch (errorCode)
+            {
+                case 0: return "";
+                case ObjectNotFound: return "Error 11020: the object does not exist in the simulated controller";
+                case NoAnslResponse: return "Error 11030: the controller does not answer ANSL connections";
+                case SameConnection: return "Error 4804: the connection is already in use";
+                case FileNotFound: return "Error 11040: the module file does not exist";
+                default: return "Error " + errorCode;
+            }
+        }
+
         private static readonly BlockingCollection<System.Action> Events = new BlockingCollection<System.Action>();
         private static readonly Dictionary<string, Queue<object>> Values = new Dictionary<string, Queue<object>>();
         private static readonly Dictionary<string, string> Settings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);

@@ -10,6 +10,7 @@
 #include <string.h>
 #include <strings.h>
 #include <unistd.h>
+#include <sys/ioctl.h>
 
 /* kernel32: Linux has no 8.3 names, so the short form of an existing path is the path itself. Returns its
  * length when it fits the buffer, the size needed when it does not, 0 when the path does not exist. */
@@ -178,4 +179,16 @@ int GetPrivateProfileStringW(const uint16_t *section, const uint16_t *key, const
         out[i] = (unsigned char)buffer[i];
     free(s); free(k); free(d); free(f); free(buffer);
     return length;
+}
+
+/* kernel32: how many bytes wait in a pipe; here a pipe handle is the file descriptor of its socket. Nothing is
+ * read: the buffer arguments are not used. */
+int PeekNamedPipe(intptr_t pipe, void *buffer, unsigned int bufferSize, unsigned int *bytesRead, unsigned int *totalBytesAvailable, unsigned int *bytesLeftThisMessage)
+{
+    int available = 0;
+    if (ioctl((int)pipe, FIONREAD, &available) != 0)
+        return 0;
+    if (totalBytesAvailable != NULL)
+        *totalBytesAvailable = (unsigned int)available;
+    return 1;
 }

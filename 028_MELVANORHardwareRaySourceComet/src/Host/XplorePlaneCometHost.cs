@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using MELVANOR.Hardware.RaySource.Comet.Messages;
 using MELVANOR.Hardware.RaySource.Comet.Messages.Commands;
 using MELVANOR.Hardware.RaySource.Comet.Messages.Responses;
-using MELVANOR.Hardware.RaySource.Comet.Messages.Models;
 using MELVANOR.Hardware.RaySource.Comet.Host.Pipe;
 
 namespace MELVANOR.Hardware.RaySource.Comet.Host
