@@ -80,7 +80,7 @@ namespace VALVINOR.AN.EventDescriptionProviderNet
 		/// Always throws: known native codes map to specific types, anything else becomes
 		/// GeneralTextError.
 		/// </summary>
-		private void HandleErrors(int error)
+		internal static void HandleErrors(int error)
 		{
 			if (error == -2144327656)
 			{
