@@ -319,7 +319,7 @@ namespace MIVEZA.License.Core
                 return result;
             }
 
-            GetLicensesResult licenses = licenseParameters.LicenseServer.GetLicenses(false, licenseParameters.TicketIdentList, false, null, addFirmItemFilter: true);
+            GetLicensesResult licenses = licenseParameters.LicenseServer.GetLicenses(false, licenseParameters.TicketIdentList, false, null, includeSoftwareLicenses: true);
             result.AddResult(licenses);
             if (result.HasError)
             {
@@ -653,7 +653,7 @@ namespace MIVEZA.License.Core
 
             // Unlike activation, the return query passes true and this container's serial number
             // to GetLicenses.
-            GetLicensesResult licenses = licenseParameters.LicenseServer.GetLicenses(false, licenseParameters.TicketIdentList, true, licenseContainer.SerialNumber, addFirmItemFilter: true);
+            GetLicensesResult licenses = licenseParameters.LicenseServer.GetLicenses(false, licenseParameters.TicketIdentList, true, licenseContainer.SerialNumber, includeSoftwareLicenses: true);
             result.AddResult(licenses);
             if (result.HasError)
             {
@@ -723,7 +723,7 @@ namespace MIVEZA.License.Core
                     string contextFileBuffer = contextFileResult.ContextFileBuffer;
                     // The receipt is sent with firm code 0. A failed receipt adds a status message
                     // after the update has already been written to the container.
-                    var parametersReceipt = new MultipleLicensesParameters(MultipleLicensesParameters.MultipleLicensesOperation.Receipt, licenseParameters.LicenseServer.Url, 0, ticketIdentList, contextFileBuffer);
+                    var parametersReceipt = new MultipleLicensesParameters(MultipleLicensesParameters.MultipleLicensesOperation.SendReceipt, licenseParameters.LicenseServer.Url, 0, ticketIdentList, contextFileBuffer);
                     SendReceiptResult serverResultReceipt = Call.SendReceiptMultipleLicenses(parametersReceipt);
                     if (serverResultReceipt.ReturnMessage.ReturnCode != 0)
                         result.StatusMessages.Add(new StatusMessage(new Exception(serverResultReceipt.ReturnMessage.ErrorText), StatusMessageType.Debug));

@@ -2,6 +2,7 @@ namespace MIVEZA.License.Core
 {
     using System.IO;
     using MIVEZA.License.Core.Communication;
+    using MIVEZA.License.Core.HelpClasses;
 
     /// <summary>
     /// When using the PrepareLicenseUsage method, some additional information can/have to be supplied in this struct.

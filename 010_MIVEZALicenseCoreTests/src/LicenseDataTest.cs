@@ -86,8 +86,8 @@ namespace MIVEZA.License.Core.Tests
             // The expected category follows IsSoftwareLicense, so this holds for a default
             // instance whichever kind it turns out to be.
             Assert.AreEqual(target.IsSoftwareLicense
-                             ? Properties.Resources.SoftwareLicenseCategoryText
-                             : Properties.Resources.LicenseCategoryText, actual);
+                             ? Core.Properties.Resources.SoftwareLicenseCategoryText
+                             : Core.Properties.Resources.LicenseCategoryText, actual);
         }
 
         /// <summary>

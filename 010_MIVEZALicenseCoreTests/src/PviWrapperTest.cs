@@ -160,7 +160,7 @@ namespace MIVEZA.License.Core.Tests
             Assert.IsTrue(result.LicenseContainers.Count > 0);
             // Only a container whose source is Cms can supply a context file buffer here; without
             // one the test fails on the next assert.
-            var cmContainer = result.LicenseContainers.FirstOrDefault(item => item.Source == LicenseContainerSource.Cms);
+            var cmContainer = result.LicenseContainers.FirstOrDefault(item => item.Source == Data.LicenseContainerSource.Cms);
             Assert.IsNotNull(cmContainer);
 
             var stopwatch = new Stopwatch();

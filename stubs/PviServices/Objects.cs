@@ -238,6 +238,37 @@ namespace VALVINOR.AN.PviServices
         {
         }
 
+        /// <summary>Whether the CPU has been linked to the controller.</summary>
+        public bool HasLinkObject
+        {
+            get { return IsConnected; }
+        }
+
+        /// <summary>The licensing calls refuse: the simulated controller holds no licence container.</summary>
+        public void BlinkDongle(string boxMask, string serialNumber, uint color, uint count, uint interval)
+        {
+        }
+
+        public int GetListOfDongles(ref string xmlList)
+        {
+            return Simulation.NoLicenseContainer;
+        }
+
+        public int GetLicenseContext(string boxMask, string serialNumber, string[] firmCodes, ref string buffer)
+        {
+            return Simulation.NoLicenseContainer;
+        }
+
+        public int GetExistingLicense(string boxMask, string serialNumber, ref string xmlList)
+        {
+            return Simulation.NoLicenseContainer;
+        }
+
+        public int UpdateLicenseData(string updateFileBuffer)
+        {
+            return Simulation.NoLicenseContainer;
+        }
+
         /// <summary>Raises DateTimeRead with the simulated controller's clock.</summary>
         public void ReadDateTime()
         {

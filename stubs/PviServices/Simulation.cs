@@ -31,6 +31,9 @@ namespace VALVINOR.AN.PviServices
         /// <summary>The error code of a module download whose file does not exist.</summary>
         public const int FileNotFound = 11040;
 
+        /// <summary>The error code of every licensing call: the simulated controller holds no licence container.</summary>
+        public const int NoLicenseContainer = 11050;
+
         /// <summary>The text of an error code of the simulation.</summary>
         public static string ErrorText(int errorCode)
         {
@@ -41,6 +44,7 @@ namespace VALVINOR.AN.PviServices
                 case NoAnslResponse: return "Error 11030: the controller does not answer ANSL connections";
                 case SameConnection: return "Error 4804: the connection is already in use";
                 case FileNotFound: return "Error 11040: the module file does not exist";
+                case NoLicenseContainer: return "Error 11050: the simulated controller holds no licence container";
                 default: return "Error " + errorCode;
             }
         }

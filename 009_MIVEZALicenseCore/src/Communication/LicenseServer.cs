@@ -16,8 +16,8 @@ namespace MIVEZA.License.Core.Communication
     using MIVEZA.License.Gateways.Parameters;
     using MIVEZA.License.Gateways.Results;
 
-    using TechnologyGuarding.Interfaces.Results;
-    using TechnologyGuarding.Utility.Extensions;
+    using VALVINOR.TechnologyGuarding.Interfaces.Results;
+    using VALVINOR.TechnologyGuarding.Utility.Extensions;
 
     /// <summary>Represents a license server for logon.</summary>
     [Serializable]
@@ -178,7 +178,7 @@ namespace MIVEZA.License.Core.Communication
             }
 
             GetTicketInformationParameters.GetTicketInformationDetails details =
-                GetTicketInformationParameters.GetTicketInformationDetails.TicketInformation;
+                GetTicketInformationParameters.GetTicketInformationDetails.Medium;
 
             string[] ticketIdentArray = licenseParameters.TicketIdentArray;
             // With no tickets given, the user's tickets are looked up and full ticket details are
@@ -190,7 +190,7 @@ namespace MIVEZA.License.Core.Communication
                     licenseParameters.ContainerSerialNumber);
                 details =
                     GetTicketInformationParameters.GetTicketInformationDetails
-                        .AllTicketInformation;
+                        .Large;
 
                 // Stops on any lookup error, or when no tickets are found, leaving the result with
                 // no licenses.
@@ -305,7 +305,7 @@ namespace MIVEZA.License.Core.Communication
                     cusResult.Result.Employee
                         ? cusResult.Result.CustomerName
                         : cusResult.Result.CustomerId,
-                    GetCustomerTicketsParameters.GetCustomerTicketsDetails.Tickets,
+                    GetCustomerTicketsParameters.GetCustomerTicketsDetails.All,
                     containerSerialNumber));
 
             // Unlike the customer lookup, errors here do not return early; the ticket list is

@@ -1,6 +1,6 @@
 namespace MIVEZA.License.Core.Communication
 {
-    using AN.PviServices;
+    using VALVINOR.AN.PviServices;
 
     /// <summary>
     /// Sets up a PVI Connection from the parameter strings held in an OnlineConnection.

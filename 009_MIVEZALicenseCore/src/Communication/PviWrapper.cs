@@ -10,14 +10,14 @@ namespace MIVEZA.License.Core.Communication
     using System.Text;
     using System.Threading;
     using System.Xml;
-    using VALVINOR.AN.Diagnostics.Map;
-    using VALVINOR.AN.Diagnostics.OnlineCommunication;
+    using VALVINOR.TechnologyGuarding.Utility.OnlineCommunication;
     using VALVINOR.AN.PviServices;
     using MIVEZA.License.Core.Data;
     using MIVEZA.License.Core.HelpClasses;
     using MIVEZA.License.Core.Invoke;
     using MIVEZA.License.Core.Results;
     using VALVINOR.TechnologyGuarding.Utility.Extensions;
+    using VALVINOR.Core.Extensions;
 
     internal class PviWrapper
     {

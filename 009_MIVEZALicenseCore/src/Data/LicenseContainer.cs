@@ -9,6 +9,7 @@ using MIVEZA.License.Core.Properties;
 using MIVEZA.License.Core.Results;
 using VALVINOR.TechnologyGuarding.Interfaces;
 using VALVINOR.TechnologyGuarding.Interfaces.Results;
+using VALVINOR.TechnologyGuarding.Utility.Extensions;
 using VALVINOR.Core.Extensions;
 
 namespace MIVEZA.License.Core.Data

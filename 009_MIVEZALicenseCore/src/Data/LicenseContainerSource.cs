@@ -8,6 +8,7 @@ namespace MIVEZA.License.Core.Data
         Local,
         LocalAreaNetwork,
         Online,
-        File
+        File,
+        Cms = Local
     }
 }

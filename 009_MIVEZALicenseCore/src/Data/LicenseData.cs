@@ -5,7 +5,7 @@ using System.Text;
 using System.Xml;
 using MIVEZA.License.Core.Properties;
 using VALVINOR.TechnologyGuarding.Interfaces;
-using VALVINOR.Core.Extensions;
+using VALVINOR.TechnologyGuarding.Utility.Extensions;
 using MIVEZA.License.Core.HelpClasses;
 using Version = MIVEZA.License.Core.HelpClasses.Version;
 

@@ -15,7 +15,7 @@ namespace MIVEZA.License.Core.Data
     using MIVEZA.License.Core.Properties;
     using MIVEZA.License.Core.Results;
 
-    using TechnologyGuarding.Interfaces.Results;
+    using VALVINOR.TechnologyGuarding.Interfaces.Results;
 
     /// <summary>
     /// Holds the licenses read from or written to one license file, merging entries whose ident

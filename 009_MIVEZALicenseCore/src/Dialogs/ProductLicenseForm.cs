@@ -12,7 +12,7 @@ using Resources = MIVEZA.License.Core.Properties.Resources;
 
 namespace MIVEZA.License.Core.Dialogs
 {
-	using LicenseDialogResultType = TechnologyGuarding.Interfaces.LicenseDialogResult;
+	using LicenseDialogResultType = VALVINOR.TechnologyGuarding.Interfaces.LicenseDialogResult;
 
 	/// <summary>
 	/// Licensing dialog. The caller reads the outcome from LicenseDialogResult after the form
@@ -63,7 +63,7 @@ namespace MIVEZA.License.Core.Dialogs
 
 		#endregion Constructor
 
-		public ILicenseDialogResult LicenseDialogResult { get; private set; }
+		public VALVINOR.TechnologyGuarding.Interfaces.ILicenseDialogResult LicenseDialogResult { get; private set; }
 
         #region Methods
 

@@ -14,7 +14,7 @@ namespace MIVEZA.License.Core.HelpClasses
 
     using Interfaces = VALVINOR.TechnologyGuarding.Interfaces;
 
-    internal class Convert
+    internal static class Convert
     {
         /// <summary>
         /// Opens the entry read-only, trying local first and then LAN, and retries both with Force.
@@ -203,7 +203,7 @@ namespace MIVEZA.License.Core.HelpClasses
         /// Local containers get Force | NoUserLimit. LAN replaces these with ReadOnly alone, and
         /// any other source keeps the local flags. Firm and product codes are left unset.
         /// </summary>
-        internal static CmAccess2 LicenseContainerToCmAccess2(LicenseContainer container)
+        internal static CmAccess2 LicenseContainerToCmAccess2(this LicenseContainer container)
         {
             var flagSet = CmAccess.Option.Force | CmAccess.Option.NoUserLimit;
 

@@ -10,7 +10,7 @@ namespace MIVEZA.License.Core.HelpClasses
 
     using Interfaces = VALVINOR.TechnologyGuarding.Interfaces;
 
-    internal class HelpFunctions
+    internal static class HelpFunctions
     {
         internal static string GetFilePathFromLicenseData(LicenseData licenseData)
         {
@@ -27,7 +27,7 @@ namespace MIVEZA.License.Core.HelpClasses
         /// license that matched and stays 0 if none did. Problems become error messages and do not
         /// stop the loop.
         /// </summary>
-        internal static Result GetTicketIdentListFromLicenses(List<LicenseData> serverlicenseDatas, List<LicenseData> licenseDatas, bool activated, out Dictionary<string, List<int>> ticketIdentList, out uint firmCode)
+        internal static Result GetTicketIdentListFromLicenses(this List<LicenseData> serverlicenseDatas, List<LicenseData> licenseDatas, bool activated, out Dictionary<string, List<int>> ticketIdentList, out uint firmCode)
         {
             var result = new Result();
             firmCode = 0;
@@ -109,7 +109,7 @@ namespace MIVEZA.License.Core.HelpClasses
         /// first record of each group. Validation problems become warnings; every grouped record is
         /// still returned. Empty input gives an empty list.
         /// </summary>
-        internal static GetLicensesResult GroupLicenses(IEnumerable<LicenseData> licenseList)
+        internal static GetLicensesResult GroupLicenses(this IEnumerable<LicenseData> licenseList)
         {
             var result = new GetLicensesResult();
 
