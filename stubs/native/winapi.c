@@ -192,3 +192,10 @@ int PeekNamedPipe(intptr_t pipe, void *buffer, unsigned int bufferSize, unsigned
         *totalBytesAvailable = (unsigned int)available;
     return 1;
 }
+
+/* PviCom (ordinal 31, mapped to this name by the dllmap): the switch that turns off the trial message box. A trial
+ * mechanism: it refuses and switches nothing off. */
+int PviServerClient(void *pviSecure, int flag)
+{
+    return -1;
+}
