@@ -20,7 +20,7 @@ namespace MIVEZA.License.Core
     /// the licence files that a build writes (.lic, made through a handle from CreateLicenseFile), the licences of
     /// a watched folder, and the licences of the containers.
     /// </summary>
-    public class LicenseManager : IMfcLicenseManager, IDisposable
+    public class LicenseManager : IMfcLicenseManager, ILicenseManager, IDisposable
     {
         private const string MissingLicenseFileHash = "The specified license filehash was not present in the internal license file list.";
         private static readonly object SynchronizationObject = new object();
@@ -236,8 +236,13 @@ namespace MIVEZA.License.Core
             return Programming.Instance.ActivateLicense((LicenseData)licenseToActivate);
         }
 
+        IEnumerable<ILicenseData> ILicenseManager.GetAvailableLicenses()
+        {
+            return GetAvailableLicenses().Licenses;
+        }
+
         /// <summary>Shows the licensing dialog and returns what the user did in it.</summary>
-        public ILicenseDialogResult ShowLicenseDialog()
+        ILicenseDialogResult ILicenseManager.ShowLicenseDialog()
         {
             using (var form = new ProductLicenseForm())
             {

@@ -100,7 +100,7 @@ namespace MIVEZA.License.Core.Tests
             timer.Tick += (sender, args) => { foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Close(); };
             timer.Start();
 
-            var result = LicenseManager.Instance.ShowLicenseDialog();
+            var result = ((ILicenseManager)LicenseManager.Instance).ShowLicenseDialog();
             timer.Stop();
 
             Assert.AreEqual(LicenseDialogResult.Cancel, result.DialogResult);

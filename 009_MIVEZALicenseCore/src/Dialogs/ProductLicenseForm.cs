@@ -63,7 +63,7 @@ namespace MIVEZA.License.Core.Dialogs
 
 		#endregion Constructor
 
-		public VALVINOR.TechnologyGuarding.Interfaces.ILicenseDialogResult LicenseDialogResult { get; private set; }
+		public ILicenseDialogResult LicenseDialogResult { get; private set; }
 
         #region Methods
 

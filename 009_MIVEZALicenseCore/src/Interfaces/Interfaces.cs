@@ -32,16 +32,24 @@ namespace VALVINOR.TechnologyGuarding.Interfaces
         LicenseFileApplied
     }
 
-    public interface ILicenseDialogResult : Results.IResult
+    /// <summary>The installed licences and the licensing dialog.</summary>
+    public interface ILicenseManager
     {
-        LicenseDialogResult DialogResult { get; }
+        IEnumerable<ILicenseData> GetAvailableLicenses();
 
-        string LicenseKey { get; }
+        Results.ILicenseDialogResult ShowLicenseDialog();
     }
 }
 
 namespace VALVINOR.TechnologyGuarding.Interfaces.Results
 {
+    public interface ILicenseDialogResult : IResult
+    {
+        LicenseDialogResult DialogResult { get; }
+
+        string LicenseKey { get; }
+    }
+
     /// <summary>
     /// Error is value 0, so an unset status defaults to Error.
     /// </summary>

@@ -1,6 +1,6 @@
 namespace MIVEZA.License.Core.Communication
 {
-    using VALVINOR.AN.Diagnostics.OnlineCommunication;
+    using VALVINOR.TechnologyGuarding.Utility.OnlineCommunication;
     using VALVINOR.AN.PviServices;
     using MIVEZA.License.Core.Communication;
     using MIVEZA.License.Core.Data;

@@ -165,14 +165,14 @@ namespace MIVEZA.License.Core.Data {
         }
         
         [Microsoft.VisualStudio.TestTools.UnitTesting.ShadowingAttribute("SetLicenses@2")]
-        public MIVEZA.License.Core.Results.Result SetLicenses(System.Collections.Generic.List<LicenseData> licenseDatas, MIVEZA.License.Core.HelpClasses.SetLicenseParameters licenseParameters) {
+        public MIVEZA.License.Core.Results.Result SetLicenses(System.Collections.Generic.List<LicenseData> licenseDatas, MIVEZA.License.Core.SetLicenseParameters licenseParameters) {
             // Both parameter types must match exactly, and a List of LicenseData is required, not
             // any other sequence type.
             System.Type[] argumentTypes = new System.Type[2];
             object[] arguments = new object[2];
             argumentTypes[0] = typeof(System.Collections.Generic.List<LicenseData>);
             arguments[0] = licenseDatas;
-            argumentTypes[1] = typeof(MIVEZA.License.Core.HelpClasses.SetLicenseParameters);
+            argumentTypes[1] = typeof(MIVEZA.License.Core.SetLicenseParameters);
             arguments[1] = licenseParameters;
             return ((MIVEZA.License.Core.Results.Result)(this.m_privateObject.Invoke("SetLicenses", argumentTypes, arguments)));
         }

@@ -4,8 +4,8 @@
     using System.CodeDom.Compiler;
     using MIVEZA.License.Core;
     using System.Windows.Forms;
-    using VALVINOR.AN.PVIServices;
-    using WibuCmNET;
+    using VALVINOR.AN.PviServices;
+    using CodeMeter;
     using MIVEZA.License.Core.Data;
     
     

@@ -20,7 +20,7 @@ namespace MIVEZA.License.Core.HelpClasses {
         static SetLicenseParameters_Accessor() {
             // The assembly is bound by its full display name, so a change to the library's version
             // or strong name makes this lookup fail when the type is first touched.
-            m_privateType = new Microsoft.VisualStudio.TestTools.UnitTesting.PrivateType("MIVEZA.License.Core, Version=4.0.0.0, Culture=neutral, PublicKeyToken=null", "MIVEZA.License.Core.HelpClasses.SetLicenseParameters");
+            m_privateType = new Microsoft.VisualStudio.TestTools.UnitTesting.PrivateType("MIVEZA.License.Core, Version=4.0.0.0, Culture=neutral, PublicKeyToken=null", "MIVEZA.License.Core.SetLicenseParameters");
         }
         
         /// <summary>

@@ -6,8 +6,8 @@
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
-    using VALVINOR.AN.PVIServices;
-    using WibuCmNET;
+    using VALVINOR.AN.PviServices;
+    using CodeMeter;
     using MIVEZA.License.Core.Data;
     
     
