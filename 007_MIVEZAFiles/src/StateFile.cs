@@ -351,9 +351,7 @@ namespace MIVEZA.Files
             XmlTextWriter writer = null;
             try
             {
-                // Assumes the path contains a backslash; with none, LastIndexOf returns -1 and
-                // Substring throws. That exception is caught below, so nothing is written.
-                System.IO.Directory.CreateDirectory(_path.Substring(0, _path.LastIndexOf("\\", StringComparison.Ordinal)));
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(_path)));
                 writer = new XmlTextWriter(_path, Encoding.UTF8) { Formatting = Formatting.Indented };
                 writer.WriteStartDocument();
                 if (String.IsNullOrEmpty(_version) == false)

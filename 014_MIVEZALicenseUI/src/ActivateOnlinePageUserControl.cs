@@ -13,7 +13,8 @@ using MIVEZA.License.Core.Extensions;
 using MIVEZA.License.Core.HelpClasses;
 using MIVEZA.License.Core.Results;
 using VALVINOR.TechnologyGuarding.Utility.Extensions;
-using VALVINOR.TechnologyGuarding.Utility.Extensions.Forms;
+using VALVINOR.Core.Extensions;
+using VALVINOR.Core.Extensions.Forms;
 
 namespace MIVEZA.License.UI
 {
@@ -319,7 +320,7 @@ namespace MIVEZA.License.UI
             serverLicensesListView.InitFillList();
             // Null when no parameter object was passed.
             string[] ticketIds = _licenseParameter?.TicketIds;
-            GetLicensesResult result = _licenseServer.GetCustomerLicenses(true, ticketIds, false, null, showLoginError: true);
+            GetLicensesResult result = _licenseServer.GetLicenses(true, ticketIds, false, null);
             if (result.HasError)
             {
                 serverLicensesListView.InitFillList();

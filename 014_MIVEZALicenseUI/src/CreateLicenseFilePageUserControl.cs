@@ -14,7 +14,7 @@ using MIVEZA.License.Core.Extensions;
 using MIVEZA.License.Core.HelpClasses;
 using MIVEZA.License.Core.Properties;
 using MIVEZA.License.Core.Results;
-using VALVINOR.TechnologyGuarding.Utility.Extensions.Forms;
+using VALVINOR.Core.Extensions.Forms;
 using Action = System.Action;
 
 namespace MIVEZA.License.UI
@@ -153,7 +153,7 @@ namespace MIVEZA.License.UI
             var fullFileName = saveFileDialog.FileName;
 
             List<LicenseData> dongleLicenses = localLicensesListView.GetDongleLicenses();
-            var setLicenseParameters = new SetLicenseParameters(licenseServer, new FileInfo(fullFileName), null, false);
+            var setLicenseParameters = new SetLicenseParameters(licenseServer, new FileInfo(fullFileName), null);
             // Only the first status message is shown on error. On success the page closes with
             // refresh set to true.
             var result = _selectedDongle.SetLicenses(dongleLicenses, setLicenseParameters);
@@ -284,11 +284,11 @@ namespace MIVEZA.License.UI
             if (_selectedDongle != null)
             {
                 var parameter = new GetLicenseParameters(licenseServer: _licenseServer
-                                                            , serialnumber: 101652u
-                                                            , readFile: true
-                                                            , serialnumberIsInWork: false
+                                                            , firmCode: 101652u
+                                                            , groupLicenses: true
+                                                            , returnPredefinedBrLicenses: false
                                                            );
-                GetLicensesResult result = _selectedDongle.GetLicenses(getLicenseParameters: parameter);
+                GetLicensesResult result = _selectedDongle.GetLicenses(licenseParameters: parameter);
                 if (!result.HasError)
                 {
                     licenses = result.Licenses;
@@ -337,7 +337,7 @@ namespace MIVEZA.License.UI
             _fillServerLicensesListViewIsRunning = true;
 
             serverLicensesListView.InitFillList();
-            GetLicensesResult result = _licenseServer.GetCustomerLicenses(true, null, false, null, true);
+            GetLicensesResult result = _licenseServer.GetLicenses(true, null, false, null);
             if (result.HasError)
             {
                 // The list is reset again so a partial fill is replaced by the error message.

@@ -4,9 +4,11 @@ using System.IO;
 
 using MIVEZA.License.Core.Communication;
 using MIVEZA.License.UI.Credentials;
+using MIVEZA.Files;
 
 using VALVINOR.TechnologyGuarding.Utility;
 using VALVINOR.TechnologyGuarding.Utility.Extensions;
+using VALVINOR.Core.Extensions;
 using VALVINOR.TechnologyGuarding.Utility.Logging;
 
 namespace MIVEZA.License.UI
@@ -17,9 +19,8 @@ namespace MIVEZA.License.UI
         /// Per-user state file under the roaming application data folder; every setting lives in
         /// its single "General" state.
         /// </summary>
-        private static readonly FileInfo _settingsFile = new FileInfo(
-            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
-            @"\VALVINOR\TechnologyGuarding\MIVEZA.License.UI.state");
+        private static readonly FileInfo _settingsFile = new FileInfo(Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "VALVINOR", "TechnologyGuarding", "MIVEZA.License.UI.state"));
 
         public static bool SettingsFileExists
         {

@@ -9,8 +9,8 @@ using MIVEZA.License.Core;
 using MIVEZA.License.Core.Data;
 using MIVEZA.License.Core.Extensions;
 using VALVINOR.TechnologyGuarding.Utility.Extensions;
-using VALVINOR.TechnologyGuarding.Utility.Extensions.Data;
-using VALVINOR.TechnologyGuarding.Utility.Extensions.Forms;
+using VALVINOR.Core.Extensions;
+using VALVINOR.Core.Extensions.Forms;
 using VALVINOR.TechnologyGuarding.Utility.ListView;
 
 namespace MIVEZA.License.UI

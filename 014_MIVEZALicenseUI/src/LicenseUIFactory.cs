@@ -1,5 +1,6 @@
 using VALVINOR.TechnologyGuarding.Utility;
 using VALVINOR.TechnologyGuarding.Utility.Extensions;
+using VALVINOR.Core.Extensions;
 using System;
 using System.IO;
 using System.Runtime.InteropServices;

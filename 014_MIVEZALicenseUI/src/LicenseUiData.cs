@@ -1,6 +1,7 @@
 using MIVEZA.License.Core;
 using MIVEZA.License.Core.Data;
 using VALVINOR.TechnologyGuarding.Utility.Extensions;
+using VALVINOR.Core.Extensions;
 using System;
 
 namespace MIVEZA.License.UI

@@ -8,11 +8,11 @@ using System.Windows.Forms;
 using System.Xml;
 using MIVEZA.License.Core;
 using MIVEZA.License.Core.Communication;
-using MIVEZA.License.Core.Dongle;
+using MIVEZA.License.Core.Data;
 using MIVEZA.License.Core.Results;
 using VALVINOR.TechnologyGuarding.Interfaces;
 using VALVINOR.TechnologyGuarding.Utility.Extensions;
-using VALVINOR.TechnologyGuarding.Utility.Extensions.Forms;
+using VALVINOR.Core.Extensions.Forms;
 
 namespace MIVEZA.License.UI
 {

@@ -11,6 +11,7 @@ using MIVEZA.License.Core.Communication;
 using MIVEZA.License.Core.Data;
 using MIVEZA.License.Core.Properties;
 using VALVINOR.TechnologyGuarding.Utility.Extensions;
+using VALVINOR.Core.Extensions;
 using VALVINOR.TechnologyGuarding.Utility.Logging;
 
 namespace MIVEZA.License.UI
@@ -507,7 +508,7 @@ namespace MIVEZA.License.UI
             {
                 // Registration happens on every click while the flag is true. The flag is not
                 // recomputed after a success.
-                var result = Programming.Instance.RegisterLicenseInformationFile(Resources.BuR_Industrial_Automation);
+                var result = Programming.Instance.RegisterLicenseInformationFile(Resources.B_R_Lif);
                 if (result.HasError)
                 {
                     // Shows the first status message as the text. With no messages, the text is

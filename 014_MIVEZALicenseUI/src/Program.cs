@@ -8,6 +8,7 @@ using MIVEZA.License.Core.Results;
 
 using VALVINOR.TechnologyGuarding.Utility;
 using VALVINOR.TechnologyGuarding.Utility.Extensions;
+using VALVINOR.Core.Extensions;
 
 namespace MIVEZA.License.UI
 {
@@ -57,7 +58,7 @@ namespace MIVEZA.License.UI
                     // here stops the run without attempting activation.
                     var result = RegisterLicenseFile(parameter);
 
-                    result.WriteMessagesToCommandLine(true);
+                    result.WriteMessagesToCommandLine();
 
                     if (result.HasError)
                     {
@@ -68,7 +69,7 @@ namespace MIVEZA.License.UI
                 // Activation still runs when TicketIds is null, as long as a software license file
                 // was given.
                 var result1 = ActivateLicense(parameter);
-                result1.WriteMessagesToCommandLine(true);
+                result1.WriteMessagesToCommandLine();
                 return;
             }
 
@@ -80,7 +81,7 @@ namespace MIVEZA.License.UI
                 licenseParameter.TicketIds = new string[] { parser["LicenseKey"] };
 
                 var result3 = ActivateLicense(licenseParameter);
-                result3.WriteMessagesToCommandLine(true);
+                result3.WriteMessagesToCommandLine();
                 return;
             }
 
@@ -110,7 +111,7 @@ namespace MIVEZA.License.UI
 
             // Only the first tickets call's result is collected, wrapped in a fresh Result so
             // callers always get a non-null object.
-            var result = Programming.Instance.GetLicenseFromTicket(licenseParameter.TicketIds, licenseParameter.ServerUrl, true, true);
+            var result = Programming.Instance.GetLicenseFromTicket(licenseParameter.TicketIds, licenseParameter.ServerUrl, true);
             retVal.AddResult(result);
 
             return retVal;

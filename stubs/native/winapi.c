@@ -1,6 +1,6 @@
 /*
  * STAND-IN: the Windows and vendor DLL functions that the project's code calls through DllImport
- * (kernel32, user32, MIVEZA.Traverse.dll), for Linux. Built by native.targets with the machine's gcc
+ * (kernel32, user32, advapi32, MIVEZA.Traverse.dll, PviCom), for Linux. Built by native.targets with the machine's gcc
  * into libwinapi.so and mapped by Mono dllmap entries in each calling assembly's .dll.config.
  */
 #include <stdint.h>
@@ -198,4 +198,125 @@ int PeekNamedPipe(intptr_t pipe, void *buffer, unsigned int bufferSize, unsigned
 int PviServerClient(void *pviSecure, int flag)
 {
     return -1;
+}
+
+/* advapi32: the credential store, kept in the file .credentials of the user's home folder, one credential a line:
+ * target name, user name and the hexadecimal bytes of the secret, separated by tabs. Only what the callers use. */
+typedef struct
+{
+    uint32_t Flags, Type;
+    uint16_t *TargetName, *Comment;
+    uint32_t LastWrittenLow, LastWrittenHigh;
+    uint32_t CredentialBlobSize;
+    uint8_t *CredentialBlob;
+    uint32_t Persist, AttributeCount;
+    void *Attributes;
+    uint16_t *TargetAlias, *UserName;
+} CREDENTIALW;
+
+static void credential_file(char *path, size_t size)
+{
+    const char *home = getenv("HOME");
+    snprintf(path, size, "%s/.credentials", home != NULL ? home : ".");
+}
+
+/* Copies every line of the store but the one of the target to out (when not NULL); returns that line, or NULL. */
+static char *credential_lines(const char *target, FILE *out)
+{
+    char path[4096], line[8192], *found = NULL;
+    size_t length = strlen(target);
+    FILE *in;
+    credential_file(path, sizeof path);
+    if ((in = fopen(path, "r")) == NULL)
+        return NULL;
+    while (fgets(line, sizeof line, in) != NULL)
+    {
+        if (strncmp(line, target, length) == 0 && line[length] == '\t')
+        {
+            free(found);
+            found = strdup(line);
+        }
+        else if (out != NULL)
+            fputs(line, out);
+    }
+    fclose(in);
+    return found;
+}
+
+static int credential_rewrite(const char *target, const char *newLine)
+{
+    char path[4096], temporary[4200], *old;
+    int changed;
+    FILE *out;
+    credential_file(path, sizeof path);
+    snprintf(temporary, sizeof temporary, "%s.new", path);
+    if ((out = fopen(temporary, "w")) == NULL)
+        return 0;
+    old = credential_lines(target, out);
+    if (newLine != NULL)
+        fputs(newLine, out);
+    fclose(out);
+    rename(temporary, path);
+    changed = old != NULL || newLine != NULL;
+    free(old);
+    return changed;
+}
+
+int CredWriteW(const CREDENTIALW *credential, uint32_t flags)
+{
+    char *target = to_utf8(credential->TargetName), *user = to_utf8(credential->UserName);
+    size_t size = strlen(target) + strlen(user) + 2 * credential->CredentialBlobSize + 4, used;
+    char *line = malloc(size);
+    uint32_t i;
+    int written;
+    used = (size_t)snprintf(line, size, "%s\t%s\t", target, user);
+    for (i = 0; i < credential->CredentialBlobSize; i++)
+        used += (size_t)snprintf(line + used, size - used, "%02x", credential->CredentialBlob[i]);
+    snprintf(line + used, size - used, "\n");
+    written = credential_rewrite(target, line);
+    free(target); free(user); free(line);
+    return written;
+}
+
+/* The credential is one block: the structure, then its strings and secret; CredFree frees it. */
+int CredReadW(const uint16_t *targetName, uint32_t type, uint32_t flags, CREDENTIALW **credential)
+{
+    char *target = to_utf8(targetName), *line = credential_lines(target, NULL), *user, *secret, *end;
+    size_t userLength, blobSize, i;
+    CREDENTIALW *result;
+    free(target);
+    if (line == NULL)
+        return 0;
+    user = strchr(line, '\t') + 1;
+    secret = strchr(user, '\t');
+    *secret++ = '\0';
+    if ((end = strpbrk(secret, "\r\n")) != NULL)
+        *end = '\0';
+    userLength = strlen(user);
+    blobSize = strlen(secret) / 2;
+    result = calloc(1, sizeof(CREDENTIALW) + (userLength + 1) * 2 + blobSize + 1);
+    result->Type = type;
+    result->UserName = (uint16_t *)(result + 1);
+    for (i = 0; i < userLength; i++)
+        result->UserName[i] = (unsigned char)user[i];
+    result->CredentialBlob = (uint8_t *)(result->UserName + userLength + 1);
+    result->CredentialBlobSize = (uint32_t)blobSize;
+    for (i = 0; i < blobSize; i++)
+        sscanf(secret + 2 * i, "%2hhx", &result->CredentialBlob[i]);
+    free(line);
+    *credential = result;
+    return 1;
+}
+
+int CredDeleteW(const uint16_t *targetName, uint32_t type, uint32_t flags)
+{
+    char *target = to_utf8(targetName);
+    int deleted = credential_rewrite(target, NULL);
+    free(target);
+    return deleted;
+}
+
+void CredFree(void *buffer)
+{
+    free(buffer);
 }

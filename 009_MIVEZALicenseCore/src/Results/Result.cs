@@ -33,7 +33,7 @@ namespace MIVEZA.License.Core.Results
 
         public void WriteMessagesToCommandLine()
         {
-            foreach (var message in StatusMessages)
+            foreach (var message in StatusMessages.Where(m => !string.IsNullOrEmpty(m.Message)))
                 Console.WriteLine("{0}: {1}", message.MessageType, message.Message);
         }
     }

@@ -64,5 +64,11 @@ namespace VALVINOR.TechnologyGuarding.Utility.Logging
             if ((Outputs & LoggingOutputs.EventLog) != 0)
                 EventLog.WriteEntry(Name, entry, type == LoggingType.Error ? EventLogEntryType.Error : type == LoggingType.Warning ? EventLogEntryType.Warning : EventLogEntryType.Information);
         }
+
+        /// <summary>Writes an entry of the source to the system's application event log.</summary>
+        public static void CreateWindowsEventLogEntry(string message, EventLogEntryType type, string source)
+        {
+            EventLog.WriteEntry(source, message, type);
+        }
     }
 }

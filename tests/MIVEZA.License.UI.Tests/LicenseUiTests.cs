@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using MIVEZA.License.Core.Communication;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace MIVEZA.License.UI.Tests
+{
+    /// <summary>The licence UI's jobs, run to the licence runtime and portal stand-ins' refusal.</summary>
+    [TestClass]
+    public class LicenseUiTests
+    {
+        private static readonly string Program = typeof(MainForm).Assembly.Location;
+
+        [ClassInitialize]
+        public static void UseOwnUserFolders(TestContext context)
+        {
+            // The settings file and the credential store are the user's: the tests keep theirs in a folder of their own.
+            string home = Path.Combine(Path.GetTempPath(), "license-ui-tests");
+            Directory.CreateDirectory(home);
+            Environment.SetEnvironmentVariable("HOME", home);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, ".config"));
+        }
+
+        private static string Run(params string[] args)
+        {
+            var start = new ProcessStartInfo("mono", "\"" + Program + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            using (var process = System.Diagnostics.Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                Assert.IsTrue(process.WaitForExit(60000));
+                return output;
+            }
+        }
+
+        [TestMethod]
+        public void CommandLineActivationPrintsTheRefusal()
+        {
+            StringAssert.Contains(Run("-LicenseKey", "ABCDE-FGHIJ-KLMNO-PQRST-UVWXY"), "No CmContainer was found");
+
+            string parameters = Path.Combine(Path.GetTempPath(), "license-ui-parameters.xml");
+            File.WriteAllText(parameters, "<LicenseParameter><SoftwareLicenseFile>" + Program + "</SoftwareLicenseFile><LicenseKey>ABCDE-FGHIJ-KLMNO-PQRST-UVWXY</LicenseKey></LicenseParameter>");
+            StringAssert.Contains(Run("-p", parameters), "No CmContainer was found");
+        }
+
+        [TestMethod]
+        public void MainWindowOpensOnItsMainPage()
+        {
+            using (var form = new MainForm((LicenseParameter)null))
+            {
+                form.Show();
+                Application.DoEvents();
+                Assert.IsTrue(form.Controls.OfType<Panel>().Any(panel => panel.Controls.OfType<MainPageUserControl>().Any()));
+                form.Close();
+            }
+        }
+
+        [TestMethod]
+        public void OptionsAreSavedAndLoaded()
+        {
+            ExtendedSettingsProvider.DeleteLicenseServers(10);
+            ExtendedSettingsProvider.SetLicenseServers(new List<LicenseServer>
+            {
+                new LicenseServer("https://license-gateway.example/gatewaysExt", "user0", "secret0", ResourceStrings.BRLicenseServerHTTPS, 30),
+                new LicenseServer("http://127.0.0.1:18080/gatewaysExt", "user1", "secret1", "Local portal", 30)
+            });
+            ExtendedSettingsProvider.SetProxyData(new ProxySettings { Domain = "domain", UserName = "proxyUser", Password = "proxySecret" });
+
+            var servers = ExtendedSettingsProvider.GetLicenseServers();
+            Assert.AreEqual(2, servers.Count);
+            Assert.AreEqual("user1", servers[1].UserName);
+            Assert.AreEqual("secret1", servers[1].Password);
+            Assert.AreEqual("proxySecret", ExtendedSettingsProvider.GetProxyData().Password);
+
+            ExtendedSettingsProvider.DeleteLicenseServers(10);
+            Assert.AreEqual(1, ExtendedSettingsProvider.GetLicenseServers().Count);
+        }
+
+        [TestMethod]
+        public void LicenseFilePageOpensForAContextFile()
+        {
+            var contextFile = new FileInfo(Path.Combine(Path.GetTempPath(), "license-ui.WibuCmRaC"));
+            File.WriteAllText(contextFile.FullName, "context");
+            using (var page = new CreateLicenseFilePageUserControl(contextFile, null))
+            {
+                var label = page.Controls.Find("dongleFileLabel", true).Single();
+                Assert.AreEqual(string.Format(ResourceStrings.SelectedDongle, contextFile.Name), label.Text);
+            }
+        }
+    }
+}
