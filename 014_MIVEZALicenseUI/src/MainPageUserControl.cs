@@ -48,6 +48,7 @@ namespace MIVEZA.License.UI
             Controls.Add(top);
 
             dongleComboBox.SelectedIndexChanged += dongleComboBox_SelectedIndexChanged;
+            dongleComboBox.Format += (sender, e) => e.Value = string.Format("{0} ({1})", e.ListItem, SourceText((LicenseContainer)e.ListItem));
             ticketIdsTextBox.TextChanged += (sender, e) => errorProvider.SetError(ticketIdsTextBox, TicketIds == null && ticketIdsTextBox.Text.Trim().Length > 0 ? ResourceStrings.TicketIdHasInvalidFormat : string.Empty);
 
             if (_licenseParameter?.TicketIds != null)
@@ -102,6 +103,18 @@ namespace MIVEZA.License.UI
             new ToolTip().SetToolTip(button, description);
             button.Click += (sender, e) => ActionStarted?.Invoke(this, new StartedActionEventArgs(action));
             return button;
+        }
+
+        private static string SourceText(LicenseContainer container)
+        {
+            if (container.IsSoftwareLicenseContainer())
+                return ResourceStrings.DongleSourceSoftwareContainer;
+            switch (container.Source)
+            {
+                case LicenseContainerSource.Online: return ResourceStrings.DongleSourceOnline;
+                case LicenseContainerSource.LocalAreaNetwork: return ResourceStrings.DongleSourceLAN;
+                default: return ResourceStrings.DongleSourceLocal;
+            }
         }
 
         /// <summary>With a connection in the start parameters, the controller's dongles are listed too.</summary>
