@@ -2,7 +2,7 @@ using System;
 
 namespace MIVEZA.CPUInstaller
 {
-    public class EventIdMessage : CPUInstallerMessage
+    public partial class EventIdMessage : CPUInstallerMessage
 	{
 		protected int eventId;
 		
@@ -15,7 +15,7 @@ namespace MIVEZA.CPUInstaller
 			string text6;
 			// The resource type picks which stored reason is reported; cancellation resources read
 			// cancelReason, everything else reads messageReason.
-			if (resourceType == ResourceType.CanceledResources)
+			if (resourceType == ResourceType.CanceledEvent)
 			{
 				string text3 = cancelReason.ToString();
 				GC.KeepAlive((object)this);

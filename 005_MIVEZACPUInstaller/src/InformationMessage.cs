@@ -2,7 +2,7 @@ using System;
 
 namespace MIVEZA.CPUInstaller
 {
-	public class InformationMessage : CPUInstallerMessage
+	public partial class InformationMessage : CPUInstallerMessage
 	{
 		protected Enum reason;
 		

@@ -4,8 +4,9 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using VALVINOR.AN.PviServices;
 using MIVEZA.Base;
+using Logger = MIVEZA.Base.Logger;
 using MIVEZA.ANSLServices.Transfer;
-using MIVEZA.CPUInstaller.Resources.Lang.en_US;
+using MIVEZA.CPUInstaller.Resources;
 using Cpu = VALVINOR.AN.PviServices.Cpu;
 using Module = VALVINOR.AN.PviServices.Module;
 
@@ -14,7 +15,7 @@ namespace MIVEZA.CPUInstaller
     /// <summary>
     /// Wraps the interaction of the installer with a physical device and services in it
     /// </summary>
-    public class InstallationTarget : IInstallationTarget, IDisposable
+    public partial class InstallationTarget : IInstallationTarget, IDisposable
     {
         /// <summary>
         /// Handles the restart of the cpu module
@@ -396,7 +397,7 @@ namespace MIVEZA.CPUInstaller
 
         #region Private Methods
 
-        private void InitDeviceInfo()
+        private unsafe void InitDeviceInfo()
         {
             // A previous wrapper is disposed before it is replaced, so only one device info
             // wrapper is held at a time.

@@ -9,6 +9,7 @@ namespace MIVEZA.CPUInstaller
     using VALVINOR.AN.PviServices;
     using MIVEZA.Base;
 
+    using Logger = MIVEZA.Base.Logger;
     /// <summary>
     /// Class representing a online target
     /// </summary>

@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using MIVEZA.Base;
+using Logger = MIVEZA.Base.Logger;
 using VALVINOR.AN.PviServices;
 using MIVEZA.ANSLServices;
 

@@ -11,7 +11,7 @@ namespace MIVEZA.CPUInstaller
     /// <summary>
     /// Warpper argument for Redu info made clear, so that the internal filds are converted to human readable strings
     /// </summary>
-    public class RedundancyInfoReadArgs : EventArgs
+    public partial class RedundancyInfoReadArgs : EventArgs
     {
         public Dictionary<string, string> redInfoString;
         

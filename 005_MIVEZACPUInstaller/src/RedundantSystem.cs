@@ -1,5 +1,6 @@
 using VALVINOR.AN.PviServices;
 using MIVEZA.Base;
+using Logger = MIVEZA.Base.Logger;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

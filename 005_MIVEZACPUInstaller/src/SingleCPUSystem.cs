@@ -6,6 +6,7 @@ using System.Threading;
 using VALVINOR.AN.PviServices;
 using MIVEZA.Base;
 
+using Logger = MIVEZA.Base.Logger;
 namespace MIVEZA.CPUInstaller
 {
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using VALVINOR.AN.PviServices;
 using MIVEZA.ANSLServices.Transfer;
 using MIVEZA.Base;
+using Logger = MIVEZA.Base.Logger;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.ExceptionServices;

@@ -25,6 +25,8 @@ namespace VALVINOR.AN.PviServices
 
         public event ModuleEventHandler DownloadProgress;
 
+        public new event PviEventHandler Error;
+
         protected override string Address
         {
             get { return _cpu.Name + "/" + Name; }
@@ -38,6 +40,18 @@ namespace VALVINOR.AN.PviServices
             if (!File.Exists(path))
             {
                 Simulation.Post(Service, () => Downloaded?.Invoke(this, Raise(Simulation.FileNotFound, Action.Download)));
+                return;
+            }
+            Step(0);
+        }
+
+        /// <summary>Downloads the module file (FileName) to the memory; a missing file raises Error.</summary>
+        public void Download(MemoryType memoryType, InstallOption installOption = InstallOption.Consistent)
+        {
+            _cancelled = false;
+            if (!File.Exists(FileName))
+            {
+                Simulation.Post(Service, () => Error?.Invoke(this, Raise(Simulation.FileNotFound, Action.Download)));
                 return;
             }
             Step(0);
@@ -80,6 +94,20 @@ namespace VALVINOR.AN.PviServices
         public bool Contains(string name)
         {
             lock (_modules) return _modules.ContainsKey(name);
+        }
+
+        /// <summary>The names of the modules on the CPU.</summary>
+        public List<string> Names
+        {
+            get { lock (_modules) return new List<string>(_modules.Keys); }
+        }
+
+        public event PviEventHandler Uploaded;
+
+        /// <summary>Reads the CPU's module list again; Uploaded follows.</summary>
+        public void Upload()
+        {
+            Uploaded?.Invoke(this, new PviEventArgs("Modules", "", 0, "", Action.Read));
         }
 
         internal void Add(Module module)

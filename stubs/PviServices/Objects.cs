@@ -170,7 +170,7 @@ namespace VALVINOR.AN.PviServices
         }
     }
 
-    public class Cpu : Base
+    public partial class Cpu : Base
     {
         private string connectedTo;
 

@@ -34,6 +34,15 @@ namespace VALVINOR.AN.PviServices
         /// <summary>The error code of every licensing call: the simulated controller holds no licence container.</summary>
         public const int NoLicenseContainer = 11050;
 
+        /// <summary>The error code of redundancy information asked of a CPU that is not one of a redundant pair.</summary>
+        public const int NoRedundancy = 11060;
+
+        /// <summary>The error code of a switch or synchronisation that the pair cannot do now.</summary>
+        public const int SwitchImpossible = 11070;
+
+        /// <summary>The error code of a TT service request that the CPU does not serve.</summary>
+        public const int NoService = 11080;
+
         /// <summary>The text of an error code of the simulation.</summary>
         public static string ErrorText(int errorCode)
         {
@@ -45,6 +54,9 @@ namespace VALVINOR.AN.PviServices
                 case SameConnection: return "Error 4804: the connection is already in use";
                 case FileNotFound: return "Error 11040: the module file does not exist";
                 case NoLicenseContainer: return "Error 11050: the simulated controller holds no licence container";
+                case NoRedundancy: return "Error 11060: the CPU is not one of a redundant pair";
+                case SwitchImpossible: return "Error 11070: the redundant pair cannot switch or synchronise now";
+                case NoService: return "Error 11080: the CPU does not serve this TT request";
                 default: return "Error " + errorCode;
             }
         }
@@ -77,7 +89,7 @@ namespace VALVINOR.AN.PviServices
                     }
                     else if (fields[0].StartsWith("@"))
                     {
-                        Settings[fields[0].Substring(1)] = fields.Length > 1 ? fields[1] : "";
+                        Settings[fields[0].Substring(1)] = string.Join(" ", fields, 1, fields.Length - 1);
                     }
                     else
                     {
