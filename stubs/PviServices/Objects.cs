@@ -59,7 +59,7 @@ namespace VALVINOR.AN.PviServices
                 var e = Raise(error, Action.Connected);
                 IsConnected = error == 0;
                 OnConnected(e);
-            });
+            }, 20);
         }
 
         protected virtual void OnConnected(PviEventArgs e)

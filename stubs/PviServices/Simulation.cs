@@ -120,12 +120,17 @@ namespace VALVINOR.AN.PviServices
             return Settings.TryGetValue(name, out value) ? value : defaultValue;
         }
 
-        /// <summary>Raises an event later, in the service's synchronization context or on the event thread.</summary>
-        public static void Post(Service service, System.Action raise)
+        /// <summary>
+        /// Raises an event later, in the service's synchronization context or on the event thread; there, after the given
+        /// latency, as an answer over a network takes a moment (the events keep their order).
+        /// </summary>
+        public static void Post(Service service, System.Action raise, int latency = 0)
         {
             var context = service == null ? null : service.Context;
             if (context != null)
                 context.Post(state => raise(), null);
+            else if (latency > 0)
+                Events.Add(() => { Thread.Sleep(latency); raise(); });
             else
                 Events.Add(raise);
         }

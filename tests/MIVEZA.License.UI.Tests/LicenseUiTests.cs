@@ -15,14 +15,15 @@ namespace MIVEZA.License.UI.Tests
     {
         private static readonly string Program = typeof(MainForm).Assembly.Location;
 
+        private static readonly string PortalUrl = Environment.GetEnvironmentVariable("LICENSE_PORTAL_URL") ?? "http://127.0.0.1:18080/gatewaysExt";
+
+        private static readonly string Home = Path.Combine(Path.GetTempPath(), "license-ui-tests");
+
         [ClassInitialize]
-        public static void UseOwnUserFolders(TestContext context)
+        public static void UseOwnSettingsFolder(TestContext context)
         {
-            // The settings file and the credential store are the user's: the tests keep theirs in a folder of their own.
-            string home = Path.Combine(Path.GetTempPath(), "license-ui-tests");
-            Directory.CreateDirectory(home);
-            Environment.SetEnvironmentVariable("HOME", home);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, ".config"));
+            // The settings file is the user's: the tests keep theirs in a folder of their own.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Home, ".config"));
         }
 
         private static string Run(params string[] args)
@@ -62,30 +63,57 @@ namespace MIVEZA.License.UI.Tests
             }
         }
 
+        /// <summary>The credential store is the user's (a file in the home folder): the tests keep their own.</summary>
+        private static void WithOwnHome(System.Action action)
+        {
+            string home = Environment.GetEnvironmentVariable("HOME");
+            Directory.CreateDirectory(Home);
+            Environment.SetEnvironmentVariable("HOME", Home);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("HOME", home);
+            }
+        }
+
         [TestMethod]
         public void OptionsAreSavedAndLoaded()
         {
-            ExtendedSettingsProvider.DeleteLicenseServers(10);
-            ExtendedSettingsProvider.SetLicenseServers(new List<LicenseServer>
+            WithOwnHome(() =>
             {
-                new LicenseServer("https://license-gateway.example/gatewaysExt", "user0", "secret0", ResourceStrings.BRLicenseServerHTTPS, 30),
-                new LicenseServer("http://127.0.0.1:18080/gatewaysExt", "user1", "secret1", "Local portal", 30)
+                ExtendedSettingsProvider.DeleteLicenseServers(10);
+                ExtendedSettingsProvider.SetLicenseServers(new List<LicenseServer>
+                {
+                    new LicenseServer("https://license-gateway.example/gatewaysExt", "user0", "secret0", ResourceStrings.BRLicenseServerHTTPS, 30),
+                    new LicenseServer("http://127.0.0.1:18080/gatewaysExt", "user1", "secret1", "Local portal", 30)
+                });
+                ExtendedSettingsProvider.SetProxyData(new ProxySettings { Domain = "domain", UserName = "proxyUser", Password = "proxySecret" });
+
+                var servers = ExtendedSettingsProvider.GetLicenseServers();
+                Assert.AreEqual(2, servers.Count);
+                Assert.AreEqual("user1", servers[1].UserName);
+                Assert.AreEqual("secret1", servers[1].Password);
+                Assert.AreEqual("proxySecret", ExtendedSettingsProvider.GetProxyData().Password);
+
+                ExtendedSettingsProvider.DeleteLicenseServers(10);
+                Assert.AreEqual(1, ExtendedSettingsProvider.GetLicenseServers().Count);
             });
-            ExtendedSettingsProvider.SetProxyData(new ProxySettings { Domain = "domain", UserName = "proxyUser", Password = "proxySecret" });
-
-            var servers = ExtendedSettingsProvider.GetLicenseServers();
-            Assert.AreEqual(2, servers.Count);
-            Assert.AreEqual("user1", servers[1].UserName);
-            Assert.AreEqual("secret1", servers[1].Password);
-            Assert.AreEqual("proxySecret", ExtendedSettingsProvider.GetProxyData().Password);
-
-            ExtendedSettingsProvider.DeleteLicenseServers(10);
-            Assert.AreEqual(1, ExtendedSettingsProvider.GetLicenseServers().Count);
         }
 
         [TestMethod]
         public void LicenseFilePageOpensForAContextFile()
         {
+            // The page asks the default server at once: the licence portal stand-in of this machine, not the default
+            // portal on the Internet.
+            WithOwnHome(() => ExtendedSettingsProvider.SetLicenseServers(new List<LicenseServer>
+            {
+                new LicenseServer("https://license-gateway.example/gatewaysExt", "", "", ResourceStrings.BRLicenseServerHTTPS, 30),
+                new LicenseServer(PortalUrl, "", "", "Local portal", 30)
+            }));
+            ExtendedSettingsProvider.SetDefaultServerIndex(1);
             var contextFile = new FileInfo(Path.Combine(Path.GetTempPath(), "license-ui.WibuCmRaC"));
             File.WriteAllText(contextFile.FullName, "context");
             using (var page = new CreateLicenseFilePageUserControl(contextFile, null))

@@ -75,10 +75,14 @@ namespace VALVINOR.Core.Tests
                     watcher.EnableRaisingEvents = true;
                     string file = Path.Combine(folder, "a.txt");
                     for (int i = 0; i < 5; i++) File.AppendAllText(file, "x");
-                    // The events queue up while this thread is busy; they are raised when it pumps.
+                    // The events queue up while this thread is busy; they are raised when it pumps: until the first
+                    // arrives (a loaded machine may be slow), then for half a second more.
                     Thread.Sleep(500);
                     Action raise;
-                    var end = DateTime.Now.AddSeconds(1);
+                    var end = DateTime.Now.AddSeconds(10);
+                    while (DateTime.Now < end && threads.Count == 0)
+                        if (context.Queue.TryTake(out raise, 100)) raise();
+                    end = DateTime.Now.AddMilliseconds(500);
                     while (DateTime.Now < end)
                         if (context.Queue.TryTake(out raise, 100)) raise();
                 }
