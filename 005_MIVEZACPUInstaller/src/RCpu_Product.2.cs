@@ -32,9 +32,9 @@ namespace MIVEZA.CPUInstaller
             IpConfigurations addresses = information.IpConfigurations;
             lock (redundancyInfoLock)
             {
-                IPAddress partner;
+                IPAddress partner = null;
                 bool partnerKnown = addresses != null && addresses.Partner != null && IPAddress.TryParse(addresses.Partner.IpAdress, out partner);
-                this.partnerIPAddress = partnerKnown ? IPAddress.Parse(addresses.Partner.IpAdress) : null;
+                this.partnerIPAddress = partner;
                 this.partnerCPUInfosComplete = partnerKnown;
                 this.rLinkUplink = information.CpuRedundancyLink && partnerKnown;
                 this.isActive = addresses != null && addresses.Active != null && addresses.Local != null && addresses.Active.IpAdress == addresses.Local.IpAdress;
