@@ -49,7 +49,11 @@ namespace MIVEZA.Files
 		/// <summary>
 		/// The IP address mode compares strings that hold addresses, not parsed address objects.
 		/// </summary>
-		IPAddress     // compares two IP addresses (as string)
+		IPAddress,    // compares two IP addresses (as string)
+		Exact = Text,
+		CaseInsensitive = Ordinal,
+		Numeric = Number,
+		MultipleNumbers = IPAddress
 	}
 
 	/// <summary>

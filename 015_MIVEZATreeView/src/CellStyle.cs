@@ -307,6 +307,15 @@ namespace MIVEZA.TreeView
 		}
 		#endregion
 
+		#region _UpdateControl
+		internal void _UpdateControl()
+		{
+			Node node = this.Node;
+			if (node != null)
+				node._UpdateCellStyles();
+		}
+		#endregion
+
 		#endregion
 	}
 	#endregion

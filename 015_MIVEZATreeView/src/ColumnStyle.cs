@@ -108,6 +108,7 @@ namespace MIVEZA.TreeView {
 		[DefaultValue(40)]
 		[Description("Width of the column in pixels.")]
 		public virtual int Width {
+			get { return this.width; }
 			set {
 				if (value < 0) {
 					throw new ArgumentOutOfRangeException("value");
@@ -496,6 +497,15 @@ namespace MIVEZA.TreeView {
 
 		internal void _SetControl(Control control) {
 			this.control = control;
+		}
+
+		/// <summary>
+		/// Shows the changed style in the owning control's column headers.
+		/// </summary>
+		internal void UpdateControl(bool widthChanged) {
+			if (this.control != null) {
+				this.control._UpdateColumns();
+			}
 		}
 
 		/// <summary>

@@ -125,7 +125,7 @@ namespace MIVEZA.TreeView
             else if (editControl is ITreeViewCell)
                 ((ITreeViewCell)editControl).DeleteSelection();
             else
-                if (editControl is System.Windows.Forms.ComboBox && ((System.Windows.Forms.ComboBox)editControl).DropDownStyle != ComboBoxStyle.DropDownList)
+                if (editControl is System.Windows.Forms.ComboBox && ((System.Windows.Forms.ComboBox)editControl).DropDownStyle != System.Windows.Forms.ComboBoxStyle.DropDownList)
                 {
                     System.Windows.Forms.ComboBox comboe = editControl as System.Windows.Forms.ComboBox;
                     int length = comboe.SelectionLength;
@@ -916,7 +916,7 @@ namespace MIVEZA.TreeView
                 editControl.Hide();
 
                 // remove event handlers
-                editControl.KeyDown -= new KeyEventHandler(EditControlKeyDown);
+                editControl.KeyDown -= new System.Windows.Forms.KeyEventHandler(EditControlKeyDown);
                 if (editControl.ContextMenu != null)
                 {
                     TextBoxBase textbase = editControl as TextBoxBase;

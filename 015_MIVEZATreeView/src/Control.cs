@@ -33,20 +33,15 @@ namespace MIVEZA.TreeView
 		private CellValidatingEventHandler TextValidating;
 		private CellEditEventHandler TextEditing;
 		private CellEditEventHandler TextClicked;
-		private StructureEditEventHandler NodesCopying;
-		private StructureEditEventHandler NodesCutting;
-		private StructureEditEventHandler NodesDeleting;
 		private StructureEditEventHandler NodesPasting;
 		private InsertEventHandler NodeInserting;
 		private InsertEventHandler NodeInserted;
 		private StructureEditEventHandler NodesMoving;
 		private StructureEditEventHandler NodesMoved;
-		private StructureEditEventHandler NodesDeleted;
 		private TreeEventHandler KeyboardExpanded;
 		private TreeEventHandler KeyboardCollapsed;
 		private TreeEventHandler MenuExpanded;
 		private TreeEventHandler MenuCollapsed;
-		private TreeEventHandler SelectionChanged;
 		private EventHandler ZoomedInOut;
 		private EventHandler UnzoomedInOut;
 		private MenuClickEventHandler MenuClicked;
@@ -160,71 +155,71 @@ namespace MIVEZA.TreeView
 
 		#region Tree/bmpCheckedBox
 
-		private unsafe HBITMAP__ * hBmpCheckedBox;
+		private IntPtr hBmpCheckedBox;
 
 		#endregion
 
 		#region Tree/bmpUncheckedBox
 
-		private unsafe HBITMAP__ * hBmpUncheckedBox;
+		private IntPtr hBmpUncheckedBox;
 
 		#endregion
 
 		#region Tree/bmpCheckedDisabledBox
 
-		private unsafe HBITMAP__ * hBmpCheckedDisabledBox;
+		private IntPtr hBmpCheckedDisabledBox;
 
 		#endregion
 
 		#region Tree/bmpUncheckedDisabledBox
 
-		private unsafe HBITMAP__ * hBmpUncheckedDisabledBox;
+		private IntPtr hBmpUncheckedDisabledBox;
 
 		#endregion
 
 		#region Tree/bmpIndeterminateCheckBox
-		private unsafe HBITMAP__ * hBmpIndeterminateCheckBox;
+		private IntPtr hBmpIndeterminateCheckBox;
 		#endregion
 
 		#region Tree/hBmpOpenFolder
 
-		private unsafe HBITMAP__ * hBmpOpenFolder;
+		private IntPtr hBmpOpenFolder;
 
 		#endregion
 
 		#region Tree/hBmpClosedFolder
 
-		private unsafe HBITMAP__ * hBmpClosedFolder;
+		private IntPtr hBmpClosedFolder;
 
 		#endregion
 
 		#region Tree/hBmpDefault
 
-		private unsafe HBITMAP__ * hBmpDefault;
+		private IntPtr hBmpDefault;
 
 		#endregion
 
 		#region Tree/hBmpSortedUp
 
-		private unsafe HBITMAP__ * hBmpSortedUp;
+		private IntPtr hBmpSortedUp;
 
 		#endregion
 
 		#region Tree/hBmpSortedDown
 
-        private unsafe HBITMAP__* hBmpSortedDown;
+        private IntPtr hBmpSortedDown;
 
         #endregion
 
         #region Tree/hBmpRadioButtonOff
 
-        private unsafe HBITMAP__* hBmpRadioButtonOff;
+        private IntPtr hBmpRadioButtonOff;
 
         #endregion
 
         #region Tree/hBmpRadioButtonOn
 
-        private unsafe HBITMAP__* hBmpRadioButtonOn;
+        private IntPtr hBmpRadioButtonOn;
 
         #endregion
 
@@ -371,7 +366,7 @@ namespace MIVEZA.TreeView
 		#endregion
 
 		#region virtual Tree definition members
-		private unsafe HINSTANCE__ * hInstance;
+		private IntPtr hInstance;
 		/// <summary>
 		/// Every node in the tree in row order, not only the roots. NodeCount and IsTable rely on
 		/// it once the native window exists.
@@ -1258,6 +1253,10 @@ namespace MIVEZA.TreeView
 			get
 			{
 				return editColumn;
+			}
+			set
+			{
+				editColumn = value;
 			}
 		}
 

@@ -11,6 +11,9 @@ namespace MIVEZA.TreeView
         RadioButtonsAll = 2,
         CheckBoxesRoot = 3,
         CheckBoxesAll = 4,
+        RadioButton = RadioButtonsRoot,
+        CheckBox = CheckBoxesRoot,
+        ThreeStateCheckBox = CheckBoxesAll,
     }
 
     /// <summary>

@@ -82,6 +82,22 @@ namespace MIVEZA.TreeView
 		private Rectangle cellRectangle;
 		private IntPtr userWindowHandle;
 
+		public CellEditEventArgs(DateTime commandCreationTime, OperationTrigger trigger, Node node, int column,
+			System.Windows.Forms.Control editControl, Rectangle cellRectangle, string text)
+			: base(commandCreationTime, trigger)
+		{
+			this.node = node;
+			this.column = column;
+			this.editControl = editControl;
+			this.cellRectangle = cellRectangle;
+			this.text = text;
+		}
+
+		public CellEditEventArgs(Node node, int column)
+			: this(DateTime.Now, OperationTrigger.User, node, column, null, Rectangle.Empty, node.GetText(column))
+		{
+		}
+
 		/// <summary>
 		/// node
 		/// </summary>
@@ -185,7 +201,7 @@ namespace MIVEZA.TreeView
 		/// Sets the combo box client control
 		/// </summary>
 		/// <param name="control"></param>
-		public virtual void SetComboBoxEditControl(MIVEZA.Forms.IComboBox control)
+		public virtual void SetComboBoxEditControl(IComboBox control)
 		{
 			// A combo box that is not a Control becomes null through the cast, which clears any
 			// edit control set earlier.

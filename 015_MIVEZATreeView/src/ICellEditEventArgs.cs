@@ -1,13 +1,12 @@
 namespace MIVEZA.TreeView
 {
-	using INode = MIVEZA.TreeView.INode;
 
 	/// <include file='Doc/ICellEditEventArgs.xml' path='doc/type[@name="ICellEditEventArgs"]/docs/*'/>
 	[System.Runtime.InteropServices.Guid("B0F59835-824C-4be2-9DD6-FAB0D488E0A3")]
 	public interface ICellEditEventArgs
 	{
 		/// <include file='Doc/ICellEditEventArgs.xml' path='doc/member[@name="NodeIf"]/docs/*'/>
-		INode get_NodeIf();
+		INode NodeIf { get; }
 
 		/// <include file='Doc/ICellEditEventArgs.xml' path='doc/member[@name="SetComboBoxEditControl(VALVINOR._rapid.AS.TreeView.IComboBox)"]/docs/*'/>
 		void SetComboBoxEditControl(IComboBox control);

@@ -1,12 +1,11 @@
 namespace MIVEZA.TreeView
 {
-	using INode = MIVEZA.TreeView.INode;
 
 	/// <include file='Doc/ICellValidatingEventArgs.xml' path='doc/type[@name="ICellValidatingEventArgs"]/docs/*'/>
 	[System.Runtime.InteropServices.Guid("CD3BAEB9-60E2-4257-8D32-7A8538853F65")]
 	public interface ICellValidatingEventArgs
 	{
 		/// <include file='Doc/ICellValidatingEventArgs.xml' path='doc/member[@name="NodeIf"]/docs/*'/>
-		INode get_NodeIf();
+		INode NodeIf { get; }
 	}
 }

@@ -9,10 +9,9 @@ namespace MIVEZA.TreeView
 
 		/// <include file='Doc/IComboBox.xml' path='doc/member[@name="Sorted"]/docs/*'/>
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-		bool get_Sorted();
+		bool Sorted { get; set; }
 
 		/// <include file='Doc/IComboBox.xml' path='doc/member[@name="Sorted"]/docs/*'/>
-		void set_Sorted([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value);
 
 		/// <include file='Doc/IComboBox.xml' path='doc/member[@name="GetItemAt(Int32)"]/docs/*'/>
 		string GetItemAt(int index);

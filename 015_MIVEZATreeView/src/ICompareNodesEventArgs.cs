@@ -5,9 +5,9 @@ namespace MIVEZA.TreeView
 	public interface ICompareNodesEventArgs
 	{
 		/// <include file='Doc/ICompareNodesEventArgs.xml' path='doc/member[@name="LeftNodeIf"]/docs/*'/>
-		INode get_LeftNodeIf();
+		INode LeftNodeIf { get; }
 
 		/// <include file='Doc/ICompareNodesEventArgs.xml' path='doc/member[@name="RightNodeIf"]/docs/*'/>
-		INode get_RightNodeIf();
+		INode RightNodeIf { get; }
 	}
 }

@@ -13,16 +13,16 @@ namespace MIVEZA.TreeView
 	public interface IControl
 	{
 		/// <include file='Doc/IControl.xml' path='doc/member[@name="NodesIf"]/docs/*'/>
-		INodeCollection get_NodesIf();
+		INodeCollection NodesIf { get; }
 
 		/// <include file='Doc/IControl.xml' path='doc/member[@name="CommandStackIf"]/docs/*'/>
-		ICommandStack get_CommandStackIf();
+		ICommandStack CommandStackIf { get; }
 
 		/// <include file='Doc/IControl.xml' path='doc/member[@name="ColumnStylesIf"]/docs/*'/>
-		IColumnStyleCollection get_ColumnStylesIf();
+		IColumnStyleCollection ColumnStylesIf { get; }
 
 		/// <include file='Doc/IControl.xml' path='doc/member[@name="ZoomedNodeIf"]/docs/*'/>
-		INode get_ZoomedNodeIf();
+		INode ZoomedNodeIf { get; }
 
 		/// <include file='Doc/IControl.xml' path='doc/member[@name="StateIf"]/docs/*'/>
 		ITreeViewState get_StateIf();
@@ -166,10 +166,7 @@ namespace MIVEZA.TreeView
 		int FindSubstring(string text, string findWhat, FindFlags flags);
 
 		/// <include file='Doc/IControl.xml' path='doc/member[@name="AllowDrop"]/docs/*'/>
-		[return: MarshalAs(UnmanagedType.U1)]
-		bool get_AllowDrop();
-		/// <include file='Doc/IControl.xml' path='doc/member[@name="AllowDrop"]/docs/*'/>
-		void set_AllowDrop([MarshalAs(UnmanagedType.U1)] bool value);
+		bool AllowDrop { get; set; }
 
 		/// <include file='Doc/IControl.xml' path='doc/member[@name="BackColor"]/docs/*'/>
 		Color get_BackColor();
@@ -200,9 +197,7 @@ namespace MIVEZA.TreeView
 		bool LoadLabelIcon(int index, IntPtr hInstance, int resourceID);
 
 		/// <include file='Doc/IControl.xml' path='doc/member[@name="Name"]/docs/*'/>
-		string get_Name();
-		/// <include file='Doc/IControl.xml' path='doc/member[@name="Name"]/docs/*'/>
-		void set_Name(string value);
+		string Name { get; set; }
 
 		/// <include file='Doc/IControl.xml' path='doc/member[@name="RemoveContextMenuItem(Int32)"]/docs/*'/>
 		void RemoveContextMenuItem(int nIndex);

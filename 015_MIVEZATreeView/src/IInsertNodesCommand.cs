@@ -1,6 +1,5 @@
 namespace MIVEZA.TreeView
 {
-	using IControl = MIVEZA.TreeView.IControl;
 
 	/// <include file='Doc/IInsertNodesCommand.xml' path='doc/type[@name="IInsertNodesCommand"]/docs/*'/>
 	[System.Runtime.InteropServices.Guid("BD41D56F-3F0D-42d6-96C5-E8162F77C097")]

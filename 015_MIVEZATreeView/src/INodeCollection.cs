@@ -11,12 +11,8 @@ namespace MIVEZA.TreeView
         /// IndexerName gives the indexer the name ItemIf for COM and reflection clients instead of
         /// the default Item.
         /// </summary>
-        [IndexerName("ItemIf")]
-        INode this[int index]
-        {
-            get;
-            set;
-        }
+        INode get_ItemIf(int index);
+        void set_ItemIf(int index, INode node);
         /// <summary>
         /// Two Init overloads let a collection belong either to the control root or to a node.
         /// </summary>

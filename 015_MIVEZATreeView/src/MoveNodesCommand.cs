@@ -254,7 +254,7 @@ namespace MIVEZA.TreeView
 			// raise SelectedNodesCut event
 			StructureEditEventArgs e = new StructureEditEventArgs(
 				this.creationTime, 
-				MIVEZA.Forms.OperationTrigger.Undo, 
+				OperationTrigger.Undo, 
 				target,
 				targetNodes,
 				StructureEditOperation.Move);
@@ -279,7 +279,7 @@ namespace MIVEZA.TreeView
 				// raise Inserting event
 				InsertEventArgs ep = new InsertEventArgs(
 					this.creationTime, 
-					MIVEZA.Forms.OperationTrigger.Undo, 
+					OperationTrigger.Undo, 
 					target,
 					targetNodes,
 					sourceNodes,
@@ -326,7 +326,7 @@ namespace MIVEZA.TreeView
 			// raise Cut event
 			e = new StructureEditEventArgs(
 				this.creationTime, 
-				MIVEZA.Forms.OperationTrigger.Undo, 
+				OperationTrigger.Undo, 
 				target,
 				targetNodes,
 				StructureEditOperation.Move,
@@ -359,7 +359,7 @@ namespace MIVEZA.TreeView
 				// raise Inserted event
 				InsertEventArgs ea = new InsertEventArgs(
 					this.creationTime, 
-					MIVEZA.Forms.OperationTrigger.Undo, 
+					OperationTrigger.Undo, 
 					target,
 					targetNodes, 
 					sourceNodes,
@@ -645,7 +645,7 @@ namespace MIVEZA.TreeView
 					System.Diagnostics.Debug.WriteLine("OnNodesCut result = " + e.Cancel);
 					#endif
 					// mark Control as changed if this method was called via CommandStack.Redo
-					if (redoTrigger == MIVEZA.Forms.OperationTrigger.User)
+					if (redoTrigger == OperationTrigger.User)
 						source.CommandStack.Modified = true;
 				}
 			}
@@ -702,7 +702,7 @@ namespace MIVEZA.TreeView
 			else
 			{
 				// mark Control as changed if this method was called via CommandStack.Redo
-				if (redoTrigger == MIVEZA.Forms.OperationTrigger.User)
+				if (redoTrigger == OperationTrigger.User)
 					if (target != source)
 						target.CommandStack.Modified = true;
 
@@ -718,7 +718,7 @@ namespace MIVEZA.TreeView
 			}
 			#endregion
 
-			redoTrigger = MIVEZA.Forms.OperationTrigger.Redo;
+			redoTrigger = OperationTrigger.Redo;
 			return ea.Cancel == false;
 		}
 	}

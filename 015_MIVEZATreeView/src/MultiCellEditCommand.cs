@@ -120,7 +120,7 @@ namespace MIVEZA.TreeView
 							text = item.NewCell.ToString();
 
                         ColumnStyle style = item.Node.Control.ColumnStyles[item.Column];
-                        if ((style != null) && (style.SortState != ColumnStyle.SortMode.None))
+                        if ((style != null) && (style.SortState != SortState.None))
                         {
                             // Setting a cell in a sorted column can move its row, so the sort
                             // order is reapplied before the edited event reports the edit
@@ -221,7 +221,7 @@ namespace MIVEZA.TreeView
 						text = item.OldCell.ToString();
 					
 					ColumnStyle style = item.Node.Control.ColumnStyles[item.Column];
-					if ((style != null) && (style.SortState != ColumnStyle.SortMode.None)) {
+					if ((style != null) && (style.SortState != SortState.None)) {
 						item.Node.Control._RestoreSortState();
 					}
 

@@ -1326,31 +1326,31 @@ namespace MIVEZA.TreeView
 					column = control._sortColumn;
 				else
 					column = control.EditColumn;
-				// Ascending and descending variants map to the same mode; this method returns only
-				// the ascending result.
+				// The root-only and all-levels variants map to the same mode; this method returns
+				// only the ascending result.
 				switch (control.ColumnStyles[column].SortMode) 
 				{
-					case SortModes.Ascending:
-					case SortModes.Descending:
+					case SortMode.RootText:
+					case SortMode.AllText:
 						mode = MIVEZA.Files.CompareMode.Exact;
 						break;
-					case SortModes.CaseInsensitiveAscending:
+					case SortMode.RootOrdinal:
 					// Case-insensitive modes are compared here with String.CompareOrdinal, which
 					// is case-sensitive ordinal comparison.
-					case SortModes.CaseinsensitiveDescending:
+					case SortMode.AllOrdinal:
 						mode = MIVEZA.Files.CompareMode.CaseInsensitive;
 						break;
-					case SortModes.NumericAscending:
-					case SortModes.NumericDescending:
+					case SortMode.RootNumber:
+					case SortMode.AllNumber:
 						mode = MIVEZA.Files.CompareMode.Numeric;
 						break;
-					case SortModes.Custom:
-					case SortModes.CustomDescending:
+					case SortMode.RootCustom:
+					case SortMode.AllCustom:
 						customSort = true;
 						break;
-					case SortModes.DateTimeAscending:
-					case SortModes.DateTimeDescending:
-						// Date/time columns are compared as a sequence of numbers through the
+					case SortMode.RootIPAddress:
+					case SortMode.AllIPAddress:
+						// IP address columns are compared as a sequence of numbers through the
 						// MultipleNumbers mode.
 						mode = MIVEZA.Files.CompareMode.MultipleNumbers;
 						break;
@@ -1805,6 +1805,59 @@ namespace MIVEZA.TreeView
 						nodes[i]._SetIsExpanded(value, recursive);
 				}
 			}
+		}
+
+		/// <summary>
+		/// Returns true if node is this node's parent, or a parent of it.
+		/// </summary>
+		public bool HasAncestor(Node node)
+		{
+			for (Node n = parent; n != null; n = n.parent)
+				if (n == node)
+					return true;
+			return false;
+		}
+
+		/// <summary>
+		/// Shows the cell styles' fore colors in the node's row.
+		/// </summary>
+		internal void _UpdateCellStyles()
+		{
+			int row = Row;
+			if (control == null || control.HwndTree == IntPtr.Zero || row < 0)
+				return;
+			Color color = Color.Empty;
+			for (int i = 0; cellStyles != null && i < cellStyles.Count && color.IsEmpty; i++)
+				if (cellStyles[i] != null)
+					color = cellStyles[i].ForeColor;
+			Request.SftTree_SetCellForeColor(control.HwndTree.ToInt32(), row, color);
+		}
+
+		/// <summary>
+		/// The node's row in client coordinates of the control (empty when the row is not shown).
+		/// </summary>
+		public Rectangle GetCellRectangle(int column, [MarshalAs(UnmanagedType.U1)] bool whole)
+		{
+			Rectangle rect = Rectangle.Empty;
+			System.Windows.Forms.ListView view = control == null ? null : System.Windows.Forms.Control.FromHandle(control.HwndTree) as System.Windows.Forms.ListView;
+			int shown = -1;
+			for (int r = 0; view != null && r <= Row; r++)
+				if (Request.SftTree_GetItemShown(control.HwndTree.ToInt32(), r) != 0)
+					shown++;
+			if (!IsVisible || shown < 0 || shown >= view.Items.Count)
+				return rect;
+			rect = column < view.Items[shown].SubItems.Count ? view.Items[shown].SubItems[column].Bounds : view.Items[shown].Bounds;
+			return control.RectangleToClient(view.RectangleToScreen(rect));
+		}
+
+		public Point Location
+		{
+			get { return GetCellRectangle(0, true).Location; }
+		}
+
+		public Size Size
+		{
+			get { return GetCellRectangle(0, true).Size; }
 		}
 	}
 }

@@ -7,6 +7,22 @@ namespace MIVEZA.TreeView {
     
     public partial class Control : UserControl, IControl {
         
+        // Backing delegates of the events below and of those in Control.3.cs.
+        private CellEditEventHandler kh, kj, kk;
+        private CellValidatingEventHandler ki;
+        private StructureEditEventHandler kl, km, kn, ko, kr, ks, kt;
+        private InsertEventHandler kp, kq;
+        private TreeEventHandler ku, kv, kw, kx, ky, lh, ll;
+        private EventHandler kz, la, le, lf, li, lj, lk;
+        private MenuClickEventHandler lb;
+        private SortEventHandler lc, ld;
+        private KeyEventHandler lg;
+        private CompareNodesEventHandler lm;
+        private ToolTipEventHandler ln;
+        private ColumnEventHandler lo;
+        private VirtualNodeEventHandler lp;
+        private ClipboardEventHandler lq;
+        
         public event CellEditEventHandler CellEditing {
             add {
                 // Combine and Remove build a new delegate each time, and the result is stored
@@ -428,10 +444,10 @@ namespace MIVEZA.TreeView {
         [Browsable(false)]
         public event KeyEventHandler TreeKeyDown {
             add {
-                this.lg = ((System.Windows.Forms.KeyEventHandler)(System.Delegate.Combine(this.lg, value)));
+                this.lg = ((MIVEZA.TreeView.KeyEventHandler)(System.Delegate.Combine(this.lg, value)));
             }
             remove {
-                this.lg = ((System.Windows.Forms.KeyEventHandler)(System.Delegate.Remove(this.lg, value)));
+                this.lg = ((MIVEZA.TreeView.KeyEventHandler)(System.Delegate.Remove(this.lg, value)));
             }
         }
         
