@@ -32,6 +32,7 @@ namespace MIVEZA.TreeView {
         string indeterminateText;
 		SortMode sortMode;
         object userData;
+        int displayPosition = -1;
 
 		/// <summary>
 		/// This constructor assigns through the public setters, so their checks apply. A negative
@@ -481,6 +482,23 @@ namespace MIVEZA.TreeView {
 			}
 			set {
 				this.userData = value;
+			}
+		}
+
+		/// <summary>
+		/// The place of the column in the header, from the left; until set, its index in the control.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public virtual int DisplayPosition {
+			get {
+				return (this.displayPosition >= 0 || this.control == null) ? this.displayPosition : this.control.ColumnStyles.IndexOf(this);
+			}
+			set {
+				if (value != this.displayPosition) {
+					this.displayPosition = value;
+					this.UpdateControl(false);
+				}
 			}
 		}
 

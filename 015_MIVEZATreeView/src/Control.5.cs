@@ -330,14 +330,15 @@ namespace MIVEZA.TreeView
 				return;
 			int count = ColumnCount;
 			string[] headers = new string[count];
-			int[] widths = new int[count];
+			int[] widths = new int[count], positions = new int[count];
 			for (int i = 0; i < count; i++)
 			{
 				ColumnStyle style = i < columnStyles.Count ? columnStyles[i] : null;
 				headers[i] = style == null ? "" : style.HeaderText ?? "";
 				widths[i] = style == null ? 100 : style.Width;
+				positions[i] = style == null ? i : style.DisplayPosition;
 			}
-			Functions.SftTree_SetColumns(hwndTree.ToInt32(), headers, widths);
+			Functions.SftTree_SetColumns(hwndTree.ToInt32(), headers, widths, positions);
 		}
 
 		public virtual void UpdateColors()

@@ -298,7 +298,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			this.treeview.Size = new System.Drawing.Size(this.Width, this.Height - this.treeview.Top);
 			this.treeview.ShowHeaders = true;
 			this.treeview.HorizontalScrollbar = true;
-			this.treeview.GridStyle = MIVEZA.TreeView.GridStyle.Cell;
+			this.treeview.GridStyle = MIVEZA.TreeView.GridStyle.Both;
 			this.treeview.StructureEdit = false;
 			this.treeview.RetryPaste = false;
 			this.treeview.CellEdit = false;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using VALVINOR.OPC.Monitor.Auxiliaries;
 using VALVINOR.OPC.Monitor.Auxiliaries.Enums;
 using MIVEZA.TreeView;
-using MIVEZA.TreeView.Util;
 using MIVEZA.Docking;
 using MIVEZA.Docking.Menus;
 using VALVINOR.OPC.Monitor.Controls.Properties;
@@ -95,7 +94,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			this.treeview.ShowHeaders = true;
 			this.treeview.HorizontalScrollbar = true;
 			this.treeview.VerticalScrollbar = true;
-			this.treeview.GridStyle = GridStyle.RowColumn;
+			this.treeview.GridStyle = GridStyle.Both;
 			this.treeview.StructureEdit = false;
 			this.treeview.RetryPaste = false;
 			this.treeview.CellEdit = false;

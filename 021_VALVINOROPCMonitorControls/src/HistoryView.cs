@@ -84,7 +84,7 @@ namespace VALVINOR.OPC.Monitor.Controls
             treeview.ShowHeaders = true;
             treeview.HorizontalScrollbar = true;
             treeview.VerticalScrollbar = true;
-            treeview.GridStyle = GridStyle.Grid;
+            treeview.GridStyle = GridStyle.Both;
             treeview.StructureEdit = false;
             treeview.RetryPaste = false;
             treeview.CellEdit = false;

@@ -96,7 +96,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			treeview.Size = new Size(Width, Height - treeview.Top);
 			treeview.ShowHeaders = true;
 			treeview.HorizontalScrollbar = true;
-			treeview.GridStyle = GridStyle.AsNet2;
+			treeview.GridStyle = GridStyle.Both;
 			treeview.StructureEdit = true;
 			treeview.RetryPaste = true;
 			treeview.CellEdit = true;

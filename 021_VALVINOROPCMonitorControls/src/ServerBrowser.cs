@@ -6,7 +6,6 @@ using System.IO;
 using Microsoft.Win32;
 
 using MIVEZA.TreeView;
-using MIVEZA.TreeView.Interfaces;
 
 using MIVEZA.Docking;
 using MIVEZA.Docking.Menus;
@@ -315,7 +314,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			this.treeview.Size = this.Size;
 			this.treeview.ShowHeaders = false;
 			this.treeview.HorizontalScrollbar = false;
-			this.treeview.GridStyle = MIVEZA.TreeView.GridStyle.EmptyRows;
+			this.treeview.GridStyle = MIVEZA.TreeView.GridStyle.None;
 			// The built-in menu is off so that treeview_ContextMenuPopup can show this control's
 			// own menu.
 			this.treeview.DefaultContextMenu = false;
@@ -334,7 +333,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			cs.ForeColor = this.ForeColor;
 			cs.Alignment = HorizontalAlignment.Left;
 			// Ascending sort. The actual order comes from treeview_QueryCompareNodes.
-			cs.SortMode = MIVEZA.TreeView.SortMode.Ascending;
+			cs.SortMode = MIVEZA.TreeView.SortMode.AllText;
 			this.treeview.ColumnStyles.Add(cs);
 
 			// The icons must be in the image list before nodes refer to bitmap indexes.

@@ -59,7 +59,7 @@ namespace VALVINOR.OPC.MonitorData
             treeview.Size = new Size(582, 327);
             treeview.Sortable = true;
             treeview.IsTable = false;
-            treeview.GridStyle = GridStyle.Lines;
+            treeview.GridStyle = GridStyle.Horizontal;
             treeview.MultipleSelection = true;
             treeview.SelectionChanged += new EventHandler(treeview_SelectionChanged);
             treeview.DoubleClickEdit = false;
@@ -71,28 +71,28 @@ namespace VALVINOR.OPC.MonitorData
             cs.HeaderText = rm.GetString("ConnectServer_Name");
             cs.Width = 380;
             cs.Alignment = HorizontalAlignment.Left;
-            cs.SortMode = SortMode.Alphabetic;
+            cs.SortMode = SortMode.AllText;
             treeview.ColumnStyles.Add(cs);
 
             cs = new MIVEZA.TreeView.ColumnStyle();
             cs.HeaderText = rm.GetString("ConnectServer_DA2");
             cs.Width = 50;
             cs.Alignment = HorizontalAlignment.Center;
-            cs.SortMode = SortMode.Alphabetic;
+            cs.SortMode = SortMode.AllText;
             treeview.ColumnStyles.Add(cs);
 
             cs = new MIVEZA.TreeView.ColumnStyle();
             cs.HeaderText = rm.GetString("ConnectServer_DA3");
             cs.Width = 50;
             cs.Alignment = HorizontalAlignment.Center;
-            cs.SortMode = SortMode.Alphabetic;
+            cs.SortMode = SortMode.AllText;
             treeview.ColumnStyles.Add(cs);
 
             cs = new MIVEZA.TreeView.ColumnStyle();
             cs.HeaderText = rm.GetString("ConnectServer_AE");
             cs.Width = 50;
             cs.Alignment = HorizontalAlignment.Center;
-            cs.SortMode = SortMode.Alphabetic;
+            cs.SortMode = SortMode.AllText;
             treeview.ColumnStyles.Add(cs);
 
             ArrayList al = new ArrayList();

@@ -127,12 +127,15 @@ namespace SftTree
             Sync(tree);
         }
 
-        public static void SftTree_SetColumns(int hwnd, string[] headers, int[] widths)
+        /// <summary>Sets the columns; positions, when they name each place once, order them in the header.</summary>
+        public static void SftTree_SetColumns(int hwnd, string[] headers, int[] widths, int[] positions)
         {
             var tree = Get(hwnd);
             if (tree == null) return;
             tree.View.Columns.Clear();
             for (int i = 0; i < headers.Length; i++) tree.View.Columns.Add(headers[i], widths[i]);
+            if (positions.OrderBy(p => p).SequenceEqual(Enumerable.Range(0, positions.Length)))
+                for (int i = 0; i < positions.Length; i++) tree.View.Columns[i].DisplayIndex = positions[i];
             Sync(tree);
         }
 

@@ -198,5 +198,17 @@ namespace MIVEZA.Files.Tests
             Assert.AreEqual("Invalid password", asked);
             Assert.IsTrue(File.Exists(Path.Combine(again, "sub", "b.txt")));
         }
+
+        [TestMethod]
+        public void StringsCompareByMode()
+        {
+            var job = new FindJob();
+            Assert.IsTrue(job.CompareStrings("4", "30", CompareMode.Number) < 0, "numbers by value, not by text");
+            Assert.IsTrue(job.CompareStrings("30", "motor", CompareMode.Number) < 0, "a number before a text");
+            Assert.IsTrue(job.CompareStrings("10.0.0.2", "10.0.0.10", CompareMode.IPAddress) < 0);
+            Assert.IsTrue(job.CompareStrings("192.168.1.1", "10.0.0.10", CompareMode.IPAddress) > 0);
+            Assert.AreEqual(0, job.CompareStrings("Motor", "MOTOR", CompareMode.Ordinal));
+            Assert.AreNotEqual(0, job.CompareStrings("Motor", "MOTOR", CompareMode.Text));
+        }
     }
 }

@@ -196,5 +196,24 @@ namespace MIVEZA.TreeView.Tests
             Assert.AreEqual("Valve", tree.SelectedNodes.Single().GetText(0));
             Assert.AreEqual(80, tree.ColumnStyles[1].Width);
         }
+
+        [TestMethod]
+        public void ZoomShowsTheSelectedSubTreeUntilRestored()
+        {
+            Node line1 = tree.Nodes[0].Nodes[0];
+            tree.Nodes[0].Expand();
+            line1.Select(false);
+            Assert.IsTrue(tree.CanZoomIn);
+            tree.ZoomInClicked(this, EventArgs.Empty);
+            Assert.AreSame(line1, tree.ZoomedNode);
+            Assert.AreEqual(3, tree.GetNodeCount(true, true));
+            Assert.AreSame(line1, tree.GetNode(0));
+            Assert.AreEqual(2, line1.Nodes[1].Row);
+            Assert.AreEqual(-1, tree.Nodes[1].Row, "nodes outside the zoomed sub-tree have no row");
+            tree.RestoreZoomClicked(this, EventArgs.Empty);
+            Assert.IsNull(tree.ZoomedNode);
+            Assert.AreEqual(6, tree.GetNodeCount(true, true));
+            Assert.AreEqual(5, tree.Nodes[1].Row);
+        }
     }
 }
