@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using VALVINOR.OPC.Monitor.Auxiliaries.Enums;
+using static VALVINOR.OPC.Monitor.Auxiliaries.Enums;
 
 namespace VALVINOR.OPC.Monitor.Auxiliaries
 {

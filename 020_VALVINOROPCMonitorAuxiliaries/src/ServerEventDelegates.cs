@@ -19,4 +19,6 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries
     /// Delegate for changing an existing property.
     /// </summary>
     public delegate void PropertyChangedEventHandler(object sender, PropertyChangedEventArgs e);
+
+    public delegate void EventNotificationEventHandler(object sender, EventNotificationEventArgs e);
 }

@@ -11,7 +11,7 @@ using MIVEZA.Docking;
 using MIVEZA.TreeView;
 using MIVEZA.Docking.Menus;
 using VALVINOR.OPC.Monitor.Auxiliaries;
-using VALVINOR.OPC.Monitor.Auxiliaries.Enums;
+using static VALVINOR.OPC.Monitor.Auxiliaries.Enums;
 
 namespace VALVINOR.OPC.Monitor.Controls
 {

@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using VALVINOR.OPC.Monitor.Auxiliaries;
-using VALVINOR.OPC.Monitor.Auxiliaries.Enums;
+using static VALVINOR.OPC.Monitor.Auxiliaries.Enums;
 using MIVEZA.TreeView;
 using MIVEZA.Docking;
 using MIVEZA.Docking.Menus;

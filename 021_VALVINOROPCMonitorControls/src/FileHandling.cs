@@ -82,7 +82,7 @@ namespace VALVINOR.OPC.Monitor.Controls
                     {
                         string _wrongVersionMessage = Properties.Resources.FileHandling_WrongFileVersion;
                         _wrongVersionMessage = _wrongVersionMessage.Replace("%1%", _fileVersion).Replace("%2%", (byte)1 + "." + (byte)2);
-                        Logger.AddMessage("FileHandling", _wrongVersionMessage, Enums.LogLevel.Warning);
+                        Logger.AddMessage("FileHandling", _wrongVersionMessage, Enums.LogLevel.Info);
                     }
                 }
 
@@ -157,16 +157,16 @@ namespace VALVINOR.OPC.Monitor.Controls
                         switch (_child.GetAttribute("FolderRefreshMode"))
                         {
                             // In v1.1 files the refresh mode is stored as a number: "2" means
-                            // OnInputData and "3" means Static. Any other value, including a
-                            // missing attribute, falls back to OnTimer.
+                            // AlwaysActive and "3" means AlwaysIdle. Any other value, including a
+                            // missing attribute, falls back to ActiveWhenExpanded.
                             case "2":
-                                _refreshMode = Enums.FolderRefreshMode.OnInputData;
+                                _refreshMode = Enums.FolderRefreshMode.AlwaysActive;
                                 break;
                             case "3":
-                                _refreshMode = Enums.FolderRefreshMode.Static;
+                                _refreshMode = Enums.FolderRefreshMode.AlwaysIdle;
                                 break;
                             default:
-                                _refreshMode = Enums.FolderRefreshMode.OnTimer;
+                                _refreshMode = Enums.FolderRefreshMode.ActiveWhenExpanded;
                                 break;
                         }
                         // Convert.ToInt32 and Convert.ToBoolean throw on nonnumeric or non-boolean
@@ -174,12 +174,12 @@ namespace VALVINOR.OPC.Monitor.Controls
                         int _updateRate = Convert.ToInt32(_child.GetAttribute("UpdateRate"));
                         bool _isExpanded = Convert.ToBoolean(_child.GetAttribute("IsExpanded"));
                         string _FolderName = _child.GetAttribute("FolderName");
-                        // Folders that refresh on input data get image 9, and all other modes get
-                        // 8. The folder state is 8 only for Static, otherwise 9. The v1.2 loader
+                        // Folders that are always active get image 9, and all other modes get
+                        // 8. The folder state is 8 only for AlwaysIdle, otherwise 9. The v1.2 loader
                         // applies the same mapping.
-                        int _imageIndex = _refreshMode == Enums.FolderRefreshMode.OnInputData ? 9 : 8;
-                        int _selectedImageIndex = _refreshMode == Enums.FolderRefreshMode.OnInputData ? 9 : 8;
-                        int _folderState = _refreshMode == Enums.FolderRefreshMode.Static ? 8 : 9;
+                        int _imageIndex = _refreshMode == Enums.FolderRefreshMode.AlwaysActive ? 9 : 8;
+                        int _selectedImageIndex = _refreshMode == Enums.FolderRefreshMode.AlwaysActive ? 9 : 8;
+                        int _folderState = _refreshMode == Enums.FolderRefreshMode.AlwaysIdle ? 8 : 9;
                         Node _newFolder = Common.CreateNode(true, true, _imageIndex, _selectedImageIndex, _folderState, _FolderName, null);
                         BrowseItem _data = null;
                         // At the top level the folder name is also its full path. In a nested
@@ -349,14 +349,14 @@ namespace VALVINOR.OPC.Monitor.Controls
                                         _folderProps.Add(
                                             new ViewProperty(true, false, _key, _valInt, Common.GetPropertyLanguageText(_key), false, true));
                                     else
-                                        Logger.AddMessage("FileHandling", "Could not load property " + _key + ", value could not be parsed", Enums.LogLevel.Warning);
+                                        Logger.AddMessage("FileHandling", "Could not load property " + _key + ", value could not be parsed", Enums.LogLevel.Info);
                                 }
                                 else
                                     try
                                     {
                                         int _intVal = 0;
                                         if (!int.TryParse(_val, out _intVal))
-                                            Logger.AddMessage("FileHandling", "Could not load property " + _key + ", enum value could not be parsed", Enums.LogLevel.Warning);
+                                            Logger.AddMessage("FileHandling", "Could not load property " + _key + ", enum value could not be parsed", Enums.LogLevel.Info);
                                         else
                                         {
                                             // The enum type is resolved by name from the
@@ -375,7 +375,7 @@ namespace VALVINOR.OPC.Monitor.Controls
                                     }
                                     catch
                                     {
-                                        Logger.AddMessage("FileHandling", "Could not load property " + _key + ", enum could not be instantiated", Enums.LogLevel.Warning);
+                                        Logger.AddMessage("FileHandling", "Could not load property " + _key + ", enum could not be instantiated", Enums.LogLevel.Info);
                                     }
                             }
                         }
@@ -387,9 +387,9 @@ namespace VALVINOR.OPC.Monitor.Controls
                             // This cast holds because the enum branch above stores the value
                             // produced by Enum.ToObject.
                             Enums.FolderRefreshMode _refreshMode = (Enums.FolderRefreshMode)_folderProps["FolderRefreshMode"].Value;
-                            _imageIndex = _refreshMode == Enums.FolderRefreshMode.OnInputData ? 9 : 8;
-                            _selectedImageIndex = _refreshMode == Enums.FolderRefreshMode.OnInputData ? 9 : 8;
-                            _folderState = _refreshMode == Enums.FolderRefreshMode.Static ? 8 : 9;
+                            _imageIndex = _refreshMode == Enums.FolderRefreshMode.AlwaysActive ? 9 : 8;
+                            _selectedImageIndex = _refreshMode == Enums.FolderRefreshMode.AlwaysActive ? 9 : 8;
+                            _folderState = _refreshMode == Enums.FolderRefreshMode.AlwaysIdle ? 8 : 9;
                         }
 
                         Node _newFolder = Common.CreateNode(true, true, _imageIndex, _selectedImageIndex, _folderState, _FolderName, null);
@@ -475,14 +475,14 @@ namespace VALVINOR.OPC.Monitor.Controls
                                         _itemProps.Add(
                                             new ViewProperty(true, false, _key, _valInt, Common.GetPropertyLanguageText(_key), false, true));
                                     else
-                                        Logger.AddMessage("FileHandling", "Could not load property " + _key + ", value could not be parsed", Enums.LogLevel.Warning);
+                                        Logger.AddMessage("FileHandling", "Could not load property " + _key + ", value could not be parsed", Enums.LogLevel.Info);
                                 }
                                 else
                                     try
                                     {
                                         int _intVal = 0;
                                         if (!int.TryParse(_val, out _intVal))
-                                            Logger.AddMessage("FileHandling", "Could not load property " + _key + ", enum value could not be parsed", Enums.LogLevel.Warning);
+                                            Logger.AddMessage("FileHandling", "Could not load property " + _key + ", enum value could not be parsed", Enums.LogLevel.Info);
                                         else
                                         {
                                             // The enum type is resolved by name from the
@@ -500,7 +500,7 @@ namespace VALVINOR.OPC.Monitor.Controls
                                     }
                                     catch
                                     {
-                                        Logger.AddMessage("FileHandling", "Could not load property " + _key + ", enum could not be instantiated", Enums.LogLevel.Warning);
+                                        Logger.AddMessage("FileHandling", "Could not load property " + _key + ", enum could not be instantiated", Enums.LogLevel.Info);
                                     }
                             }
                         }

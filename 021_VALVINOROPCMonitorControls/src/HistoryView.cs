@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Threading;
 
 using VALVINOR.OPC.Monitor.Auxiliaries;
-using VALVINOR.OPC.Monitor.Auxiliaries.Enums;
+using static VALVINOR.OPC.Monitor.Auxiliaries.Enums;
 using MIVEZA.TreeView;
 using MIVEZA.Docking.Menus;
 

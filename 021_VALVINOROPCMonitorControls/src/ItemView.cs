@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using MIVEZA.Docking.Contents;
 using MIVEZA.Docking.Menus;
 using MIVEZA.Docking;
-using VALVINOR.OPC.Monitor.Auxiliaries.Enums;
+using static VALVINOR.OPC.Monitor.Auxiliaries.Enums;
 using VALVINOR.OPC.Monitor.Auxiliaries;
 using MIVEZA.TreeView;
 namespace VALVINOR.OPC.Monitor.Controls
@@ -840,7 +840,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				{
 					NodeCollection nodes = Common.ConvertNodeArrayToCollection(treeview.SelectedNodes);
 					bool recursive = ChkRecursive(nodes, Properties.Resources.Property_FolderRefreshMode);
-					SetPropertyInNodeCollection(nodes, "FolderRefreshMode", FolderRefreshMode.Expanded, recursive, true);
+					SetPropertyInNodeCollection(nodes, "FolderRefreshMode", FolderRefreshMode.ActiveWhenExpanded, recursive, true);
 				}
 			}
 		}
@@ -853,7 +853,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				{
 					NodeCollection nodes = Common.ConvertNodeArrayToCollection(treeview.SelectedNodes);
 					bool recursive = ChkRecursive(nodes, Properties.Resources.Property_FolderRefreshMode);
-					SetPropertyInNodeCollection(nodes, "FolderRefreshMode", FolderRefreshMode.Active, recursive, true);
+					SetPropertyInNodeCollection(nodes, "FolderRefreshMode", FolderRefreshMode.AlwaysActive, recursive, true);
 				}
 			}
 		}
@@ -866,7 +866,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				{
 					NodeCollection nodes = Common.ConvertNodeArrayToCollection(treeview.SelectedNodes);
 					bool recursive = ChkRecursive(nodes, Properties.Resources.Property_FolderRefreshMode);
-					SetPropertyInNodeCollection(nodes, "FolderRefreshMode", FolderRefreshMode.Idle, recursive, true);
+					SetPropertyInNodeCollection(nodes, "FolderRefreshMode", FolderRefreshMode.AlwaysIdle, recursive, true);
 				}
 			}
 		}
@@ -990,8 +990,8 @@ namespace VALVINOR.OPC.Monitor.Controls
 										if (FolderBrowseItem.Properties.Contains("FolderRefreshMode"))
 										{
 											FolderRefreshMode TempFolderRefreshMode = (FolderRefreshMode)FolderBrowseItem.Properties["FolderRefreshMode"].Value;
-											if ((TempFolderRefreshMode == FolderRefreshMode.Active) ||
-												((TempFolderRefreshMode == FolderRefreshMode.Expanded)))
+											if ((TempFolderRefreshMode == FolderRefreshMode.AlwaysActive) ||
+												((TempFolderRefreshMode == FolderRefreshMode.ActiveWhenExpanded)))
 												IsActive = true;
 										}
 
@@ -1034,7 +1034,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 					if (browseItem.Properties.Contains("FolderRefreshMode"))
 					{
 						FolderRefreshMode RefreshMode = (FolderRefreshMode)browseItem.Properties["FolderRefreshMode"].Value;
-						if (RefreshMode == FolderRefreshMode.Expanded)
+						if (RefreshMode == FolderRefreshMode.ActiveWhenExpanded)
 						{
 							if ((browseItem.IsFolder) && (e.Node.Nodes != null) && (e.Node.Nodes.Count >= 1))
 							{
@@ -1072,7 +1072,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 					if (browseItem.Properties.Contains("FolderRefreshMode"))
 					{
 						FolderRefreshMode RefreshMode = (FolderRefreshMode)browseItem.Properties["FolderRefreshMode"].Value;
-						if (RefreshMode == FolderRefreshMode.Expanded)
+						if (RefreshMode == FolderRefreshMode.ActiveWhenExpanded)
 						{
 							if ((browseItem.IsFolder) && (e.Node.Nodes != null) && (e.Node.Nodes.Count >= 1))
 							{
@@ -1105,7 +1105,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				bool HasFormat = false;
 				NumericFormat numericFormat = NumericFormat.Decimal;
 				bool HasBooleanFormat = false;
-				BooleanFormat booleanFormat = BooleanFormat.OnOff;
+				BooleanFormat booleanFormat = BooleanFormat.Binary;
 
 				if (Item.Properties.Contains("NumericFormat"))
 				{
@@ -1268,10 +1268,10 @@ namespace VALVINOR.OPC.Monitor.Controls
 							else if (browseItem.Properties.Contains("BooleanFormat"))
 							{
 								BooleanFormat booleanNodeFormat = (BooleanFormat)browseItem.Properties["BooleanFormat"].Value;
-								formatBinary.Checked = (booleanNodeFormat == BooleanFormat.OnOff);
+								formatBinary.Checked = (booleanNodeFormat == BooleanFormat.Binary);
 								formatOctal.Checked = false;
 								formatOctal.Enabled = false;   // not valid for onoff and numeric
-								formatDecimal.Checked = (booleanNodeFormat == BooleanFormat.TrueFalse);
+								formatDecimal.Checked = (booleanNodeFormat == BooleanFormat.Decimal);
 								formatHexadecimal.Checked = false;
 								formatHexadecimal.Enabled = false; // not valid for onoff and numeric
 								formatString.Checked = (booleanNodeFormat == BooleanFormat.String);
@@ -1330,9 +1330,9 @@ namespace VALVINOR.OPC.Monitor.Controls
 					if (browseItem != null)
 					{
 						FolderRefreshMode folderRefreshMode = (FolderRefreshMode)browseItem.Properties["FolderRefreshMode"].Value;
-						refreshModeExpanded.Checked = (folderRefreshMode == FolderRefreshMode.Expanded);
-						refreshModeActive.Checked = (folderRefreshMode == FolderRefreshMode.Active);
-						refreshModeIdle.Checked = (folderRefreshMode == FolderRefreshMode.Idle);
+						refreshModeExpanded.Checked = (folderRefreshMode == FolderRefreshMode.ActiveWhenExpanded);
+						refreshModeActive.Checked = (folderRefreshMode == FolderRefreshMode.AlwaysActive);
+						refreshModeIdle.Checked = (folderRefreshMode == FolderRefreshMode.AlwaysIdle);
 					}
 					else
 					{
@@ -1633,7 +1633,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 
 				bool recursive = ChkRecursive(nodes, Properties.Resources.Property_NumericFormat);
 				SetPropertyInNodeCollection(nodes, "NumericFormat", NumericFormat.Binary, recursive, true);
-				SetPropertyInNodeCollection(nodes, "BooleanFormat", BooleanFormat.OnOff, recursive, true);
+				SetPropertyInNodeCollection(nodes, "BooleanFormat", BooleanFormat.Binary, recursive, true);
 			}
 		}
 
@@ -1654,7 +1654,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				NodeCollection nodes = Common.ConvertNodeArrayToCollection(treeview.SelectedNodes);
 				bool recursive = ChkRecursive(nodes, Properties.Resources.Property_NumericFormat);
 				SetPropertyInNodeCollection(nodes, "NumericFormat", NumericFormat.Decimal, recursive, true);
-				SetPropertyInNodeCollection(nodes, "BooleanFormat", BooleanFormat.TrueFalse, recursive, true);
+				SetPropertyInNodeCollection(nodes, "BooleanFormat", BooleanFormat.Decimal, recursive, true);
 			}
 		}
 
@@ -1888,8 +1888,8 @@ namespace VALVINOR.OPC.Monitor.Controls
 
 			FolderName = FindFirstFreeFolderName(parentNodeCollection, FolderName);
 
-			int SelectedIdx = (Settings.DefaultFolderRefreshMode == FolderRefreshMode.Active ? 9 : 8);
-			int NotSelectedIdx = (Settings.DefaultFolderRefreshMode != FolderRefreshMode.Idle ? 9 : 8);
+			int SelectedIdx = (Settings.DefaultFolderRefreshMode == FolderRefreshMode.AlwaysActive ? 9 : 8);
+			int NotSelectedIdx = (Settings.DefaultFolderRefreshMode != FolderRefreshMode.AlwaysIdle ? 9 : 8);
 
 			MIVEZA.TreeView.Node newNode = Common.CreateNode(true, true, -1, SelectedIdx, NotSelectedIdx, FolderName, null);
 
@@ -1992,8 +1992,8 @@ namespace VALVINOR.OPC.Monitor.Controls
 				else
 				{
 					FolderRefreshMode TempFolderRefreshMode = (FolderRefreshMode)Item.Properties["FolderRefreshMode"].Value;
-					int SelectedIdx = (TempFolderRefreshMode == FolderRefreshMode.Active ? 9 : 8);
-					int NotSelectedIdx = (TempFolderRefreshMode != FolderRefreshMode.Idle ? 9 : 8);
+					int SelectedIdx = (TempFolderRefreshMode == FolderRefreshMode.AlwaysActive ? 9 : 8);
+					int NotSelectedIdx = (TempFolderRefreshMode != FolderRefreshMode.AlwaysIdle ? 9 : 8);
 
 					if ((node.CollapsedBitmapIndex != SelectedIdx) || (node.ExpandedBitmapIndex != NotSelectedIdx))
 					{
@@ -2201,7 +2201,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				return;
 
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(VALVINOR.OPC.Monitor.Auxiliaries.Properties.Resources));
-			ElementStatus newElementStatus = (active ? ElementStatus.Active : ElementStatus.Inactive);
+			ElementStatus newElementStatus = (active ? ElementStatus.On : ElementStatus.Off);
 			if (browseItem.Properties.Contains("ElementStatus"))
 				browseItem.Properties["ElementStatus"].Value = newElementStatus;
 			else
@@ -2457,7 +2457,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				}
 				else
 				{
-					Logger.AddMessage(this, "Item View/NodesInserting, no BrowseItem: " + targetNode.FullPath, LogLevel.Information);
+					Logger.AddMessage(this, "Item View/NodesInserting, no BrowseItem: " + targetNode.FullPath, LogLevel.Info);
 					e.Cancel = true;
 					return;
 				}
@@ -2467,8 +2467,8 @@ namespace VALVINOR.OPC.Monitor.Controls
 			if (containsItems && e.Parent == null)
 			{
 				string folderName = FindFirstFreeFolderName(treeview.Nodes, Properties.Resources.ItemViewFolder);
-				int SelectedIdx = (Settings.DefaultFolderRefreshMode == FolderRefreshMode.Active ? 9 : 8);
-				int NotSelectedIdx = (Settings.DefaultFolderRefreshMode != FolderRefreshMode.Idle ? 9 : 8);
+				int SelectedIdx = (Settings.DefaultFolderRefreshMode == FolderRefreshMode.AlwaysActive ? 9 : 8);
+				int NotSelectedIdx = (Settings.DefaultFolderRefreshMode != FolderRefreshMode.AlwaysIdle ? 9 : 8);
 
 				MIVEZA.TreeView.Node defaultFolder = Common.CreateNode(true, true, -1, SelectedIdx, NotSelectedIdx, folderName, null);
 				defaultFolder.UserData = new BrowseItem(false, true, false, false, false, false,
@@ -2600,7 +2600,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				}
 				else
 				{
-					Logger.AddMessage(this, "mutex timeout at ItemView/CreateShallowCopy", LogLevel.Verbose);
+					Logger.AddMessage(this, "mutex timeout at ItemView/CreateShallowCopy", LogLevel.Debug);
 					return null;
 				}
 
@@ -2608,7 +2608,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			}
 			catch (Exception ex)
 			{
-				Logger.AddMessage(this, "Item View/CreateShallowCopy, exception: " + ex.Message, LogLevel.Verbose);
+				Logger.AddMessage(this, "Item View/CreateShallowCopy, exception: " + ex.Message, LogLevel.Debug);
 				return null;
 			}
 			finally
@@ -2757,7 +2757,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				gotAccess = itemMutex.WaitOne(1000, false);
 				if (!gotAccess)
 				{
-					Logger.AddMessage(this, "mutex timeout at ItemView/ItemViewValueChanged", LogLevel.Verbose);
+					Logger.AddMessage(this, "mutex timeout at ItemView/ItemViewValueChanged", LogLevel.Debug);
 					return;
 				}
 
@@ -2769,7 +2769,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			}
 			catch (Exception ex)
 			{
-				Logger.AddMessage(this, "Item View/ItemViewValueChanged, exception: " + ex.Message, LogLevel.Verbose);
+				Logger.AddMessage(this, "Item View/ItemViewValueChanged, exception: " + ex.Message, LogLevel.Debug);
 			}
 			finally
 			{
@@ -2787,7 +2787,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				gotAccess = itemMutex.WaitOne(1000, false);
 				if (!gotAccess)
 				{
-					Logger.AddMessage(this, "mutex timeout at ItemView/ItemViewErrorChanged", LogLevel.Verbose);
+					Logger.AddMessage(this, "mutex timeout at ItemView/ItemViewErrorChanged", LogLevel.Debug);
 					return;
 				}
 
@@ -2799,7 +2799,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			}
 			catch (Exception ex)
 			{
-				Logger.AddMessage(this, "Item View/ItemViewErrorChanged, exception: " + ex.Message, LogLevel.Verbose);
+				Logger.AddMessage(this, "Item View/ItemViewErrorChanged, exception: " + ex.Message, LogLevel.Debug);
 			}
 			finally
 			{
@@ -3009,8 +3009,8 @@ namespace VALVINOR.OPC.Monitor.Controls
 
 								if (item != null)
 								{
-									if ((refreshMode == FolderRefreshMode.Active) ||
-										((refreshMode == FolderRefreshMode.Expanded) && (Node.IsExpanded)))
+									if ((refreshMode == FolderRefreshMode.AlwaysActive) ||
+										((refreshMode == FolderRefreshMode.ActiveWhenExpanded) && (Node.IsExpanded)))
 										item.IsActive = true;
 									else
 										item.IsActive = false;
@@ -3117,7 +3117,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				{
 					e.Cancel = true;
 					Logger.AddMessage(this, Properties.Resources.ItemNotWriteable + " " + Item.FullPath,
-					  LogLevel.Verbose);
+					  LogLevel.Debug);
 				}
 
 				// watch the edit control for the enter key
@@ -3214,7 +3214,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 						MessageBox.Show(this, Properties.Resources.ItemViewErrorWriteValue + "\n" + ex.Message,
 							AboutBox.AssemblyProduct, MessageBoxButtons.OK, MessageBoxIcon.Error);
 						Logger.AddMessage(this, Properties.Resources.ItemViewErrorWriteValue + " " + Item.FullPath + ", " + ex.Message,
-								LogLevel.Verbose);
+								LogLevel.Debug);
 						e.Cancel = true;
 					}
 				}

@@ -7,7 +7,7 @@ using MIVEZA.Docking.Common;
 using MIVEZA.Docking.Controls;
 using MIVEZA.Docking.Menus;
 using VALVINOR.OPC.Monitor.Auxiliaries;
-using VALVINOR.OPC.Monitor.Auxiliaries.Enums;
+using static VALVINOR.OPC.Monitor.Auxiliaries.Enums;
 using VALVINOR.OPC.Monitor.Controls.Properties;
 using VALVINOR.OPC.MonitorData;
 

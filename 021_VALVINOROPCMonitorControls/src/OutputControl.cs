@@ -126,7 +126,7 @@ namespace VALVINOR.OPC.Monitor.Controls
         // a later tick.
         if (!mutexAcquired)
         {
-          Logger.AddMessage(this, "mutex timeout at OutputControl/tmrUpdate_Tick", VALVINOR.OPC.Monitor.Auxiliaries.Enums.LogLevel.None);
+          Logger.AddMessage(this, "mutex timeout at OutputControl/tmrUpdate_Tick", VALVINOR.OPC.Monitor.Auxiliaries.Enums.LogLevel.Error);
           return;
         }
 
@@ -152,7 +152,7 @@ namespace VALVINOR.OPC.Monitor.Controls
       }
       catch (Exception ex)
       {
-        Logger.AddMessage(this, "OutputControl/tmrUpdate_Tick, exception: " + ex.Message, VALVINOR.OPC.Monitor.Auxiliaries.Enums.LogLevel.None);
+        Logger.AddMessage(this, "OutputControl/tmrUpdate_Tick, exception: " + ex.Message, VALVINOR.OPC.Monitor.Auxiliaries.Enums.LogLevel.Error);
       }
       finally
       {
@@ -202,7 +202,7 @@ namespace VALVINOR.OPC.Monitor.Controls
         mutexAcquired = outputMutex.WaitOne(1000, false);
         if (!mutexAcquired)
         {
-          Logger.AddMessage(this, "mutex timeout at OutputControl/LoggerMessageAdded", VALVINOR.OPC.Monitor.Auxiliaries.Enums.LogLevel.None);
+          Logger.AddMessage(this, "mutex timeout at OutputControl/LoggerMessageAdded", VALVINOR.OPC.Monitor.Auxiliaries.Enums.LogLevel.Error);
           return;
         }
 
@@ -211,7 +211,7 @@ namespace VALVINOR.OPC.Monitor.Controls
       }
       catch (Exception ex)
       {
-        Logger.AddMessage(this, "OutputControl/LoggerMessageAdded, exception: " + ex.Message, VALVINOR.OPC.Monitor.Auxiliaries.Enums.LogLevel.None);
+        Logger.AddMessage(this, "OutputControl/LoggerMessageAdded, exception: " + ex.Message, VALVINOR.OPC.Monitor.Auxiliaries.Enums.LogLevel.Error);
       }
       finally
       {

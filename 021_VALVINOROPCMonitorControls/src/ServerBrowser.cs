@@ -800,11 +800,11 @@ namespace VALVINOR.OPC.Monitor.Controls
 						// default mode uses a different image for expanded and collapsed.
 						switch(Settings.DefaultFolderRefreshMode)
 						{
-							case Enums.FolderRefreshMode.WriteableAndPackable:
+							case Enums.FolderRefreshMode.AlwaysActive:
 								ExpandBitmap = 9;
 								CollapseBitmap = 9;
 								break;
-							case Enums.FolderRefreshMode.WriteableAndPackablePassword:
+							case Enums.FolderRefreshMode.AlwaysIdle:
 								ExpandBitmap = 8;
 								CollapseBitmap = 8;
 								break;

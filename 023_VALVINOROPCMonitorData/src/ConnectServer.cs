@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Specialized;
 using VALVINOR.OPC.Monitor.Auxiliaries;
-using VALVINOR.OPC.Monitor.Auxiliaries.Enums;
+using static VALVINOR.OPC.Monitor.Auxiliaries.Enums;
 using MIVEZA.TreeView;
 
 using TsOpcNet;
@@ -329,12 +329,12 @@ namespace VALVINOR.OPC.MonitorData
             }
             catch (ReturnException ex)
             {
-                Logger.AddMessage(this, ex.Reason, LogLevel.Warning);
+                Logger.AddMessage(this, ex.Reason, LogLevel.Info);
                 result = false;
             }
             catch (Exception ex)
             {
-                Logger.AddMessage(this, ex.Message, LogLevel.Warning);
+                Logger.AddMessage(this, ex.Message, LogLevel.Info);
                 result = false;
             }
             this.Cursor = Cursors.Default;
@@ -486,7 +486,7 @@ namespace VALVINOR.OPC.MonitorData
             catch (Exception ex)
             {
                 Clear();
-                Logger.AddMessage(this, "OPC/ConnectServer " + ex.Message, LogLevel.Warning);
+                Logger.AddMessage(this, "OPC/ConnectServer " + ex.Message, LogLevel.Info);
                 // The wait message is hidden before the error box so that it does not cover the
                 // box. The finally block hides it again, which must be harmless.
                 WaitMessageForm.HideWaitMessage();

@@ -9,7 +9,7 @@ using TsOpcNet;
 using TsOpcNet.Da;
 using TsOpcNet.Da.Common;
 using VALVINOR.OPC.Monitor.Auxiliaries;
-using VALVINOR.OPC.Monitor.Auxiliaries.Enums;
+using static VALVINOR.OPC.Monitor.Auxiliaries.Enums;
 
 namespace VALVINOR.OPC.MonitorData
 {
@@ -465,7 +465,7 @@ namespace VALVINOR.OPC.MonitorData
 						if (this.dataType.IsNumeric == true && this.Properties.Contains("NumericFormat") == false)
 							this.Properties.Add(new ViewProperty(true, false, "NumericFormat", NumericFormat.Decimal, resources.GetString("PropertyDisplayFormat"), true, true));
 						else if (this.dataType.IsBool == true && this.Properties.Contains("BooleanFormat") == false)
-							this.Properties.Add(new ViewProperty(true, false, "BooleanFormat", BooleanFormat.TrueFalse, resources.GetString("PropertyDisplayFormat"), true, true));
+							this.Properties.Add(new ViewProperty(true, false, "BooleanFormat", BooleanFormat.Decimal, resources.GetString("PropertyDisplayFormat"), true, true));
 					}
 
 					RaiseDataTypeChanged();

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using VALVINOR.OPC.Monitor.Auxiliaries.Enums;
+using static VALVINOR.OPC.Monitor.Auxiliaries.Enums;
 
 using TsOpcNet;
 using TsOpcNet.Da;
@@ -59,7 +59,7 @@ namespace VALVINOR.OPC.MonitorData
 			// lockObject stay null.
 			if (server != null && server.IsDataServer)
 			{
-				VALVINOR.OPC.Monitor.Auxiliaries.Logger.AddMessage(this, "OPC Subscription created: " + server.Name + "/" + name, LogLevel.Normal);
+				VALVINOR.OPC.Monitor.Auxiliaries.Logger.AddMessage(this, "OPC Subscription created: " + server.Name + "/" + name, LogLevel.Info);
 				// item counter
 				this.item_index = 0;
 
@@ -836,7 +836,7 @@ namespace VALVINOR.OPC.MonitorData
                 {
                     isDisposed = true;
                     VALVINOR.OPC.Monitor.Auxiliaries.Logger.AddMessage(this,
-                        "OPC Subscription removed: " + server.Name + "/" + name, LogLevel.Normal);
+                        "OPC Subscription removed: " + server.Name + "/" + name, LogLevel.Info);
 
                     // Teardown runs on its own thread and is waited on for at most 3000 ms, so a
                     // server call that hangs cannot block the caller. After that the thread is

@@ -395,7 +395,7 @@ namespace VALVINOR.OPC.MonitorData
 		{
 			// The finalizer runs Dispose, so an undisposed server still removes its node and
 			// closes its connections.
-			Logger.AddMessage(this, "OPC server destructor: " + this.name, LogLevel.Verbose);
+			Logger.AddMessage(this, "OPC server destructor: " + this.name, LogLevel.Debug);
 			this.Dispose();
 		}
 
@@ -496,7 +496,7 @@ namespace VALVINOR.OPC.MonitorData
 					}
 					catch (Exception exc)
 					{
-						Logger.AddMessage(this, "OPC DA server could not be instanciated: " + this.name + ", message: " + exc.Message, LogLevel.Emergency);
+						Logger.AddMessage(this, "OPC DA server could not be instanciated: " + this.name + ", message: " + exc.Message, LogLevel.Error);
 						this.serverError = true;
 						daConnected = true;
 					}
@@ -570,7 +570,7 @@ namespace VALVINOR.OPC.MonitorData
 					}
 					catch (Exception exc)
 					{
-						Logger.AddMessage(this, "OPC A&E server could not be instanciated: " + this.name + ", message: " + exc.Message, LogLevel.Emergency);
+						Logger.AddMessage(this, "OPC A&E server could not be instanciated: " + this.name + ", message: " + exc.Message, LogLevel.Error);
 
 						this.serverError = true;
 						aeConnected = true;
@@ -636,7 +636,7 @@ namespace VALVINOR.OPC.MonitorData
 						}
 					}
 
-					Logger.AddMessage(this, "OPC InitServer / connected: " + this.name, LogLevel.Verbose);
+					Logger.AddMessage(this, "OPC InitServer / connected: " + this.name, LogLevel.Debug);
 					GlobalEvents.RaiseServerAdded(this);
 					return true;
 				}
@@ -648,14 +648,14 @@ namespace VALVINOR.OPC.MonitorData
 						this.serverNode.BitmapIndex = (int)BitmapImageIndices.ServerError;
 					}
 
-					Logger.AddMessage(this, "OPC InitServer / NOT connected, but added: " + this.name, LogLevel.Verbose);
+					Logger.AddMessage(this, "OPC InitServer / NOT connected, but added: " + this.name, LogLevel.Debug);
 					GlobalEvents.RaiseServerAdded(this);
 					return true;
 				}
 			}
 			catch (Exception exc)
 			{
-				Logger.AddMessage(this, "OPC InitServer / error: " + exc.Message, LogLevel.Emergency);
+				Logger.AddMessage(this, "OPC InitServer / error: " + exc.Message, LogLevel.Error);
 				return false;
 			}
 		}
@@ -717,7 +717,7 @@ namespace VALVINOR.OPC.MonitorData
 				}
 				catch (Exception exc)
 				{
-					Logger.AddMessage(this, "Could not create OPC alarm subscription: " + this.name + ", message: " + exc.Message, LogLevel.Emergency);
+					Logger.AddMessage(this, "Could not create OPC alarm subscription: " + this.name + ", message: " + exc.Message, LogLevel.Error);
 					this.aeSubscriptionConnected = false;
 				}
 			}
@@ -813,7 +813,7 @@ namespace VALVINOR.OPC.MonitorData
 				this.eventNode = null;
 
 				e.Cancel = true;
-				Logger.AddMessage(this, "Error while browsing server " + this.name, LogLevel.Emergency);
+				Logger.AddMessage(this, "Error while browsing server " + this.name, LogLevel.Error);
 			}
 			finally
 			{
@@ -1898,7 +1898,7 @@ namespace VALVINOR.OPC.MonitorData
 				// after an explicit Dispose, does nothing.
 				this.isDisposed = true;
 
-				Logger.AddMessage(this, "OPC Server Dispose: " + this.Name, LogLevel.Verbose);
+				Logger.AddMessage(this, "OPC Server Dispose: " + this.Name, LogLevel.Debug);
 
 				if (this.backgroundWorker != null)
 				{
@@ -1923,7 +1923,7 @@ namespace VALVINOR.OPC.MonitorData
 				if (!safeAbortThread.Join(3000))
 				{
 					safeAbortThread.Abort();
-					Logger.AddMessage(this, "OPC Server dispose failed/DCOM", LogLevel.Verbose);
+					Logger.AddMessage(this, "OPC Server dispose failed/DCOM", LogLevel.Debug);
 				}
 
 				if (this.serverNode != null)
