@@ -116,8 +116,14 @@ namespace MIVEZA.License.UI.Tests
             ExtendedSettingsProvider.SetDefaultServerIndex(1);
             var contextFile = new FileInfo(Path.Combine(Path.GetTempPath(), "license-ui.WibuCmRaC"));
             File.WriteAllText(contextFile.FullName, "context");
+            using (var form = new Form())
             using (var page = new CreateLicenseFilePageUserControl(contextFile, null))
             {
+                // The page fills its lists on threads of its own that reach the controls through Invoke: serve them.
+                form.Controls.Add(page);
+                form.Show();
+                for (var until = DateTime.Now.AddSeconds(3); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                    Application.DoEvents();
                 var label = page.Controls.Find("dongleFileLabel", true).Single();
                 Assert.AreEqual(string.Format(ResourceStrings.SelectedDongle, contextFile.Name), label.Text);
             }
