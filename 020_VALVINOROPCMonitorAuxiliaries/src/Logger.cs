@@ -15,6 +15,14 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries
 		public static event MessageAddedEventHandler MessageAdded;
 
 		/// <summary>
+		/// Logs a message at the Error level: the messages given without a level are the ones about failures.
+		/// </summary>
+		public static void AddMessage(System.Object sender, string Text)
+		{
+			AddMessage(sender, Text, LogLevel.Error);
+		}
+
+		/// <summary>
 		/// Generates an OnMessageAdded event if logging for the given log level is enabled
 		/// </summary>
 		/// <param name="Text">Message to log</param>

@@ -620,11 +620,11 @@ namespace VALVINOR.OPC.MonitorData
                 this.cmbLocation.Enabled = false;
         }
 
-        private void ConnectServer_KeyUp(object sender, KeyEventArgs e)
+        private void ConnectServer_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         {
         }
 
-        private void ConnectServer_KeyDown(object sender, KeyEventArgs e)
+        private void ConnectServer_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
         }
 

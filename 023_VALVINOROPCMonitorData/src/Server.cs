@@ -54,7 +54,7 @@ namespace VALVINOR.OPC.MonitorData
 		{
 			if (ValueChangedEvent != null)
 			{
-				ItemChangedEventArgs args = new ItemChangedEventArgs(items);
+				VALVINOR.OPC.Monitor.Auxiliaries.ItemChangedEventArgs args = new VALVINOR.OPC.Monitor.Auxiliaries.ItemChangedEventArgs(items);
 				ValueChangedEvent(this, args);
 			}
 		}
@@ -68,7 +68,7 @@ namespace VALVINOR.OPC.MonitorData
 		{
 			if (ErrorChangedEvent != null)
 			{
-				ItemChangedEventArgs args = new ItemChangedEventArgs(items);
+				VALVINOR.OPC.Monitor.Auxiliaries.ItemChangedEventArgs args = new VALVINOR.OPC.Monitor.Auxiliaries.ItemChangedEventArgs(items);
 				ErrorChangedEvent(this, args);
 			}
 		}

@@ -1,0 +1,75 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace VALVINOR.OPC.MonitorData.Tests
+{
+    /// <summary>
+    /// The data layer's jobs, run by the tests' own small program (Caller) against the simulated OPC servers of
+    /// opc-simulation.txt: the layer loads its helper assembly from beside the running program.
+    /// </summary>
+    [TestClass]
+    public class MonitorDataTests
+    {
+        private static string[] Run(string job)
+        {
+            string folder = Path.GetDirectoryName(typeof(MonitorDataTests).Assembly.Location);
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "OpcCaller.exe") + "\" " + job)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            start.EnvironmentVariables["OPC_SIMULATION"] = Path.Combine(folder, "opc-simulation.txt");
+            using (var process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                Assert.IsTrue(process.WaitForExit(60000));
+                Assert.AreEqual(0, process.ExitCode, output);
+                return output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+            }
+        }
+
+        [TestMethod]
+        public void InitRefusesWithoutAValidLicence()
+        {
+            CollectionAssert.Contains(Run("init"), "init: False The licence key is not valid: YOUR-LICENSE-KEY");
+        }
+
+        [TestMethod]
+        public void ServersAreFoundAndTheSelectedOneConnected()
+        {
+            string[] output = Run("search");
+            CollectionAssert.IsSubsetOf(new[] { "node: Sim.AlarmServer.1", "node: Sim.OpcServer.1", "node:   Vendor: Simulated data server" }, output);
+            CollectionAssert.IsSubsetOf(new[] { "added: OPC://localhost/Sim.AlarmServer.1", "connect: True" }, output);
+        }
+
+        [TestMethod]
+        public void AddressSpaceIsBrowsedIntoTheServerNode()
+        {
+            string[] nodes = Run("browse").Where(l => l.StartsWith("node:")).ToArray();
+            CollectionAssert.AreEqual(new[]
+            {
+                "node: OPC://localhost/Sim.OpcServer.1", "node:   Items", "node:     Plant", "node:       Line1", "node:         Speed",
+                "node:         Running", "node:         Recipe", "node:       Line2", "node:         Levels"
+            }, nodes);
+        }
+
+        [TestMethod]
+        public void FolderItemIsReadWrittenInIecTextAndReadBack()
+        {
+            string[] output = Run("items");
+            CollectionAssert.IsSubsetOf(new[] { "read: True 30 Int16", "write: True", "read: True 42", "changed: Plant.Line1.Speed=42" }, output);
+            CollectionAssert.Contains(output, "write bad: Numeric input string could not be parsed.");
+        }
+
+        [TestMethod]
+        public void ActiveAlarmIsAcknowledged()
+        {
+            string[] alarms = Run("alarm").Where(l => l.StartsWith("alarm:")).ToArray();
+            Assert.AreEqual("alarm: Plant.Line1.Motor, HighTemperature, Active", alarms.First());
+            Assert.AreEqual("alarm: Plant.Line1.Motor, HighTemperature, Acknowledged", alarms.Last());
+        }
+    }
+}
