@@ -62,6 +62,17 @@ namespace VALVINOR.OPC.MonitorData.Tests
             string[] output = Run("items");
             CollectionAssert.IsSubsetOf(new[] { "read: True 30 Int16", "write: True", "read: True 42", "changed: Plant.Line1.Speed=42" }, output);
             CollectionAssert.Contains(output, "write bad: Numeric input string could not be parsed.");
+            CollectionAssert.Contains(output, "element: True True 0...2   {1, 7, 3}", "an array element written and read back");
+            CollectionAssert.Contains(output, "removed: False", "a removed item is no longer read");
+        }
+
+        [TestMethod]
+        public void ServerIsSavedAsXmlAndConnectedFromIt()
+        {
+            string[] output = Run("xml");
+            StringAssert.Contains(output.Single(l => l.StartsWith("xml:")), "<ServerParameter Name=\"ServerName\" Value=\"Sim.OpcServer.1\" />");
+            CollectionAssert.Contains(output, "loaded: OPC://localhost/Sim.OpcServer.1");
+            Assert.AreEqual(2, output.Count(l => l == "log: OPC InitServer / connected: OPC://localhost/Sim.OpcServer.1"));
         }
 
         [TestMethod]

@@ -119,7 +119,27 @@ static class Program
                 {
                     Console.WriteLine("write bad: " + e.Message);
                 }
+                var levels = (Item)da.CreateItem(true, false, "Plant.Line2.Levels", "", "Levels");
+                levels.Path = "Folder1";
+                levels.FullPath = "Folder1\\Levels";
+                levels.Initialize();
+                da.ConnectNewItems();
+                levels.ReadValueSync();
+                Console.WriteLine("element: " + levels.WriteArrayValue("7", "1") + " " + levels.ReadValueSync() + " " + levels.TextValue);
+                item.Shutdown();
+                da.RemoveItems();
+                Console.WriteLine("removed: " + item.ReadValueSync());
                 After(500, () => Exit(da));
+                break;
+            case "xml":
+                var saved = new Server("Sim.OpcServer.1", "localhost", true, false, false);
+                var document = new System.Xml.XmlDocument();
+                var element = document.CreateElement("Server");
+                saved.SaveServerInfoToXmlElement(element, document);
+                Console.WriteLine("xml: " + element.OuterXml);
+                var loaded = new Server(element, false, "1.2");
+                Console.WriteLine("loaded: " + loaded.Name);
+                Exit(saved, loaded);
                 break;
             case "alarm":
                 var ae = new Server("Sim.AlarmServer.1", "localhost", false, true, false);
