@@ -894,10 +894,13 @@ namespace MIVEZA.TreeView
 		[Description("Indicates whether a tool tip with the entire cell text should be displayed.")]
 		public virtual bool ShowDefaultToolTips
 		{
-			// This property has no setter, so its value is only changed inside the class.
 			get
 			{
 				return showDefaultToolTips;
+			}
+			set
+			{
+				showDefaultToolTips = value;
 			}
 		}
 

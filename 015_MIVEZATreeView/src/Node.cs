@@ -915,6 +915,8 @@ namespace MIVEZA.TreeView
 		{
 			[return: MarshalAs(UnmanagedType.U1)]
 			get { return disabled; }
+			[param: MarshalAs(UnmanagedType.U1)]
+			set { disabled = value; }
 		}
 		/// <summary>
 		/// Die Zellenstileinstellungen für diesen Knoten.

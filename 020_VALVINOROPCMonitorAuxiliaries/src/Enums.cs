@@ -22,6 +22,9 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries
 		/// <summary>State of an item or folder.</summary>
 		public enum ElementStatus { Off, On, Error }
 
+		/// <summary>State of an alarm: its condition's active and acknowledged bits, or a plain event.</summary>
+		public enum AlarmState { Event, Inactive, Active, Reset, Acked }
+
 		/// <summary>Default answer to whether an operation also applies to sub-folders.</summary>
 		public enum DefaultYesNo { Ask, Yes, No }
 

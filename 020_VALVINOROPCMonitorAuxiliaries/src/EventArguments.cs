@@ -5,8 +5,8 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries
 	/// <summary>A message added to the log.</summary>
 	public class MessageAddedEventArgs : EventArgs
 	{
-		public MessageAddedEventArgs(string text) { Text = text; }
-		public string Text { get; private set; }
+		public MessageAddedEventArgs(string message) { Message = message; }
+		public string Message { get; private set; }
 	}
 
 	/// <summary>A server added or removed.</summary>

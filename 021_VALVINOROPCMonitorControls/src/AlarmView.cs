@@ -939,14 +939,14 @@ namespace VALVINOR.OPC.Monitor.Controls
 								AlarmState state = (AlarmState)properties["AlarmColumnState"].Value;
 								string cookie = properties["AlarmPropertyCookie"].TextValue;
 								int imageIndex = (int)properties["AlarmPropertyBitmapIndex"].Value;
-								// Any state other than InActiveAcknowledged keeps the row, so it
-								// is added or updated. InActiveAcknowledged removes it. Any other
+								// Any state other than Reset (inactive and acknowledged) keeps the row, so it
+								// is added or updated. Reset removes it. Any other
 								// AlarmState value is ignored.
 								switch(state)
 								{
-									case AlarmState.ActiveAcknowledged:
-									case AlarmState.ActiveUnAcknowledged:
-									case AlarmState.InActiveUnAcknowledged:
+									case AlarmState.Acked:
+									case AlarmState.Active:
+									case AlarmState.Inactive:
 										// The key is the server name followed by the cookie text.
 										// For example, server "S1" with cookie 7 gives "S17".
 										if(this.nodeCollection.ContainsKey(server.Name + cookie))
@@ -996,14 +996,14 @@ namespace VALVINOR.OPC.Monitor.Controls
 											// was added.
 											this.RaiseSelectionChanged();
 										}
-										// Fires for every ActiveUnAcknowledged item, both new rows
+										// Fires for every Active (unacknowledged) item, both new rows
 										// and updates to existing rows.
-										if(state == AlarmState.ActiveUnAcknowledged)
+										if(state == AlarmState.Active)
 										{
 											RaiseAlarmRaised();
 										}
 										break;
-									case AlarmState.InActiveAcknowledged:
+									case AlarmState.Reset:
 										if(this.nodeCollection.ContainsKey(server.Name + cookie))
 										{
 											MIVEZA.TreeView.Node node = this.nodeCollection[server.Name + cookie];

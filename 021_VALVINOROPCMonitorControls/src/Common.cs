@@ -123,9 +123,9 @@ namespace VALVINOR.OPC.Monitor.Controls
             #endregion create Properties
         }
 
-        public static ColumnStyle CreateTreeViewColumn(string HeaderText, int Width, Color ForeColor, HorizontalAlignment Alignment)
+        public static MIVEZA.TreeView.ColumnStyle CreateTreeViewColumn(string HeaderText, int Width, Color ForeColor, HorizontalAlignment Alignment)
         {
-            ColumnStyle column = new ColumnStyle();
+            MIVEZA.TreeView.ColumnStyle column = new MIVEZA.TreeView.ColumnStyle();
             column.HeaderText = HeaderText;
             column.Width = Width;
             column.ForeColor = ForeColor;

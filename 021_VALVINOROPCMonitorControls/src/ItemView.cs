@@ -118,7 +118,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			treeview.NodesDeleted += new StructureEditEventHandler(treeview_NodesDeleted);
 			treeview.NodesInserting += new InsertEventHandler(treeview_NodesInserting);
 			treeview.NodesInserted += new InsertEventHandler(treeview_NodesInserted);
-			treeview.KeyDown += new KeyEventHandler(treeview_KeyDown);
+			treeview.KeyDown += new System.Windows.Forms.KeyEventHandler(treeview_KeyDown);
 			treeview.QueryToolTip += new ToolTipEventHandler(treeview_QueryToolTip);
 			treeview.SelectionChanged += new EventHandler(treeview_SelectionChanged);
 			treeview.NodeExpanding += new TreeEventHandler(treeview_NodeExpanding);
@@ -1200,7 +1200,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			e.Text = string.Empty;
 		}
 
-		private void treeview_KeyDown(object sender, KeyEventArgs e)
+		private void treeview_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 
 		}
@@ -2748,7 +2748,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			}
 		}
 
-		private void ItemViewValueChanged(object sender, ItemChangedEventArgs e)
+		private void ItemViewValueChanged(object sender, Auxiliaries.ItemChangedEventArgs e)
 		{
 			bool gotAccess = false;
 
@@ -2778,7 +2778,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			}
 		}
 
-		private void ItemViewErrorChanged(object sender, ItemChangedEventArgs e)
+		private void ItemViewErrorChanged(object sender, Auxiliaries.ItemChangedEventArgs e)
 		{
 			bool gotAccess = false;
 
@@ -2822,8 +2822,8 @@ namespace VALVINOR.OPC.Monitor.Controls
 				if (!registeredServer.ContainsKey(Server.Name))
 				{
 					registeredServer.Add(Server.Name, Server);
-					Server.ValueChanged += new ItemChangedEventHandler(ItemViewValueChanged);
-					Server.ErrorChanged += new ItemChangedEventHandler(ItemViewErrorChanged);
+					Server.ValueChanged += new Auxiliaries.ItemChangedEventHandler(ItemViewValueChanged);
+					Server.ErrorChanged += new Auxiliaries.ItemChangedEventHandler(ItemViewErrorChanged);
 				}
 		}
 
@@ -2833,8 +2833,8 @@ namespace VALVINOR.OPC.Monitor.Controls
 			if ((Server != null) && (registeredServer.ContainsKey(Server.Name)))
 			{
 				registeredServer.Remove(Server.Name);
-				Server.ValueChanged -= new ItemChangedEventHandler(ItemViewValueChanged);
-				Server.ErrorChanged -= new ItemChangedEventHandler(ItemViewErrorChanged);
+				Server.ValueChanged -= new Auxiliaries.ItemChangedEventHandler(ItemViewValueChanged);
+				Server.ErrorChanged -= new Auxiliaries.ItemChangedEventHandler(ItemViewErrorChanged);
 			}
 		}
 
@@ -3124,7 +3124,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				if (e.Trigger == default(OperationTrigger))
 				{
 					enterPressedOnEdit = false;
-					e.EditControl.KeyDown += new KeyEventHandler(EditControl_KeyDown);
+					e.EditControl.KeyDown += new System.Windows.Forms.KeyEventHandler(EditControl_KeyDown);
 					return;
 				}
 			}
@@ -3132,7 +3132,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 				e.Cancel = true;
 		}
 
-		private void EditControl_KeyDown(object sender, KeyEventArgs e)
+		private void EditControl_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Return || e.KeyCode == Keys.Enter)
 				enterPressedOnEdit = true;
@@ -3144,7 +3144,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 		{
 			try
 			{
-				e.EditControl.KeyDown -= new KeyEventHandler(EditControl_KeyDown);
+				e.EditControl.KeyDown -= new System.Windows.Forms.KeyEventHandler(EditControl_KeyDown);
 			}
 			catch
 			{
@@ -3253,7 +3253,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 		{
 			try
 			{
-				e.EditControl.KeyDown -= new KeyEventHandler(EditControl_KeyDown);
+				e.EditControl.KeyDown -= new System.Windows.Forms.KeyEventHandler(EditControl_KeyDown);
 			}
 			catch
 			{

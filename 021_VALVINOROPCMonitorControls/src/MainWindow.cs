@@ -10,6 +10,7 @@ using VALVINOR.OPC.Monitor.Auxiliaries;
 using static VALVINOR.OPC.Monitor.Auxiliaries.Enums;
 using VALVINOR.OPC.Monitor.Controls.Properties;
 using VALVINOR.OPC.MonitorData;
+using Settings = VALVINOR.OPC.Monitor.Controls.Properties.Settings;
 
 namespace VALVINOR.OPC.Monitor.Controls
 {

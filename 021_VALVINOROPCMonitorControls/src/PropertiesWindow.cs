@@ -96,7 +96,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			// enum value that CellEdited reads back.
 			if (property.ValueIsEnum)
 			{
-				AS.TreeView.ComboBox editControl = new AS.TreeView.ComboBox();
+				MIVEZA.TreeView.ComboBox editControl = new MIVEZA.TreeView.ComboBox();
 				editControl.BeginUpdate();
 				editControl.AllowDrop = false;
 				editControl.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.SuggestAppend;

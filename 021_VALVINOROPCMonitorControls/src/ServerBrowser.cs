@@ -337,7 +337,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 			this.treeview.ColumnStyles.Add(cs);
 
 			// The icons must be in the image list before nodes refer to bitmap indexes.
-			VALVINOR.OPC.Monitor.Auxiliaries.Resources.AddIconsToImageList(treeview.NodeBitmapList);
+			Resources.AddIconsToImageList(treeview.NodeBitmapList);
 			
 			this.treeview.CreateControl();
 			this.Controls.Add(this.treeview);

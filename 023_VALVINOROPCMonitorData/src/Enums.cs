@@ -27,9 +27,6 @@ namespace VALVINOR.OPC.MonitorData
 	/// <summary>Kind of an A&amp;E notification, as shown in the views.</summary>
 	public enum EventType { Unknown, Event, Track, Error }
 
-	/// <summary>State of an alarm: its condition's active and acknowledged bits, or a plain event.</summary>
-	public enum AlarmState { Event, Inactive, Active, Reset, Acked }
-
 	/// <summary>Kinds of OPC server a search looks for.</summary>
 	[Flags]
 	public enum ServerType { WriteOnly = 1, Storage = 2 }

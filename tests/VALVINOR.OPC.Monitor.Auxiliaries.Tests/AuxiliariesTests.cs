@@ -58,7 +58,7 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries.Tests
         public void LogMessagesArePassedOnForEnabledLevelsOnly()
         {
             var seen = new List<string>();
-            MessageAddedEventHandler handler = (s, e) => seen.Add(e.Text);
+            MessageAddedEventHandler handler = (s, e) => seen.Add(e.Message);
             Logger.MessageAdded += handler;
             bool debug = Options.LogDebug;
             try

@@ -18,7 +18,7 @@ static class Program
     [STAThread]
     static int Main(string[] args)
     {
-        Logger.MessageAdded += (s, e) => Console.WriteLine("log: " + e.Text);
+        Logger.MessageAdded += (s, e) => Console.WriteLine("log: " + e.Message);
         form = new Form { Width = 600, Height = 500 };
         tree = new TreeControl { Dock = DockStyle.Fill };
         form.Controls.Add(tree);
