@@ -240,6 +240,7 @@ namespace MIVEZA.TreeView
 		internal void _InsertNode(Node parent, int index, Node node, bool recursive, int row)
 		{
 			node._SetControl(this);
+			AttachChildren(node);
 			RebuildRows();
 			if (hwndTree == IntPtr.Zero || !IsShownInZoom(node))
 				return;
@@ -251,6 +252,17 @@ namespace MIVEZA.TreeView
 			if (parent != null && parent.Row >= 0)
 				Module1.SftTree_SetItemExpandable(hwndTree.ToInt32(), parent.Row, 1);
 			EndUpdate();
+		}
+
+		/// <summary>Gives the children of a node built apart from the tree their parent and index.</summary>
+		static void AttachChildren(Node node)
+		{
+			for (int i = 0; node.Nodes != null && i < node.Nodes.Count; i++)
+			{
+				node.Nodes[i]._SetParent(node);
+				node.Nodes[i]._SetIndex(i);
+				AttachChildren(node.Nodes[i]);
+			}
 		}
 
 		/// <summary>Drops the row list entries of nodes that their collection has removed.</summary>
@@ -497,13 +509,18 @@ namespace MIVEZA.TreeView
 				return;
 			if (editControl != null)
 				EndEdit();
-			CellEditEventArgs e = new CellEditEventArgs(DateTime.Now, OperationTrigger.User, node, column, null, Rectangle.Empty, node.GetText(column));
+			// The handlers get the editor to hook or to replace (a combo box, a browse text box).
+			TextBox textBox = new TextBox { Text = node.GetText(column) };
+			CellEditEventArgs e = new CellEditEventArgs(DateTime.Now, OperationTrigger.User, node, column, textBox, Rectangle.Empty, node.GetText(column));
 			OnCellEditing(e);
-			if (e.Cancel)
+			if (e.Cancel || e.EditControl == null)
+			{
+				textBox.Dispose();
 				return;
+			}
 			editRow = row;
 			editColumn = column;
-			editControl = e.EditControl ?? new TextBox { Text = node.GetText(column) };
+			editControl = e.EditControl;
 			editControl.KeyDown += new System.Windows.Forms.KeyEventHandler(EditControlKeyDown);
 			editControl.Parent = this;
 			editControl.BringToFront();

@@ -62,6 +62,13 @@ namespace MIVEZA.TreeView.Tests
             tree.Nodes[0].ExpandAll();
             Assert.IsTrue(motor.IsVisible);
             Assert.AreSame(motor, tree.FindNodeIf("Plant\\Line1\\Motor"));
+
+            // A sub-tree built apart from the tree keeps its shape when it is added.
+            var store = Node("Store", "3", true);
+            store.Nodes.Add(Node("Shelf", "8", false));
+            tree.Nodes.Add(store);
+            Assert.AreEqual("Store\\Shelf", store.Nodes[0].FullPath);
+            Assert.AreEqual(7, store.Nodes[0].Row);
         }
 
         [TestMethod]
