@@ -185,75 +185,76 @@ namespace VALVINOR.OPC.Monitor
 
     #region IObserver Members
 
-    // .NET Remoting Interface-Methods for external Apps
+    // .NET Remoting Interface-Methods for external Apps: the calls come on the channel's threads and run on the
+    // window's thread, which owns the controls.
 
     void IObserver.ConnectServer(string ServerName, string Location)
     {
-      this._desktop.ConnectServer(ServerName, Location);
+      Invoke(new Action(() => this._desktop.ConnectServer(ServerName, Location)));
     }
 
     bool IObserver.SelectNode(string NodePath, bool Incremental)
     {
-			return this._desktop.SelectNode(NodePath, Incremental);
+			return (bool)Invoke(new Func<bool>(() => this._desktop.SelectNode(NodePath, Incremental)));
     }
 
 
     bool IObserver.SelectNodes(StringCollection NodePathCollection, bool Incremental)
     {
-			return this._desktop.SelectNodes(NodePathCollection, Incremental);
+			return (bool)Invoke(new Func<bool>(() => this._desktop.SelectNodes(NodePathCollection, Incremental)));
     }
 
 
     void IObserver.ClearSelection()
     {
-			this._desktop.ClearSelection();
+			Invoke(new Action(() => this._desktop.ClearSelection()));
     }
 
     
     void IObserver.CreateFolder(string FolderName, int UpdateRate)
     {
-      this._desktop.CreateFolder(FolderName, UpdateRate);
+      Invoke(new Action(() => this._desktop.CreateFolder(FolderName, UpdateRate)));
     }
 
 
     bool IObserver.SetUpdateRate(int UpdateRate)
     {
-			return this._desktop.SetUpdateRate(UpdateRate);
+			return (bool)Invoke(new Func<bool>(() => this._desktop.SetUpdateRate(UpdateRate)));
     }
 
 
     bool IObserver.AddItem(string ServerName, string Location, string ItemPath)
     {
-			return this._desktop.AddItem(ServerName, Location, ItemPath);
+			return (bool)Invoke(new Func<bool>(() => this._desktop.AddItem(ServerName, Location, ItemPath)));
     }
 
 
     bool IObserver.AddItems(string ServerName, string Location, StringCollection ItemPathCollection)
     {
-			return this._desktop.AddItems(ServerName, Location, ItemPathCollection);
+			return (bool)Invoke(new Func<bool>(() => this._desktop.AddItems(ServerName, Location, ItemPathCollection)));
     }
 
 
     bool IObserver.DeleteItems()
     {
-			return this._desktop.DeleteItems();
+			return (bool)Invoke(new Func<bool>(() => this._desktop.DeleteItems()));
     }
 
     
     bool IObserver.ReadItems()
     {
-			return this._desktop.ReadItems();
+			return (bool)Invoke(new Func<bool>(() => this._desktop.ReadItems()));
     }
 
 
     bool IObserver.WriteItems(string ValueToWrite)    
     {
-			return this._desktop.WriteItems(ValueToWrite);
+			return (bool)Invoke(new Func<bool>(() => this._desktop.WriteItems(ValueToWrite)));
     }
 
     void IObserver.NewProject()
     {
-			this._desktop.NewProject(false);
+			Invoke(new Action(() => this._desktop.NewProject(false)));
     }
 
     #endregion

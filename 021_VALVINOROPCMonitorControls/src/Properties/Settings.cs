@@ -7,7 +7,7 @@ namespace VALVINOR.OPC.Monitor.Controls.Properties
 	/// user by the monitor's settings provider.
 	/// </summary>
 	[SettingsProvider(typeof(VALVINOR.OPC.Monitor.Auxiliaries.CustomSettingsProvider))]
-	internal sealed class Settings : ApplicationSettingsBase
+	public sealed class Settings : ApplicationSettingsBase
 	{
 		private static Settings defaultInstance = (Settings)Synchronized(new Settings());
 
@@ -306,5 +306,23 @@ namespace VALVINOR.OPC.Monitor.Controls.Properties
 
 		[UserScopedSetting, DefaultSettingValue("100")]
 		public int PropertiesWindowColumnValue_Width { get { return (int)this["PropertiesWindowColumnValue_Width"]; } set { this["PropertiesWindowColumnValue_Width"] = value; } }
+
+		[UserScopedSetting, DefaultSettingValue("Project")]
+		public string DefaultProjectName { get { return (string)this["DefaultProjectName"]; } set { this["DefaultProjectName"] = value; } }
+
+		[UserScopedSetting, DefaultSettingValue("")]
+		public string RecentFile1 { get { return (string)this["RecentFile1"]; } set { this["RecentFile1"] = value; } }
+
+		[UserScopedSetting, DefaultSettingValue("")]
+		public string RecentFile2 { get { return (string)this["RecentFile2"]; } set { this["RecentFile2"] = value; } }
+
+		[UserScopedSetting, DefaultSettingValue("")]
+		public string RecentFile3 { get { return (string)this["RecentFile3"]; } set { this["RecentFile3"] = value; } }
+
+		[UserScopedSetting, DefaultSettingValue("")]
+		public string RecentFile4 { get { return (string)this["RecentFile4"]; } set { this["RecentFile4"] = value; } }
+
+		[UserScopedSetting, DefaultSettingValue("")]
+		public string RecentFile5 { get { return (string)this["RecentFile5"]; } set { this["RecentFile5"] = value; } }
 	}
 }

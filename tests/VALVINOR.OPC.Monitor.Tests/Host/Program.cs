@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using MIVEZA.TreeView;
+using VALVINOR.OPC.Monitor;
+using VALVINOR.OPC.Monitor.Controls;
+
+/// <summary>
+/// Opens the monitor's main window as its start does after the licence check, says "ready" once the window is up,
+/// then carries out the commands of standard input on the window's thread: print (the item view's rows),
+/// save &lt;folder&gt; (the project, as a new file there), open &lt;file&gt;.
+/// </summary>
+static class Program
+{
+    static MainForm main;
+
+    [STAThread]
+    static void Main()
+    {
+        main = new MainForm();
+        main.Shown += (s, e) =>
+        {
+            Console.WriteLine("ready");
+            new Thread(ReadCommands) { IsBackground = true }.Start();
+        };
+        Application.Run(main);
+    }
+
+    static void ReadCommands()
+    {
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string command = line;
+            main.Invoke(new Action(() => Run(command)));
+        }
+    }
+
+    static void Run(string line)
+    {
+        string[] words = line.Split(new[] { ' ' }, 2);
+        Desktop desktop = main._desktop;
+        switch (words[0])
+        {
+            case "print":
+                Print(ItemTree(desktop).Nodes, "");
+                Console.WriteLine("title: " + main.Text);
+                break;
+            case "save":
+                VALVINOR.OPC.Monitor.Controls.Properties.Settings.Default.LastUsedSavePath = words[1];
+                Console.WriteLine("saved: " + desktop.SaveProject(false, true) + " " + desktop.CurrentFileName);
+                break;
+            case "open":
+                Console.WriteLine("opened: " + desktop.OpenProject(words[1]));
+                break;
+        }
+        Console.WriteLine("done");
+    }
+
+    static MIVEZA.TreeView.Control ItemTree(System.Windows.Forms.Control parent)
+    {
+        return All(parent).OfType<ItemView>().First().Controls.OfType<MIVEZA.TreeView.Control>().First();
+    }
+
+    static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control parent)
+    {
+        foreach (System.Windows.Forms.Control child in parent.Controls)
+        {
+            yield return child;
+            foreach (var grandChild in All(child)) yield return grandChild;
+        }
+    }
+
+    static void Print(NodeCollection nodes, string indent)
+    {
+        foreach (Node node in nodes)
+        {
+            Console.WriteLine("item: " + indent + string.Join(" | ", Enumerable.Range(0, 3).Select(node.GetText)));
+            if (node.Nodes != null) Print(node.Nodes, indent + "  ");
+        }
+    }
+}
