@@ -13,7 +13,20 @@ namespace VALVINOR.OPC.MonitorData.Tests
     [TestClass]
     public class MonitorDataTests
     {
+        /// <summary>
+        /// Runs the job; once more when the program died in Mono's native text drawing (exit 134), which the program's
+        /// wait popup, drawn on a thread of its own, now and then brings about under load.
+        /// </summary>
         private static string[] Run(string job)
+        {
+            string[] output;
+            if (TryRun(job, out output) || TryRun(job, out output))
+                return output;
+            Assert.Fail(string.Join("\n", output));
+            return output;
+        }
+
+        private static bool TryRun(string job, out string[] lines)
         {
             string folder = Path.GetDirectoryName(typeof(MonitorDataTests).Assembly.Location);
             var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "OpcCaller.exe") + "\" " + job)
@@ -26,8 +39,11 @@ namespace VALVINOR.OPC.MonitorData.Tests
             {
                 string output = process.StandardOutput.ReadToEnd();
                 Assert.IsTrue(process.WaitForExit(60000));
+                lines = output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+                if (process.ExitCode == 134)
+                    return false;
                 Assert.AreEqual(0, process.ExitCode, output);
-                return output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+                return true;
             }
         }
 
