@@ -127,12 +127,33 @@ namespace VALVINOR.AN.PviServices
         public static void Post(Service service, System.Action raise, int latency = 0)
         {
             var context = service == null ? null : service.Context;
-            if (context != null)
-                context.Post(state => raise(), null);
-            else if (latency > 0)
+            if (context != null && TryPost(context, raise))
+                return;
+            if (latency > 0)
                 Events.Add(() => { Thread.Sleep(latency); raise(); });
             else
                 Events.Add(raise);
+        }
+
+        /// <summary>
+        /// Posts to the Service's thread; false when that thread can no longer take posts (its window system connection
+        /// is gone, as when a finalizer disconnects while the program ends), so the event goes to the own thread.
+        /// </summary>
+        private static bool TryPost(SynchronizationContext context, System.Action raise)
+        {
+            try
+            {
+                context.Post(state => raise(), null);
+                return true;
+            }
+            catch (ObjectDisposedException)
+            {
+                return false;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
         }
 
         /// <summary>Raises an event after the given time.</summary>

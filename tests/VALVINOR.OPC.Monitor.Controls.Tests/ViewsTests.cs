@@ -16,8 +16,9 @@ namespace VALVINOR.OPC.Monitor.Controls.Tests
         private static readonly string Folder = Path.Combine(Path.GetTempPath(), "opc-views-tests");
 
         /// <summary>
-        /// Runs the job; once more when the program died in Mono's native text drawing (exit 134), which the program's
-        /// wait popup, drawn on a thread of its own, now and then brings about under load.
+        /// Runs the job; once more when Mono's windowing failed under the program: it died in the native text drawing
+        /// (exit 134), which the program's wait popup, drawn on a thread of its own, now and then brings about, or it
+        /// found no display for a moment.
         /// </summary>
         private static string[] Run(params string[] args)
         {
@@ -34,16 +35,18 @@ namespace VALVINOR.OPC.Monitor.Controls.Tests
             var start = new ProcessStartInfo("mono", "\"" + Path.Combine(output, "ViewsHost.exe") + "\" " + string.Join(" ", args))
             {
                 UseShellExecute = false,
-                RedirectStandardOutput = true
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
             };
             start.EnvironmentVariables["OPC_SIMULATION"] = Path.Combine(output, "opc-simulation.txt");
             start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(Folder, ".config");
             using (var process = Process.Start(start))
             {
+                var error = process.StandardError.ReadToEndAsync();
                 string text = process.StandardOutput.ReadToEnd();
                 Assert.IsTrue(process.WaitForExit(60000));
                 lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-                if (process.ExitCode == 134)
+                if (process.ExitCode == 134 || error.Result.Contains("Could not open display"))
                     return false;
                 Assert.AreEqual(0, process.ExitCode, text);
                 return true;

@@ -14,8 +14,9 @@ namespace VALVINOR.OPC.MonitorData.Tests
     public class MonitorDataTests
     {
         /// <summary>
-        /// Runs the job; once more when the program died in Mono's native text drawing (exit 134), which the program's
-        /// wait popup, drawn on a thread of its own, now and then brings about under load.
+        /// Runs the job; once more when Mono's windowing failed under the program: it died in the native text drawing
+        /// (exit 134), which the program's wait popup, drawn on a thread of its own, now and then brings about, or it
+        /// found no display for a moment.
         /// </summary>
         private static string[] Run(string job)
         {
@@ -32,15 +33,17 @@ namespace VALVINOR.OPC.MonitorData.Tests
             var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "OpcCaller.exe") + "\" " + job)
             {
                 UseShellExecute = false,
-                RedirectStandardOutput = true
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
             };
             start.EnvironmentVariables["OPC_SIMULATION"] = Path.Combine(folder, "opc-simulation.txt");
             using (var process = Process.Start(start))
             {
+                var error = process.StandardError.ReadToEndAsync();
                 string output = process.StandardOutput.ReadToEnd();
                 Assert.IsTrue(process.WaitForExit(60000));
                 lines = output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-                if (process.ExitCode == 134)
+                if (process.ExitCode == 134 || error.Result.Contains("Could not open display"))
                     return false;
                 Assert.AreEqual(0, process.ExitCode, output);
                 return true;
