@@ -174,12 +174,12 @@ namespace MIVEZA.TreeView
 			return zoomedNode == null || node == zoomedNode || node.HasAncestor(zoomedNode);
 		}
 
-		/// <summary>Fills the native tree with the rows of the whole tree or of the zoomed sub-tree.</summary>
+		/// <summary>Lists the rows again and fills the native tree with those of the whole tree or of the zoomed sub-tree.</summary>
 		void FillTree()
 		{
+			RebuildRows();
 			if (hwndTree == IntPtr.Zero)
 				return;
-			RebuildRows();
 			BeginUpdate();
 			Module1.SftTree_ResetContent(hwndTree.ToInt32());
 			_GetZoomedRow();
@@ -605,7 +605,6 @@ namespace MIVEZA.TreeView
 					columnStyles[i].HeaderBitmapIndex = bitmap;
 			}
 			FillTree();
-			RebuildRows();
 		}
 
 		static void Reindex(NodeCollection collection)

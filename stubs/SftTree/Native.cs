@@ -74,10 +74,13 @@ namespace SftTree
             view.BeginUpdate();
             view.Items.Clear();
             tree.ShownRows.Clear();
+            // A row is hidden below a collapsed row until a row on the collapsed row's level or above comes.
+            int hiddenBelow = int.MaxValue;
             for (int row = 0; row < tree.Items.Count; row++)
             {
-                if (SftTree_GetItemShown(view.Handle.ToInt32(), row) == 0) continue;
                 var item = tree.Items[row];
+                if (item.Level > hiddenBelow) continue;
+                hiddenBelow = item.Expanded ? int.MaxValue : item.Level;
                 string mark = item.Expandable ? (item.Expanded ? "- " : "+ ") : "  ";
                 var lvi = new ListViewItem(new string(' ', 2 * item.Level) + mark + (item.Cells.Count > 0 ? item.Cells[0] : ""));
                 for (int col = 1; col < Math.Max(view.Columns.Count, item.Cells.Count); col++)
