@@ -1,8 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using VALVINOR.OPC.Tests;
 
 namespace VALVINOR.OPC.Monitor.Controls.Tests
 {
@@ -15,42 +15,9 @@ namespace VALVINOR.OPC.Monitor.Controls.Tests
     {
         private static readonly string Folder = Path.Combine(Path.GetTempPath(), "opc-views-tests");
 
-        /// <summary>
-        /// Runs the job; once more when Mono's windowing failed under the program: it died in the native text drawing
-        /// (exit 134), which the program's wait popup, drawn on a thread of its own, now and then brings about, or it
-        /// found no display for a moment.
-        /// </summary>
         private static string[] Run(params string[] args)
         {
-            string[] output;
-            if (TryRun(args, out output) || TryRun(args, out output))
-                return output;
-            Assert.Fail(string.Join("\n", output));
-            return output;
-        }
-
-        private static bool TryRun(string[] args, out string[] lines)
-        {
-            string output = Path.GetDirectoryName(typeof(ViewsTests).Assembly.Location);
-            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(output, "ViewsHost.exe") + "\" " + string.Join(" ", args))
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            start.EnvironmentVariables["OPC_SIMULATION"] = Path.Combine(output, "opc-simulation.txt");
-            start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(Folder, ".config");
-            using (var process = Process.Start(start))
-            {
-                var error = process.StandardError.ReadToEndAsync();
-                string text = process.StandardOutput.ReadToEnd();
-                Assert.IsTrue(process.WaitForExit(60000));
-                lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-                if (process.ExitCode == 134 || error.Result.Contains("Could not open display"))
-                    return false;
-                Assert.AreEqual(0, process.ExitCode, text);
-                return true;
-            }
+            return OpcProgram.Run("ViewsHost.exe", Path.Combine(Folder, ".config"), args);
         }
 
         [TestInitialize]

@@ -1,8 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using VALVINOR.OPC.Tests;
 
 namespace VALVINOR.OPC.MonitorData.Tests
 {
@@ -13,41 +13,9 @@ namespace VALVINOR.OPC.MonitorData.Tests
     [TestClass]
     public class MonitorDataTests
     {
-        /// <summary>
-        /// Runs the job; once more when Mono's windowing failed under the program: it died in the native text drawing
-        /// (exit 134), which the program's wait popup, drawn on a thread of its own, now and then brings about, or it
-        /// found no display for a moment.
-        /// </summary>
         private static string[] Run(string job)
         {
-            string[] output;
-            if (TryRun(job, out output) || TryRun(job, out output))
-                return output;
-            Assert.Fail(string.Join("\n", output));
-            return output;
-        }
-
-        private static bool TryRun(string job, out string[] lines)
-        {
-            string folder = Path.GetDirectoryName(typeof(MonitorDataTests).Assembly.Location);
-            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "OpcCaller.exe") + "\" " + job)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            start.EnvironmentVariables["OPC_SIMULATION"] = Path.Combine(folder, "opc-simulation.txt");
-            using (var process = Process.Start(start))
-            {
-                var error = process.StandardError.ReadToEndAsync();
-                string output = process.StandardOutput.ReadToEnd();
-                Assert.IsTrue(process.WaitForExit(60000));
-                lines = output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-                if (process.ExitCode == 134 || error.Result.Contains("Could not open display"))
-                    return false;
-                Assert.AreEqual(0, process.ExitCode, output);
-                return true;
-            }
+            return OpcProgram.Run("OpcCaller.exe", null, job);
         }
 
         [TestMethod]
