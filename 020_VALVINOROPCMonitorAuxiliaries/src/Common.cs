@@ -423,7 +423,7 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries
     {
       // Only the 8# prefix form is recognised here. The digits are handed to Convert, and any
       // failure it raises is reported as out of range.
-      StringBuilder commonSyntax = new StringBuilder(@"^8#(?<number>[1-8]{1}[0-8]*)\Z");
+      StringBuilder commonSyntax = new StringBuilder(@"^8#(?<number>[0-7]+)\Z");
 
       Match m = Regex.Match(InputValue, commonSyntax.ToString());
 

@@ -294,7 +294,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 
 		public void ClearSelection()
 		{
-			workbook.ItemView.SelectNodes(new StringCollection(), false);
+			TreeOf(workbook.ItemView).DeselectAll();
 		}
 
 		/// <summary>Adds a folder at the top level of the item view with the given update rate.</summary>
@@ -302,16 +302,29 @@ namespace VALVINOR.OPC.Monitor.Controls
 		{
 			Node folder = workbook.ItemView.AddFolder(folderName, false, true);
 			if (folder != null)
-				workbook.ItemView.SetProperty(folder, "UpdateRate", updateRate);
+				SetFolderUpdateRates(new[] { folder }, updateRate);
 		}
 
 		/// <summary>Sets the update rate of the selected folders.</summary>
 		public bool SetUpdateRate(int updateRate)
 		{
 			Node[] folders = TreeOf(workbook.ItemView).SelectedNodes.Where(n => (n.UserData as BrowseItem)?.IsFolder == true).ToArray();
-			foreach (Node folder in folders)
-				workbook.ItemView.SetProperty(folder, "UpdateRate", updateRate);
+			SetFolderUpdateRates(folders, updateRate);
 			return folders.Length > 0;
+		}
+
+		/// <summary>
+		/// Sets the folders' update rate as the properties pane does: each folder keeps it as its property (shown in the
+		/// pane, saved with the project) and gives it to its items.
+		/// </summary>
+		private void SetFolderUpdateRates(Node[] folders, int updateRate)
+		{
+			foreach (Node folder in folders)
+			{
+				((BrowseItem)folder.UserData).Properties["UpdateRate"].Value = updateRate;
+				workbook.ItemView.SetProperty(folder, "UpdateRate", updateRate);
+			}
+			properties.UpdateProperties(TreeOf(workbook.ItemView));
 		}
 
 		public bool AddItem(string serverName, string location, string itemPath)

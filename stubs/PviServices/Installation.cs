@@ -216,11 +216,11 @@ namespace VALVINOR.AN.PviServices
             return 0;
         }
 
-        /// <summary>Raises TOCRead with the modules on the CPU as XML.</summary>
+        /// <summary>Raises TOCRead with the modules downloaded to the CPU as XML.</summary>
         public int ReadTOC()
         {
             var toc = new StringBuilder("<TOC>");
-            foreach (string module in Modules.Names)
+            foreach (string module in Modules.Names.Where(name => Modules[name].IsDownloaded))
                 toc.AppendFormat("<Module Name=\"{0}\" />", System.Security.SecurityElement.Escape(module));
             toc.Append("</TOC>");
             return Answer(() => TOCRead?.Invoke(this, new PviEventArgsXML(Name, Address, 0, Language, Action.Read, toc.ToString())));

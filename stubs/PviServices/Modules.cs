@@ -19,6 +19,9 @@ namespace VALVINOR.AN.PviServices
 
         public string FileName { get; set; }
 
+        /// <summary>True once a download of the module has finished: it is then in the CPU's table of contents.</summary>
+        internal bool IsDownloaded { get; private set; }
+
         public event PviEventHandler Downloaded;
 
         public event PviEventHandler Cancelled;
@@ -32,7 +35,7 @@ namespace VALVINOR.AN.PviServices
             get { return _cpu.Name + "/" + Name; }
         }
 
-        /// <summary>Downloads the module file to the CPU; the module is then in the CPU's Modules.</summary>
+        /// <summary>Downloads the module file to the CPU; once it has finished, the module is in the CPU's table of contents.</summary>
         public void Download(MemoryType memoryType, InstallMode installMode, string path)
         {
             FileName = path;
@@ -68,6 +71,7 @@ namespace VALVINOR.AN.PviServices
                     Step(percentage + 20);
                     return;
                 }
+                IsDownloaded = true;
                 Downloaded?.Invoke(this, Raise(0, Action.Download));
             });
         }

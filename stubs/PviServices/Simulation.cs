@@ -122,10 +122,14 @@ namespace VALVINOR.AN.PviServices
 
         /// <summary>
         /// Raises an event later, in the service's synchronization context or on the event thread; there, after the given
-        /// latency, as an answer over a network takes a moment (the events keep their order).
+        /// latency, as an answer over a network takes a moment (the events keep their order). While the program ends
+        /// (a finalizer disconnecting) nothing is raised any more: the threads that would raise it are stopping, and
+        /// waiting on them would hold the end up.
         /// </summary>
         public static void Post(Service service, System.Action raise, int latency = 0)
         {
+            if (Environment.HasShutdownStarted)
+                return;
             var context = service == null ? null : service.Context;
             if (context != null && TryPost(context, raise))
                 return;

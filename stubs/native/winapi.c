@@ -91,14 +91,24 @@ static int append_name(char *out, int size, int *used, const char *name)
     return 1;
 }
 
+/* A Windows path: its backslashes separate folders, as slashes do here. */
+static const char *unix_path(const char *file, char *path, size_t size)
+{
+    size_t i;
+    snprintf(path, size, "%s", file);
+    for (i = 0; path[i] != '\0'; i++)
+        if (path[i] == '\\') path[i] = '/';
+    return path;
+}
+
 /* section NULL: the section names; key NULL: the section's key names (each NUL-ended, then a NUL); else the
  * value. Returns the number of characters written without the last NUL, or -1 when the value is not found. */
 static int ini_read(const char *file, const char *section, const char *key, char *out, int size)
 {
-    char line[4096];
+    char line[4096], path[4096];
     int used = 0, inSection = 0, result = -1;
     FILE *ini;
-    if (out == NULL || size <= 0 || file == NULL || (ini = fopen(file, "r")) == NULL)
+    if (out == NULL || size <= 0 || file == NULL || (ini = fopen(unix_path(file, path, sizeof path), "r")) == NULL)
         return section == NULL || key == NULL ? 0 : -1;
     while (fgets(line, sizeof line, ini) != NULL) {
         char *text = trim(line), *equals;

@@ -53,6 +53,7 @@ namespace MIVEZA.CPUInstaller.Tests
 
                 system.StartDownloadModule(new FileInfo(Path.Combine(Path.GetTempPath(), "missing.br")), InstallOption.Consistent);
                 Assert.AreEqual(MODULEDOWNLOADRESULT.mdrERROR, system.WaitForDownloadFinished());
+                Assert.IsFalse(transferCpu.GetToc().Contains("Name=\"missing\""), "a failed download is not on the CPU");
             }
         }
 

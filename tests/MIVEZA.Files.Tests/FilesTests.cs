@@ -197,6 +197,22 @@ namespace MIVEZA.Files.Tests
             Assert.IsTrue(new ZipArchive().Decompress(zip, "wrong", again, new Collection<ZipEntry>()));
             Assert.AreEqual("Invalid password", asked);
             Assert.IsTrue(File.Exists(Path.Combine(again, "sub", "b.txt")));
+
+            // Its Cancel button ends the decompression.
+            bool cancelShown = false;
+            timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<ZipPasswordDialog>().FirstOrDefault();
+                if (dialog == null) return;
+                timer.Stop();
+                var cancel = dialog.Controls.OfType<Button>().FirstOrDefault(button => button == dialog.CancelButton);
+                cancelShown = cancel != null;
+                if (cancelShown) cancel.PerformClick(); else dialog.Close();
+            };
+            timer.Start();
+            Assert.IsFalse(new ZipArchive().Decompress(zip, "wrong", Path.Combine(folder, "cancelled"), new Collection<ZipEntry>()));
+            Assert.IsTrue(cancelShown, "the dialog shows its Cancel button");
         }
 
         [TestMethod]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -65,6 +66,29 @@ namespace MIVEZA.Forms.Tests
             Assert.IsTrue(seen.Any(t => t.EndsWith("has no permission to transfer.")));
             Assert.AreEqual("An object name must not be longer than 8 characters and must not contain any of these characters: <>",
                 Messages.GetInvalidObjectNameMessage("<>", 8));
+        }
+
+        /// <summary>
+        /// Run as a program, as the warm-restart message finds its icon by the running program's folder: shows the
+        /// message, answers it and prints what it showed.
+        /// </summary>
+        [STAThread]
+        public static void Main()
+        {
+            var seen = Answer(DialogResult.OK);
+            Messages.ShowWarmRestartResultingInfo("Config1");
+            Console.WriteLine(string.Join(Environment.NewLine, seen));
+        }
+
+        [TestMethod]
+        public void WarmRestartMessageShowsWithItsIcon()
+        {
+            var start = new ProcessStartInfo("mono", "\"" + typeof(FormsTests).Assembly.Location + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var program = Process.Start(start))
+            {
+                StringAssert.Contains(program.StandardOutput.ReadToEnd(), "The warm restart was performed. Config1");
+                Assert.IsTrue(program.WaitForExit(10000));
+            }
         }
 
         [TestMethod]

@@ -1,3 +1,6 @@
+using System.Collections;
+using System.Linq;
+using System.Resources;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Microsoft.Win32;
 
@@ -12,6 +15,14 @@ namespace VALVINOR.CanSettings.Tests
         public void RemoveKey()
         {
             Registry.LocalMachine.DeleteSubKeyTree(Parameters, false);
+        }
+
+        [TestMethod]
+        public void MainWindowIsAtTheRootWhereTheStartLooksForIt()
+        {
+            // App.xaml starts "MainWindow.xaml", which WPF looks up at the root of the assembly's resources.
+            using (var reader = new ResourceReader(typeof(SettingsData).Assembly.GetManifestResourceStream("VALVINOR.CanSettings.g.resources")))
+                CollectionAssert.Contains(reader.Cast<DictionaryEntry>().Select(entry => entry.Key).ToList(), "mainwindow.baml");
         }
 
         [TestMethod]

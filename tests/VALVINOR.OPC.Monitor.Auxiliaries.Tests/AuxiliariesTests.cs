@@ -48,6 +48,8 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries.Tests
             Assert.AreEqual((short)0x1122, Common.CheckHexadecimalInputString("16#1122", 2, true));
             Assert.AreEqual((byte)5, Common.CheckBinaryInputString(Common.NumericToFormat((byte)5, NumericFormat.Binary), 1, false));
             Assert.AreEqual((sbyte)-1, Common.CheckOctalInputString("8#377", 1, true));
+            Assert.AreEqual((ushort)0, Common.CheckOctalInputString(Common.NumericToFormat((ushort)0, NumericFormat.Octal), 2, false));
+            Assert.IsNull(Common.CheckOctalInputString("8#18", 2, false), "8 is no octal digit");
             Assert.AreEqual(-7, Common.CheckDecimalInputString("-7", 4, true));
             Assert.IsNull(Common.CheckDecimalInputString("12a", 2, true), "not a decimal number");
             Assert.ThrowsException<Exception>(() => Common.CheckHexadecimalInputString("16#1122_3344", 2, false), "too wide for the type");

@@ -83,6 +83,14 @@ namespace VALVINOR.OPC.Monitor.Tests
             Wait();
             CollectionAssert.Contains(Command("print"), "item:   Plant.Line1.Speed | 42 | VT_I2");
             Assert.IsFalse(monitor.AddItem("Sim.Unknown.1", "localhost", "Plant.Line1.Speed"), "a server that is not connected");
+
+            // With the selection cleared the item operations have nothing to act on.
+            Assert.IsTrue(monitor.SelectNode("Item view folder", false));
+            monitor.ClearSelection();
+            Assert.IsFalse(monitor.ReadItems());
+            Assert.IsFalse(monitor.WriteItems("12.5"));
+            Assert.IsFalse(monitor.DeleteItems());
+            CollectionAssert.Contains(Command("print"), "item:   Plant.Line1.Speed | 42 | VT_I2");
         }
 
         [TestMethod]
@@ -92,16 +100,23 @@ namespace VALVINOR.OPC.Monitor.Tests
             monitor.ConnectServer("Sim.OpcServer.1", "localhost");
             Wait();
             monitor.CreateFolder("Line", 500);
+            CollectionAssert.IsSubsetOf(new[] { "property: Name | Line", "property: Update rate | 500" }, Command("print"));
             Assert.IsTrue(monitor.AddItem("Sim.OpcServer.1", "localhost", "Plant.Line1.Recipe"));
             Wait();
+            Assert.IsTrue(monitor.SelectNode("Line", false));
+            Assert.IsTrue(monitor.SetUpdateRate(250));
+            CollectionAssert.Contains(Command("print"), "property: Update rate | 250");
             string file = Path.Combine(Folder, "Project.omp");
             CollectionAssert.Contains(Command("save " + Folder), "saved: True " + file);
+            StringAssert.Contains(File.ReadAllText(file), "Name=\"UpdateRate\" Value=\"250\"");
+            string chosen = Path.Combine(Folder, "Chosen.omp");
+            CollectionAssert.Contains(Command("saveas " + chosen), "saved: True " + chosen);
             monitor.NewProject();
-            CollectionAssert.Contains(Command("open " + file), "opened: True");
+            CollectionAssert.Contains(Command("open " + chosen), "opened: True");
             Wait();
             List<string> items = Command("print");
             CollectionAssert.Contains(items, "item:   Plant.Line1.Recipe | Standard | VT_BSTR");
-            CollectionAssert.Contains(items, "title: OPC Monitor - " + file);
+            CollectionAssert.Contains(items, "title: OPC Monitor - " + chosen);
         }
     }
 }

@@ -64,6 +64,7 @@ namespace VALVINOR.TechnologyGuarding.Utility.Tests
             string ini = Path.Combine(folder, "pg.ini");
             File.WriteAllLines(ini, new[] { "; settings", "[Communication]", "Snmp = 0", "Name=\"plc 1\"", "[Diagnostics]", "OutputLocation=3" });
             Assert.AreEqual(0u, IniFile.GetIntValue(ini, "communication", "SNMP", 1));
+            Assert.AreEqual(0u, IniFile.GetIntValue(folder + "\\pg.ini", "Communication", "Snmp", 1), "a Windows path");
             Assert.AreEqual(7u, IniFile.GetIntValue(ini, "Communication", "Missing", 7));
             Assert.AreEqual("plc 1", IniFile.GetValue(ini, "Communication", "Name"));
             Assert.AreEqual("none", IniFile.GetValue(ini, "Other", "Name", "none"));

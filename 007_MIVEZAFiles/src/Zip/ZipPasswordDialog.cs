@@ -15,12 +15,13 @@ namespace MIVEZA.Files.Zip
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MinimizeBox = MaximizeBox = false;
-            ClientSize = new System.Drawing.Size(300, 80);
+            ClientSize = new System.Drawing.Size(300, 105);
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
             Controls.Add(_passwordTextBox);
             Controls.Add(new Label { Text = message ?? "Enter the archive password:", Dock = DockStyle.Top });
             Controls.Add(ok);
+            Controls.Add(cancel);
             AcceptButton = ok;
             CancelButton = cancel;
         }

@@ -188,31 +188,11 @@ static class Program
                 {
                     Print("history: ", Tree(history).Nodes);
                     // The export asks for the file in a save dialog: answer it with the file given.
-                    var before = Application.OpenForms.Cast<Form>().ToList();
-                    var answer = new Timer { Interval = 300 };
-                    answer.Tick += (s, e) =>
-                    {
-                        var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f) && f.Visible);
-                        if (dialog == null) return;
-                        answer.Stop();
-                        var all = All(dialog).ToList();
-                        all.OfType<System.Windows.Forms.ComboBox>().First(c => c.Visible && c.Enabled && c.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDown).Text = args[0];
-                        all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
-                    };
-                    answer.Start();
+                    Dialogs.AnswerSaveDialog(args[0]);
                     Console.WriteLine("exported: " + FileHandling.SaveHistoryToCsv(Tree(history).Nodes));
                     Exit();
                 });
                 break;
-        }
-    }
-
-    static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control parent)
-    {
-        foreach (System.Windows.Forms.Control child in parent.Controls)
-        {
-            yield return child;
-            foreach (var grandChild in All(child)) yield return grandChild;
         }
     }
 }

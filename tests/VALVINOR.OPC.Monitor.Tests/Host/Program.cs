@@ -8,8 +8,9 @@ using VALVINOR.OPC.Monitor.Controls;
 
 /// <summary>
 /// Opens the monitor's main window as its start does after the licence check, says "ready" once the window is up,
-/// then carries out the commands of standard input on the window's thread: print (the item view's rows),
-/// save &lt;folder&gt; (the project, as a new file there), open &lt;file&gt;.
+/// then carries out the commands of standard input on the window's thread: print (the item view's rows and the
+/// properties pane's), save &lt;folder&gt; (the project, as a new file there), saveas &lt;file&gt; (through the save
+/// dialog), open &lt;file&gt;.
 /// </summary>
 static class Program
 {
@@ -44,12 +45,17 @@ static class Program
         switch (words[0])
         {
             case "print":
-                Print(ItemTree(desktop).Nodes, "");
+                Print("item: ", 3, Tree<ItemView>(desktop).Nodes, "");
+                Print("property: ", 2, Tree<PropertiesWindow>(desktop).Nodes, "");
                 Console.WriteLine("title: " + main.Text);
                 break;
             case "save":
                 VALVINOR.OPC.Monitor.Controls.Properties.Settings.Default.LastUsedSavePath = words[1];
                 Console.WriteLine("saved: " + desktop.SaveProject(false, true) + " " + desktop.CurrentFileName);
+                break;
+            case "saveas":
+                Dialogs.AnswerSaveDialog(words[1]);
+                Console.WriteLine("saved: " + desktop.SaveProject(true, false) + " " + desktop.CurrentFileName);
                 break;
             case "open":
                 Console.WriteLine("opened: " + desktop.OpenProject(words[1]));
@@ -58,26 +64,18 @@ static class Program
         Console.WriteLine("done");
     }
 
-    static MIVEZA.TreeView.Control ItemTree(System.Windows.Forms.Control parent)
+    /// <summary>The tree-grid of the pane.</summary>
+    static MIVEZA.TreeView.Control Tree<TPane>(System.Windows.Forms.Control parent) where TPane : System.Windows.Forms.Control
     {
-        return All(parent).OfType<ItemView>().First().Controls.OfType<MIVEZA.TreeView.Control>().First();
+        return Dialogs.All(Dialogs.All(parent).OfType<TPane>().First()).OfType<MIVEZA.TreeView.Control>().First();
     }
 
-    static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control parent)
-    {
-        foreach (System.Windows.Forms.Control child in parent.Controls)
-        {
-            yield return child;
-            foreach (var grandChild in All(child)) yield return grandChild;
-        }
-    }
-
-    static void Print(NodeCollection nodes, string indent)
+    static void Print(string prefix, int columns, NodeCollection nodes, string indent)
     {
         foreach (Node node in nodes)
         {
-            Console.WriteLine("item: " + indent + string.Join(" | ", Enumerable.Range(0, 3).Select(node.GetText)));
-            if (node.Nodes != null) Print(node.Nodes, indent + "  ");
+            Console.WriteLine(prefix + indent + string.Join(" | ", Enumerable.Range(0, columns).Select(node.GetText)));
+            if (node.Nodes != null) Print(prefix, columns, node.Nodes, indent + "  ");
         }
     }
 }
