@@ -836,11 +836,11 @@ class OpcConverter
         {
             if (sConnectParameter[5].Length != 0)
             {
-                pviInitParam += "IP=" + sConnectParameter[5];
+                pviInitParam += " IP=" + sConnectParameter[5];
             }
             if (sConnectParameter[6].Length != 0)
             {
-                pviInitParam += "PN=" + sConnectParameter[6];
+                pviInitParam += " PN=" + sConnectParameter[6];
             }
         }
         else if (sConnectParameter[3] != CSV_KEY_NO)

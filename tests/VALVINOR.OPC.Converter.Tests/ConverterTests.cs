@@ -97,6 +97,13 @@ namespace VALVINOR.OPC.Converter.Tests
         }
 
         [TestMethod]
+        public void RemoteConnectionGivesItsInitParametersApart()
+        {
+            ConvertLines("WIN", out XmlDocument opcs, "#PviConnections", @"""\\Communication Paths\Pvi"",Pvi,5000,Yes,LM=2,10.0.0.9,20000");
+            Assert.AreEqual("LM=2 IP=10.0.0.9 PN=20000", opcs.SelectSingleNode("//@InitParam").Value);
+        }
+
+        [TestMethod]
         public void DotsInItemNamesMakeNestedGroups()
         {
             ConvertLines("SG4", out XmlDocument opcs, "#DataItems", Item("A.B.X", "INT32"), Item("A.B.Y", "INT32"), Item("A.Z", "INT32"), Item("Top", "INT32"));

@@ -272,9 +272,10 @@ namespace VALVINOR.OPC.Declaration.Model.Parser.Dom.Mapping
 
 
       /// <summary>
-      /// Reads only "Tag" elements, found at any depth. Supervised children are skipped. From the
-      /// OPC child element only the Name attribute is taken. With XmlResolver set to null, external
-      /// entities and DTDs are not fetched.
+      /// Reads only "Tag" elements, found at any depth. Supervised children are skipped. The tag's
+      /// Name and Scope are taken from the Tag element's attributes, where SaveToXmlFile writes them
+      /// (and the name from an OPC child element, where one is given). With XmlResolver set to null,
+      /// external entities and DTDs are not fetched.
       /// </summary>
       public static List<OpcTagObject> LoadAllOpcTagObjectsFromXmlFile(string path)
       {
@@ -300,6 +301,7 @@ namespace VALVINOR.OPC.Declaration.Model.Parser.Dom.Mapping
           pviProcParser = new PviProcessObjectDomParser(opcTagObject.Pvi);
 
           nodeChildList = ((xTagObjectTitleNode as XmlElement)).ChildNodes;
+          tagObjectParser.FillOpcTagObjectValues(xTagObjectTitleNode);
 
           foreach (XmlNode childNode in nodeChildList)
           {
@@ -324,6 +326,7 @@ namespace VALVINOR.OPC.Declaration.Model.Parser.Dom.Mapping
         PviProcessObjectDomParser pviProcParser = new PviProcessObjectDomParser(opcTagObject.Pvi);
 
         XmlNodeList nodeChildList = xmlTagObNode.ChildNodes;
+        FillOpcTagObjectValues(xmlTagObNode);
 
         foreach (XmlNode childNode in nodeChildList)
         {
@@ -353,6 +356,10 @@ namespace VALVINOR.OPC.Declaration.Model.Parser.Dom.Mapping
           if(sAttrName.Equals(OpcMappingXmlKeys.XML_OPC_MAP_TAG_NAME))
           {
             opcTagObject.Name = sAttrValue;
+          }
+          else if(sAttrName.Equals(OpcMappingXmlKeys.XML_OPC_MAP_TAG_SCOPE))
+          {
+            opcTagObject.Scope = sAttrValue;
           }
 
         }
