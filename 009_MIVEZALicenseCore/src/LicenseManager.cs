@@ -26,12 +26,17 @@ namespace MIVEZA.License.Core
         private static readonly object SynchronizationObject = new object();
         private static LicenseManager _instance;
         private static string _installedLicenseFolder = Path.Combine(Path.GetDirectoryName(typeof(LicenseManager).Assembly.Location), "Licenses");
-        private readonly List<Exception> _errorList = new List<Exception>();
+        private readonly BlockingCollection<Exception> _errorList = new BlockingCollection<Exception>();
         private readonly ConcurrentDictionary<int, LicenseFile> _licenseFiles = new ConcurrentDictionary<int, LicenseFile>();
         private readonly ConcurrentDictionary<string, bool> _fileSystemWatcherLicenseFiles = new ConcurrentDictionary<string, bool>();
         private FileSystemWatcher _fileSystemWatcher;
 
         public static LicenseManager Instance
+        {
+            get { return Singleton; }
+        }
+
+        private static LicenseManager Singleton
         {
             get
             {
@@ -51,7 +56,7 @@ namespace MIVEZA.License.Core
 
         public ReadOnlyCollection<Exception> ErrorList
         {
-            get { return _errorList.AsReadOnly(); }
+            get { return _errorList.ToList().AsReadOnly(); }
         }
 
         /// <summary>The licences of the definition files in the installed licence folder, read at each call.</summary>
@@ -157,10 +162,7 @@ namespace MIVEZA.License.Core
         /// <summary>The text of the last error, empty when there was none.</summary>
         public string GetLastError()
         {
-            lock (_errorList)
-            {
-                return _errorList.Count == 0 ? string.Empty : _errorList[_errorList.Count - 1].Message;
-            }
+            return _errorList.LastOrDefault()?.Message ?? string.Empty;
         }
 
         /// <summary>The number of licences that the licence files of the folder need.</summary>
@@ -258,10 +260,7 @@ namespace MIVEZA.License.Core
 
         private void AddError(Exception exception)
         {
-            lock (_errorList)
-            {
-                _errorList.Add(exception);
-            }
+            _errorList.Add(exception);
         }
 
         bool IMfcLicenseManager.AddLicenseByIdentIf(int licenseFileHash, string licenseIdent, int count, string pVersion)

@@ -59,7 +59,7 @@ namespace MIVEZA.License.Core.Tests
             Programming target = Programming.Instance;
             Assert.IsNotNull(target);
 
-            var actual = target.GetLicenseContainers(LicenseContainerType.Dongle);
+            var actual = target.GetLicenseContainers(LicenseContainerType.Stick);
 
             Assert.IsNotNull(actual);
             Assert.IsNotNull(actual.LicenseContainers);
@@ -82,7 +82,7 @@ namespace MIVEZA.License.Core.Tests
             Programming target = Programming.Instance;
             Assert.IsNotNull(target);
 
-            var actual = target.GetLicenseContainers(LicenseContainerType.Dongle);
+            var actual = target.GetLicenseContainers(LicenseContainerType.Stick);
 
             Assert.IsNotNull(actual);
             Assert.IsNotNull(actual.LicenseContainers);
@@ -105,7 +105,7 @@ namespace MIVEZA.License.Core.Tests
             Programming target = Programming.Instance;
             Assert.IsNotNull(target);
 
-            var result = target.GetLicenseContainers(LicenseContainerType.Dongle);
+            var result = target.GetLicenseContainers(LicenseContainerType.Stick);
 
             Assert.IsNotNull(result);
             Assert.IsNotNull(result.LicenseContainers);
@@ -136,7 +136,7 @@ namespace MIVEZA.License.Core.Tests
         {
             Programming target = Programming.Instance;
             Assert.IsNotNull(target);
-            var result = target.GetLicenseContainers(LicenseContainerType.Dongle);
+            var result = target.GetLicenseContainers(LicenseContainerType.Stick);
 
             Assert.IsNotNull(result);
             Assert.IsNotNull(result.LicenseContainers);
@@ -180,7 +180,7 @@ namespace MIVEZA.License.Core.Tests
         {
             var target = Programming.Instance;
             Assert.IsNotNull(target);
-            var actual = target.GetLicenseContainers(LicenseContainerType.Dongle);
+            var actual = target.GetLicenseContainers(LicenseContainerType.Stick);
 
             // npo error expected
             Assert.IsFalse(actual.HasError);
@@ -202,7 +202,7 @@ namespace MIVEZA.License.Core.Tests
             var target = Programming.Instance;
             Assert.IsNotNull(target);
 
-            var actual = target.GetLicenseContainers(LicenseContainerType.Dongle);
+            var actual = target.GetLicenseContainers(LicenseContainerType.Stick);
 
             Assert.IsNotNull(actual.LicenseContainers);
             Assert.IsNotNull(actual);
@@ -276,7 +276,7 @@ namespace MIVEZA.License.Core.Tests
             // get all containers
             var target = Programming.Instance;
             Assert.IsNotNull(target);
-            var result = target.GetLicenseContainers(LicenseContainerType.Dongle);
+            var result = target.GetLicenseContainers(LicenseContainerType.Stick);
 
             Assert.IsNotNull(result);
             Assert.IsNotNull(result.LicenseContainers);
@@ -321,7 +321,7 @@ namespace MIVEZA.License.Core.Tests
             // get all containers
             var target = Programming.Instance;
             Assert.IsNotNull(target);
-            var result = target.GetLicenseContainers(LicenseContainerType.Dongle);
+            var result = target.GetLicenseContainers(LicenseContainerType.Stick);
 
             Assert.IsNotNull(result);
             Assert.IsNotNull(result.LicenseContainers);

@@ -38,7 +38,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.IncludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.All);
             ValidateGetLicenseContainersResult(result);
             Assert.IsTrue(result.LicenseContainers.Any(c => c.IsSoftwareLicenseContainer()));
         }
@@ -49,7 +49,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.ExcludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.Stick);
             ValidateGetLicenseContainersResult(result);
             Assert.IsFalse(result.LicenseContainers.Any(c => c.IsSoftwareLicenseContainer()));
         }
@@ -80,7 +80,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.IncludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.All);
             ValidateGetLicenseContainersResult(result);
 
             var container = result.LicenseContainers.FirstOrDefault(c => c.IsSoftwareLicenseContainer());
@@ -102,7 +102,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.IncludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.All);
             ValidateGetLicenseContainersResult(result);
 
             var container = result.LicenseContainers.FirstOrDefault(c => !c.IsSoftwareLicenseContainer());
@@ -122,7 +122,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.IncludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.All);
             ValidateGetLicenseContainersResult(result);
 
             var container = result.LicenseContainers.FirstOrDefault(c => !c.IsSoftwareLicenseContainer());
@@ -141,7 +141,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.IncludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.All);
             ValidateGetLicenseContainersResult(result);
 
             var container = result.LicenseContainers.FirstOrDefault(c => c.IsSoftwareLicenseContainer());
@@ -158,7 +158,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.IncludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.All);
             ValidateGetLicenseContainersResult(result);
 
             var container = result.LicenseContainers.FirstOrDefault(c => c.IsSoftwareLicenseContainer());
@@ -189,7 +189,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.IncludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.All);
             ValidateGetLicenseContainersResult(result);
 
             var container = result.LicenseContainers.FirstOrDefault(c => c.IsSoftwareLicenseContainer());
@@ -216,7 +216,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.IncludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.All);
             ValidateGetLicenseContainersResult(result);
 
             var container = result.LicenseContainers.FirstOrDefault(c => !c.IsSoftwareLicenseContainer());
@@ -245,7 +245,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.IncludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.All);
             ValidateGetLicenseContainersResult(result);
 
             var container = result.LicenseContainers.FirstOrDefault(c => !c.IsSoftwareLicenseContainer());
@@ -272,7 +272,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.IncludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.All);
             // false keeps the test running with no containers at all, since the no-container case
             // falls into the expected-success branch.
             ValidateGetLicenseContainersResult(result, false);
@@ -329,7 +329,7 @@ namespace MIVEZA.License.Core.Tests
             var programming = Programming.Instance;
             Assert.IsNotNull(programming);
 
-            var result = programming.GetLicenseContainers(LicenseContainerType.IncludingSoftwareLicenseContainer);
+            var result = programming.GetLicenseContainers(LicenseContainerType.All);
             ValidateGetLicenseContainersResult(result);
 
             foreach (var container in result.LicenseContainers)

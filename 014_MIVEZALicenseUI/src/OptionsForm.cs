@@ -489,7 +489,7 @@ namespace MIVEZA.License.UI
 
         private void SetEnableStateForCreateSoftwareLicenseContainer()
         {
-            var licenseContainerResult = Programming.Instance.GetLicenseContainers(LicenseContainerType.Software, false);
+            var licenseContainerResult = Programming.Instance.GetLicenseContainers(LicenseContainerType.SoftwareLicenseContainer, false);
             // Creating is allowed only while no software container has a serial number starting
             // with "32767" and the firm code from Constants.
             _createSoftwareContainerIsPossible = !licenseContainerResult.LicenseContainers.Any(c => 

@@ -69,6 +69,10 @@ namespace MIVEZA.License.Core.Tests
             var set = container.SetLicenses(new System.Collections.Generic.List<LicenseData>(), null);
             Assert.AreEqual(Resources.FileBasedContainer_SetLicenseNotPossible, set.StatusMessages.Single().Message);
             Assert.ThrowsException<ArgumentException>(() => new LicenseContainer(new FileInfo(Path.ChangeExtension(file.FullName, ".txt"))));
+            container.Type = LicenseContainerType.Stick;
+            string listed = container.ToString();
+            StringAssert.EndsWith(listed, "Stick.box");
+            Assert.IsFalse(listed.Contains("SoftwareLicenseContainer"), "a dongle is listed under the type's own names: " + listed);
         }
 
         [TestMethod]
@@ -91,6 +95,14 @@ namespace MIVEZA.License.Core.Tests
             var result = Programming.Instance.RegisterLicenseInformationFile(new byte[] { 1, 2, 3 });
 
             Assert.IsTrue(result.HasError);
+        }
+
+        [TestMethod]
+        public void AccessorReachesTheManagersSingletonAndErrors()
+        {
+            Assert.AreSame(LicenseManager.Instance, LicenseManager_Accessor.Singleton);
+            Assert.IsFalse(LicenseManager.Instance.SaveLicenseFile(-1, "x.lic"));
+            Assert.AreEqual(LicenseManager.Instance.GetLastError(), LicenseManager_Accessor.AttachShadow(LicenseManager.Instance)._errorList.Last().Message);
         }
 
         [TestMethod]

@@ -79,23 +79,49 @@ namespace MIVEZA.License.UI.Tests
             }
         }
 
+        private static Control Named(Control parent, string name)
+        {
+            return parent.Controls.Find(name, true).Single();
+        }
+
         [TestMethod]
-        public void OptionsAreSavedAndLoaded()
+        public void OptionsEnteredBesideTheirLabelsAreKept()
         {
             WithOwnHome(() =>
             {
                 ExtendedSettingsProvider.DeleteLicenseServers(10);
-                ExtendedSettingsProvider.SetLicenseServers(new List<LicenseServer>
+                using (var form = new OptionsForm())
                 {
-                    new LicenseServer("https://license-gateway.example/gatewaysExt", "user0", "secret0", ResourceStrings.BRLicenseServerHTTPS, 30),
-                    new LicenseServer("http://127.0.0.1:18080/gatewaysExt", "user1", "secret1", "Local portal", 30)
-                });
-                ExtendedSettingsProvider.SetProxyData(new ProxySettings { Domain = "domain", UserName = "proxyUser", Password = "proxySecret" });
+                    form.Show();
+                    Application.DoEvents();
+                    Assert.IsTrue(form.Width <= 1024 && form.Height <= 768, "the dialog fits a 1024 x 768 screen");
+                    Assert.IsTrue(Named(form, "okButton").Top > Named(form, "mainPanel").Bottom, "OK and Cancel at the bottom");
+                    foreach (var box in new[] { "serverName", "url", "userName", "password", "timeout", "proxyDomain", "proxyUserName", "proxyUserPassword" })
+                    {
+                        Control label = Named(form, box + "Label"), input = Named(form, box == "timeout" ? "timeoutNumericUpDown" : box + "TextBox");
+                        Assert.IsTrue(label.Right < input.Left && Math.Abs(label.Top - input.Top) < input.Height, box + ": the box sits beside its label");
+                    }
+
+                    ((ToolStrip)Named(form, "licenseServerToolStrip")).Items["newServerToolStripButton"].PerformClick();
+                    Named(form, "serverNameTextBox").Text = "Local portal";
+                    Named(form, "urlTextBox").Text = PortalUrl;
+                    Named(form, "userNameTextBox").Text = "user1";
+                    Named(form, "passwordTextBox").Text = "secret1";
+                    ((Button)Named(form, "licenseServerOkButton")).PerformClick();
+                    ((NumericUpDown)Named(form, "timeoutNumericUpDown")).Value = 42;
+                    Named(form, "proxyDomainTextBox").Text = "domain";
+                    Named(form, "proxyUserNameTextBox").Text = "proxyUser";
+                    Named(form, "proxyUserPasswordTextBox").Text = "proxySecret";
+                    ((Button)Named(form, "okButton")).PerformClick();
+                    Assert.AreEqual(DialogResult.OK, form.DialogResult);
+                }
 
                 var servers = ExtendedSettingsProvider.GetLicenseServers();
                 Assert.AreEqual(2, servers.Count);
                 Assert.AreEqual("user1", servers[1].UserName);
                 Assert.AreEqual("secret1", servers[1].Password);
+                Assert.AreEqual(1, ExtendedSettingsProvider.GetDefaultServerIndex(), "a server added becomes the default");
+                Assert.AreEqual(42, ExtendedSettingsProvider.GetServerTimeout());
                 Assert.AreEqual("proxySecret", ExtendedSettingsProvider.GetProxyData().Password);
 
                 ExtendedSettingsProvider.DeleteLicenseServers(10);

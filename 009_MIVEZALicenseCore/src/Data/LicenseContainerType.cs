@@ -11,10 +11,6 @@ namespace MIVEZA.License.Core.Data
 		Unknown                  = 0x0,
 		Stick                    = 0x1,
 		SoftwareLicenseContainer = 0x2,
-		All                      = 0x0,
-		Dongle                   = Stick,
-		Software                 = SoftwareLicenseContainer,
-		IncludingSoftwareLicenseContainer = All,
-		ExcludingSoftwareLicenseContainer = Stick
+		All                      = 0x0
 	}
 }
