@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -124,6 +125,40 @@ namespace VALVINOR.TechnologyGuarding.Utility.Tests
             Assert.IsTrue(ready.WaitOne(10000), "connected");
             return online;
         });
+
+        /// <summary>
+        /// Run as a program: its window connects the online communication and closes once it is ready; the program
+        /// ends without disposing it, so that its finalizer disconnects while the program ends.
+        /// </summary>
+        [STAThread]
+        public static void Main()
+        {
+            Simulate(null);
+            var form = new Form();
+            form.Shown += (sender, e) =>
+            {
+                var online = Online.GetOnlineCommunication();
+                online.ConnectionReady += (s, ready) => { Console.WriteLine(ready.ErrorCode); form.Close(); };
+                online.ConnectCpu("Device", "/IF=TcpIp", "/IP=127.0.0.1 /PT=11169");
+            };
+            Application.Run(form);
+        }
+
+        [TestMethod]
+        public void ProgramEndsAtOnceWithoutDisposingTheConnection()
+        {
+            // Several runs: a program's end fails now and then, not every time.
+            for (int run = 0; run < 5; run++)
+            {
+                var start = new ProcessStartInfo("mono", "\"" + typeof(UtilityTests).Assembly.Location + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+                using (var program = Process.Start(start))
+                {
+                    Assert.AreEqual("0", program.StandardOutput.ReadLine(), "connected");
+                    Assert.IsTrue(program.WaitForExit(10000), "the program ends at once");
+                    Assert.AreEqual(0, program.ExitCode);
+                }
+            }
+        }
 
         [TestMethod]
         public void ConnectionFallsBackFromAnslToIna()
