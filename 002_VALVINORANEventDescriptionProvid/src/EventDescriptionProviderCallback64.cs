@@ -4,6 +4,7 @@ namespace VALVINOR.AN.EventDescriptionProviderNet64 {
     using System.IO;
     using System.Reflection;
     using System.ServiceModel;
+    using System.Threading;
     using System.Threading.Tasks;
     using VALVINOR.AN.EventDescriptionProviderNet64.Interfaces;
 
@@ -25,21 +26,34 @@ namespace VALVINOR.AN.EventDescriptionProviderNet64 {
 
         internal IEventDescriptionProvider64Service EventDescriptionProvider64Service;
 
+        private Process helperProcess;
+
         /// <summary>
         /// Created on first use. The first access starts the helper and connects both pipes.
         /// </summary>
         internal static ClientCommunicator Instance => instance ?? (instance = new ClientCommunicator());
 
         internal ClientCommunicator() {
-            // The helper is launched on a pool thread, so the constructor goes on to the connect
-            // calls without waiting for the process.
-            Task.Factory.StartNew(new Action(StartPrxy));
+            // The helper is launched on a pool thread; the constructor waits for the launch and
+            // retries the connect until the helper listens or has exited.
+            Task.Factory.StartNew(new Action(StartPrxy)).Wait();
             var eventDescriptionProviderCallback64 = new EventDescriptionProvider64Callback();
             var instanceContext = new InstanceContext(eventDescriptionProviderCallback64);
             var client = new DuplexChannelFactory<IEventDescriptionProvider64Service>(instanceContext, new NetNamedPipeBinding(), new EndpointAddress("net.pipe://localhost/EventDescriptionProvider64"));
-            this.EventDescriptionProvider64Service = client.CreateChannel();
             // A connect failure surfaces as an exception from the first access to Instance.
-            this.EventDescriptionProvider64Service.Connect();
+            while (true) {
+                this.EventDescriptionProvider64Service = client.CreateChannel();
+                try {
+                    this.EventDescriptionProvider64Service.Connect();
+                    break;
+                } catch (EndpointNotFoundException) {
+                    ((ICommunicationObject)this.EventDescriptionProvider64Service).Abort();
+                    if (this.helperProcess.HasExited) {
+                        throw;
+                    }
+                    Thread.Yield();
+                }
+            }
 
             // The second pipe runs the other way: the helper calls back into this process for
             // texts.
@@ -72,6 +86,7 @@ namespace VALVINOR.AN.EventDescriptionProviderNet64 {
             cmd.StartInfo.RedirectStandardError = false;
             cmd.StartInfo.RedirectStandardOutput = false;
             cmd.Start();
+            this.helperProcess = cmd;
         }
     }
 }
