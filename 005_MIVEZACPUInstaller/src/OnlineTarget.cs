@@ -396,11 +396,23 @@ namespace MIVEZA.CPUInstaller
             this.cpuStateBeforeTransfer = this.cpu.State;
             // Handlers are attached before the download starts, so progress or completion reported
             // early is not missed.
+            this.DetachDownloadHandlers();
             this.cpu.DownloadProgress += new ModuleEventHandler(this.OnDownloadProgress);
             this.cpu.Downloaded += new PviEventHandler(this.OnDownloadReady);
             this.cpu.Canceled += new PviEventHandler(this.OnDownloadCanceled);
             this.cpu.Error += new PviEventHandler(this.OnDownloadError);
             this.cpu.DownloadTransferModule(moduleFileInfo, transferOptions);
+        }
+
+        /// <summary>
+        /// Detaches the download handlers, so each download has a single subscription.
+        /// </summary>
+        private void DetachDownloadHandlers()
+        {
+            this.cpu.DownloadProgress -= new ModuleEventHandler(this.OnDownloadProgress);
+            this.cpu.Downloaded -= new PviEventHandler(this.OnDownloadReady);
+            this.cpu.Canceled -= new PviEventHandler(this.OnDownloadCanceled);
+            this.cpu.Error -= new PviEventHandler(this.OnDownloadError);
         }
 
         /// <summary>
@@ -412,6 +424,7 @@ namespace MIVEZA.CPUInstaller
         {
             // Handlers are attached before the download starts, so progress or completion reported
             // early is not missed.
+            this.DetachDownloadHandlers();
             this.cpu.DownloadProgress += new ModuleEventHandler(this.OnDownloadProgress);
             this.cpu.Downloaded += new PviEventHandler(this.OnDownloadReady);
             this.cpu.Canceled += new PviEventHandler(this.OnDownloadCanceled);
