@@ -16,7 +16,7 @@ namespace MIVEZA.CPUInstaller
             IntPtr ptr = Marshal.AllocHGlobal(size);
             try
             {
-                Marshal.StructureToPtr(value, ptr, true);
+                Marshal.StructureToPtr(value, ptr, false);
                 Marshal.Copy(ptr, arr, 0, size);
             }
             finally
