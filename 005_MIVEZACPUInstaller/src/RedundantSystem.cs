@@ -194,6 +194,10 @@ namespace MIVEZA.CPUInstaller
 		public virtual IInstallationTarget GetTransferTargetCpu()
 		{
 			RCpu downloadRCpu = GetDownloadRCpu();
+			if (downloadRCpu == null)
+			{
+				return null;
+			}
 			IInstallationTarget cpu = downloadRCpu.GetCpu();
 			GC.KeepAlive(this);
 			return cpu;
@@ -260,6 +264,10 @@ namespace MIVEZA.CPUInstaller
 		{
 			Logger.GetLogger("ProjectInstallation").Write(AssemblyInfo.Name, "CheckForEqualConfigurationId", LoggingType.Information);
 			if (!InitializeConnections())
+			{
+				return false;
+			}
+			if (centralPartnerOnlineTarget == null)
 			{
 				return false;
 			}
