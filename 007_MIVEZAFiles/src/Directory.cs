@@ -513,7 +513,13 @@ namespace MIVEZA.Files
                             convertedPath = projectDir.TrimEnd('\\');
                             for (int j = 0; j < countBackSlash; j++)
                             {
-                                convertedPath = System.IO.Path.GetDirectoryName(convertedPath);
+                                var parentDir = System.IO.Path.GetDirectoryName(convertedPath);
+                                if (parentDir == null)
+                                {
+                                    break;
+                                }
+
+                                convertedPath = parentDir;
                                 // Stops at a drive root so the climb never goes above it.
                                 // GetDirectoryName of a root returns null.
                                 if (convertedPath.Length <= 4 && convertedPath.EndsWith(@":\"))
@@ -1013,7 +1019,7 @@ namespace MIVEZA.Files
                 if (extension == ".lby" || extension == ".prg" || extension == ".pkg" || extension == ".dob")
                 {
                     //Remove extension from directory names
-                    newFileName = Path.GetDirectoryName(fileName);
+                    newFileName = Path.GetFileNameWithoutExtension(fileName);
                 }
                 else
                 {
