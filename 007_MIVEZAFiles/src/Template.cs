@@ -181,10 +181,6 @@ namespace MIVEZA.Files
             SetDateTimeFormat();
 
             StreamReader sr = new StreamReader(_inputFile, Encoding.Default);
-            // True when the paths differ ignoring case, and then it is passed to StreamWriter as
-            // append. Writing back to the input file therefore overwrites it, while a different
-            // output file is appended to.
-            bool overwriteFile = _inputFile.ToLower() != _outputFile.ToLower();
             StringBuilder fileBuffer = new StringBuilder();
             try
             {
@@ -199,7 +195,7 @@ namespace MIVEZA.Files
                     {
                         // An unterminated "<$" ends the scan of this line; later placeholders on
                         // that line stay as they are.
-                        int indexEnd = line.IndexOf("$>", indexBegin + 1, StringComparison.Ordinal);
+                        int indexEnd = line.IndexOf("$>", indexBegin + 2, StringComparison.Ordinal);
                         if (indexEnd < 0)
                             break;
                         string variable = line.Substring(indexBegin + 2, indexEnd - indexBegin - 2);
@@ -254,12 +250,13 @@ namespace MIVEZA.Files
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
                 sr.Close();
             }
-            StreamWriter sw = new StreamWriter(_outputFile, overwriteFile, Encoding.Default);
+            StreamWriter sw = new StreamWriter(_outputFile, false, Encoding.Default);
             try
             {
                 sw.Write(fileBuffer);
