@@ -470,6 +470,8 @@ namespace MIVEZA.Files
 					_bitmapIndex = int.Parse(reader.Value);
 			}
 			reader.MoveToElement();
+			if (reader.IsEmptyElement)
+				return;
 			// read main node
 			while (reader.Read()) {
 				// Stopping on the first closing Node tag works for nesting because each child's
