@@ -48,7 +48,7 @@ namespace MIVEZA.Files
 					if (reader.NodeType == XmlNodeType.EndElement && reader.Name == "Versatile")
 						break;
 					// A Property with an empty Name or Value is never loaded. Existing properties
-					// are not cleared before reading, so reloading a name already present throws.
+					// are not cleared before reading, so reloading a name already present replaces it.
 					if (reader.NodeType == XmlNodeType.Element && reader.Name == "Property" && reader.HasAttributes) {
 						string name = "";
 						string value = "";
@@ -60,11 +60,10 @@ namespace MIVEZA.Files
 							if (attName == "Value")
 								value = reader.Value;
 							// This check runs after every attribute. Once both Name and Value have
-							// been seen, any further attribute would call Add again with a
-							// duplicate key, and StringDictionary throws ArgumentException on
-							// that. Keys are also stored lower-cased by StringDictionary.
+							// been seen, any further attribute stores the same entry again, which
+							// simply overwrites it. Keys are also stored lower-cased by StringDictionary.
 							if (name != "" && value != "")
-								properties.Add(name,value);
+								properties[name] = value;
 						}
 						reader.MoveToElement();
 					}
@@ -105,7 +104,7 @@ namespace MIVEZA.Files
 		/// <param name="name">The name of the property to set.</param>
 		/// <param name="val">The value of the property to set.</param>
 		public void SetProperty(string name, string val) {
-			// SetProperty works as an upsert, so unlike the raw Add in Read it never throws on an
+			// SetProperty works as an upsert, so it never throws on an
 			// existing name.
 			if (properties.ContainsKey(name))
 				properties[name] = val;
