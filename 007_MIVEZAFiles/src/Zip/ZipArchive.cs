@@ -173,7 +173,7 @@ namespace MIVEZA.Files.Zip
 
                 ErrorMessages = new Collection<String>();
                 RaiseProgressChangedEvent(new ZipProgressChangedEventArgs(0, ZipResources.Compressing_Start));
-                // Without overwrite, OpenOrCreate writes into an existing file from its start.
+                // Without overwrite, Create truncates an existing file before writing.
                 if (overwrite && File.Exists(zipFilePath))
                 {
                     File.Delete(zipFilePath);
@@ -181,7 +181,7 @@ namespace MIVEZA.Files.Zip
 
                 var stopwatch = new Stopwatch();
                 stopwatch.Start();
-                using (var fileStream = File.Open(zipFilePath, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                using (var fileStream = File.Open(zipFilePath, FileMode.Create, FileAccess.ReadWrite))
                 {
                     var zipOutPut = new ZipOutputStream(fileStream);
                     // A null password keeps the stream's default, so no encryption is set.
