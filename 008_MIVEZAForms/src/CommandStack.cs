@@ -221,7 +221,7 @@ namespace MIVEZA.Forms
 
 				// Position moves only if the popped command was applied; popping an undone command
 				// leaves position where it was.
-				if (position >= Count) --position;
+				if (position > Count) --position;
 			}
 
 			return ret;
