@@ -465,6 +465,8 @@ namespace MIVEZA.Forms
 			if (!_refreshIsActivated)
 				return;
 
+			_itemStatus.Clear();
+
 			//ignore empty
 			if (_leftItems.Count == 0)
 				return;
@@ -787,6 +789,7 @@ namespace MIVEZA.Forms
 		{
 			// Entry 0 is written before the empty check so that the mapper is never empty when the
 			// painters read it.
+			_itemPixelMapper.Clear();
 			_itemPixelMapper[0] = 0;
 
 			if (ItemCount == 0)
@@ -944,8 +947,9 @@ namespace MIVEZA.Forms
 					myColor = _itemStatus[index] ? _itemColor : _itemIsDifferentColor;
 
 				if (_barBackgroundColor != myColor)
+					using (SolidBrush leftBrush = new SolidBrush(myColor))
 					e.Graphics.FillRectangle(
-						new SolidBrush(myColor),
+						leftBrush,
 						17,
 						_itemPixelMapper[index],
 						10,
@@ -958,8 +962,9 @@ namespace MIVEZA.Forms
 					myColor = _itemStatus[index] ? _itemColor : _itemIsDifferentColor;
 
 					if (_barBackgroundColor != myColor)
+						using (SolidBrush rightBrush = new SolidBrush(myColor))
 						e.Graphics.FillRectangle(
-							new SolidBrush(myColor),
+							rightBrush,
 							32,
 							_itemPixelMapper[index],
 							10,
