@@ -23,6 +23,7 @@ namespace MIVEZA.Forms
         private System.ComponentModel.IContainer components;
         private bool allowMaskedFields = false;
       private bool lastField0 = false;
+        private bool sendingEscape = false;
 
         private void InitializeComponent()
         {
@@ -504,6 +505,7 @@ namespace MIVEZA.Forms
             {
                 this.sendTabMessage = false;
                 curTxt.Paste();
+                e.SuppressKeyPress = true;
             }
             else if ((e.KeyCode == Keys.Insert) && (e.Shift))
             {
@@ -643,9 +645,17 @@ namespace MIVEZA.Forms
                 {
                     this.sendTabMessage = true;
                 }
-                else if (e.KeyCode == Keys.Escape)
+                else if ((e.KeyCode == Keys.Escape) && (!this.sendingEscape))
                 {
-                    System.Windows.Forms.SendKeys.SendWait("{ESC}");
+                    this.sendingEscape = true;
+                    try
+                    {
+                        System.Windows.Forms.SendKeys.SendWait("{ESC}");
+                    }
+                    finally
+                    {
+                        this.sendingEscape = false;
+                    }
                 }
             }
             finally
