@@ -243,7 +243,9 @@ namespace MIVEZA.License.Core.Communication
                     {
                         statusMessages.Add(
                             new StatusMessage(
-                                gatewayResult.RequestResult.Message,
+                                gatewayResult.RequestResult != null
+                                    ? gatewayResult.RequestResult.Message
+                                    : (gatewayResult.ReturnMessage != null ? gatewayResult.ReturnMessage.ErrorText : null),
                                 StatusMessageType.Error));
                     }
                 });
@@ -308,8 +310,8 @@ namespace MIVEZA.License.Core.Communication
                     GetCustomerTicketsParameters.GetCustomerTicketsDetails.All,
                     containerSerialNumber));
 
-            // Unlike the customer lookup, errors here do not return early; the ticket list is
-            // still read.
+            // As with the customer lookup, errors here return early without reading the ticket
+            // list.
             if (ticketsResult.RequestResult != null
                 && ticketsResult.RequestResult.Status != HttpStatusCode.OK)
             {
@@ -318,15 +320,17 @@ namespace MIVEZA.License.Core.Communication
                         ticketsResult.RequestResult.Status,
                         new EntryPointNotFoundException(ticketsResult.RequestResult.Message),
                         StatusMessageType.Error));
+                return null;
             }
 
-            if (ticketsResult.ReturnMessage.ReturnCode != 0)
+            if (ticketsResult.ReturnMessage != null && ticketsResult.ReturnMessage.ReturnCode != 0)
             {
                 result.StatusMessages.Add(
                     new StatusMessage(
                         new EntryPointNotFoundException(
                             ticketsResult.ReturnMessage.ErrorText),
                         StatusMessageType.Error));
+                return null;
             }
 
             return ticketsResult.Result.TicketList;
