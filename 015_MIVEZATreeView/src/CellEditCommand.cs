@@ -202,7 +202,7 @@ public class CellEditCommand : ICommand, ICellEditCommand
 			}
 			// Sorting is restored only when the displayed text has really changed; an unchanged
 			// value leaves the row where it is.
-			if (!newText.Equals(newText2)) {
+			if (!newText.Equals(newText2) && column < node.Control.ColumnStyles.Count) {
 				ColumnStyle columnStyle = node.Control.ColumnStyles[column];
 				if (columnStyle != null && columnStyle.SortState != SortState.None)
 					node.Control._RestoreSortState();
