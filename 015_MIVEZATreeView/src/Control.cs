@@ -710,7 +710,7 @@ namespace MIVEZA.TreeView
 				// Table mode needs every node to be a root. If the root count differs from the
 				// total node count, some node has children and the switch is refused. Turning
 				// table mode off is always allowed.
-				if( value == tmp && Nodes.Count != allNodes.Count)
+				if( value == tmp && Nodes.Count != NodeCount)
 					throw new InvalidOperationException("set_IsTable");
 				isTable = value;
 			}
@@ -1136,7 +1136,7 @@ namespace MIVEZA.TreeView
 			{
 				// An empty style collection still reports one column, because the tree always has
 				// at least the node column. Setting ColumnCount therefore compares against this
-				// value, not the raw collection count.
+				// value, while styles are added up to the requested count from the raw collection count.
 				if( columnStyles.Count == 0)
 					return 1;
 				return columnStyles.Count; 
@@ -1172,7 +1172,7 @@ namespace MIVEZA.TreeView
 						int addCount;
 
 						// Example: going from 2 to 5 columns appends three default styles.
-						addCount = value - ColumnCount;
+						addCount = value - columnStyles.Count;
 						if( ColumnCount < value)
 							do
 							{
