@@ -1089,10 +1089,8 @@ namespace MIVEZA.TreeView
 						break;
 					case LabelState.Automatic:	// Zustand übernehmen
 						// Automatic derives a state only under CheckBoxesAll; under any other
-						// style, or with no control attached, nothing is changed here. With no
-						// control attached this line throws, because control is read without a
-						// null check.
-						if (this.control.LabelBitmapStyle == LabelBitmapStyle.CheckBoxesAll) 
+						// style, or with no control attached, nothing is changed here.
+						if (this.control != null && this.control.LabelBitmapStyle == LabelBitmapStyle.CheckBoxesAll) 
 						{
 							// Start by assuming all children are checked and none unchecked, then
 							// weaken the assumption child by child. In this loop index 1 (checked)
@@ -1337,8 +1335,8 @@ namespace MIVEZA.TreeView
 						mode = MIVEZA.Files.CompareMode.Exact;
 						break;
 					case SortMode.RootOrdinal:
-					// Case-insensitive modes are compared here with String.CompareOrdinal, which
-					// is case-sensitive ordinal comparison.
+					// Case-insensitive modes are compared here with an ordinal comparison that
+					// ignores case.
 					case SortMode.AllOrdinal:
 						mode = MIVEZA.Files.CompareMode.CaseInsensitive;
 						break;
@@ -1377,7 +1375,7 @@ namespace MIVEZA.TreeView
 						// Missing cells compare as empty strings.
 						return this.GetText(column).CompareTo(otherN.GetText(column));
 					case MIVEZA.Files.CompareMode.CaseInsensitive:
-						return String.CompareOrdinal(this.GetText(column), otherN.GetText(column));
+						return String.Compare(this.GetText(column), otherN.GetText(column), StringComparison.OrdinalIgnoreCase);
 					case MIVEZA.Files.CompareMode.MultipleNumbers:
 					case MIVEZA.Files.CompareMode.Numeric: 
 					{
