@@ -700,6 +700,7 @@ namespace MIVEZA.TreeView
                 control._GetZoomedRow(); // make sure row is valid
             }
 
+            int nodeOffset = 0;
             for (int i = 0; i < nodes.Count; i++)
             {
                 Node node = nodes[i];
@@ -722,13 +723,13 @@ namespace MIVEZA.TreeView
                     }
                     else
                     {
-                        // The explicit row is the parent position + 1 + index + i. Unlike
-                        // AddRange, it does not skip over the subtree rows of earlier inserted
-                        // nodes.
-                        control._InsertNode(parentNode, i + index, node, true, index + (i + savedParentRow) + 1);
+                        // The explicit row is the parent position + 1 + index plus the rows of
+                        // the earlier inserted nodes and their subtrees, as in AddRange.
+                        control._InsertNode(parentNode, i + index, node, true, index + savedParentRow + 1 + nodeOffset);
                     }
 
-                    node.GetNodeCount(true);
+                    // add size of substree to offset
+                    nodeOffset = node.GetNodeCount(true) + nodeOffset + 1;
                 }
             }
             // Nodes after the inserted block are renumbered to their new positions.
@@ -775,6 +776,8 @@ namespace MIVEZA.TreeView
             System.Collections.ArrayList nl;
 
             ArrayList fixedNodes = new ArrayList();
+            System.Collections.Hashtable rootPositions = new System.Collections.Hashtable();
+            int originalCount = Count;
             rootIndex = Count;
             nodesToSort = new ArrayList();
             // The list is walked from the end, so rootIndex always holds the index of the closest
@@ -803,6 +806,7 @@ namespace MIVEZA.TreeView
                 } else
                 {
                     rootIndex = i;
+                    rootPositions[node] = i;
                     nodesToSort.Add(node);
                 }
             }
@@ -848,11 +852,12 @@ namespace MIVEZA.TreeView
                 for (k2 = 0; k2 < nodesToSort.Count; k2++)
                 {
                     Node n2 = nodesToSort[k2] as Node;
-                    // The group was stored under the root's position before sorting, so this
-                    // lookup only finds it while Node.Index still equals that position.
-                    if (attachedNodes.ContainsKey(n2.Index))
+                    // The group was stored under the root's position before sorting, so it is
+                    // looked up by that recorded position.
+                    int rootPos = (int)rootPositions[n2];
+                    if (attachedNodes.ContainsKey(rootPos))
                     {
-                        ArrayList an = attachedNodes[n2.Index] as ArrayList;
+                        ArrayList an = attachedNodes[rootPos] as ArrayList;
                         // Groups were collected back to front, so they are read in reverse to
                         // restore their original order in front of the root.
                         for (j = an.Count - 1; j >= 0; j--)
@@ -861,6 +866,16 @@ namespace MIVEZA.TreeView
                         }
                     }
                     objects.Add(n2);
+                }
+
+                // Attached nodes with no sortable node after them stay at the end.
+                if (attachedNodes.ContainsKey(originalCount))
+                {
+                    ArrayList tail = attachedNodes[originalCount] as ArrayList;
+                    for (j = tail.Count - 1; j >= 0; j--)
+                    {
+                        objects.Add(tail[j]);
+                    }
                 }
 
                 // fixedNodes holds the highest index first. Reading it backwards inserts the
