@@ -83,7 +83,11 @@ public class OverlayIndexList : ICollection, IOverlayIndexList
 
 		// The setter writes without sorting, so a value written here can break the ascending order
 		// that Add keeps.
-		set { this.objects[index] = value; }
+		set {
+			this.objects[index] = value;
+			if (node != null && node.Index >= 0 && node.Control != null)
+				node.Control._UpdateNodeBitmap(node, -1);
+		}
 	}
 
 
