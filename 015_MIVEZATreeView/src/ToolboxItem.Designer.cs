@@ -29,8 +29,8 @@ namespace MIVEZA.TreeView
 		public unsafe ToolboxItem(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
 			this.Deserialize(info,context);
-			int hInstance = Marshal.GetHINSTANCE(typeof(MIVEZA.TreeView.ToolboxItem).Module).ToInt32();
-			if ((hBmp = LoadBitmap(new IntPtr(hInstance), new IntPtr(116))) != null) {
+			IntPtr hInstance = Marshal.GetHINSTANCE(typeof(MIVEZA.TreeView.ToolboxItem).Module);
+			if ((hBmp = LoadBitmap(hInstance, new IntPtr(116))) != null) {
 				unsafe {
 				IntPtr bitmapHandle = (IntPtr) hBmp;
 					this.bitmap = Image.FromHbitmap(bitmapHandle);
@@ -40,8 +40,8 @@ namespace MIVEZA.TreeView
 
 		public unsafe ToolboxItem(System.Type type) :	base(type) 
 		{
-			int hInstance = Marshal.GetHINSTANCE(typeof(MIVEZA.TreeView.ToolboxItem).Module).ToInt32();
-			if ((hBmp = LoadBitmap(new IntPtr(hInstance), new IntPtr(116))) != null) {
+			IntPtr hInstance = Marshal.GetHINSTANCE(typeof(MIVEZA.TreeView.ToolboxItem).Module);
+			if ((hBmp = LoadBitmap(hInstance, new IntPtr(116))) != null) {
 				unsafe {
 				IntPtr bitmapHandle = (IntPtr) hBmp;
 					this.bitmap = Image.FromHbitmap(bitmapHandle);
@@ -51,8 +51,8 @@ namespace MIVEZA.TreeView
 
 		public unsafe ToolboxItem()
 		{ 
-			int hInstance = Marshal.GetHINSTANCE(typeof(MIVEZA.TreeView.ToolboxItem).Module).ToInt32();
-			if ((hBmp = LoadBitmap(new IntPtr(hInstance), new IntPtr(116))) != null) {
+			IntPtr hInstance = Marshal.GetHINSTANCE(typeof(MIVEZA.TreeView.ToolboxItem).Module);
+			if ((hBmp = LoadBitmap(hInstance, new IntPtr(116))) != null) {
 				unsafe {
 				IntPtr bitmapHandle = (IntPtr) hBmp;
 					this.bitmap = Image.FromHbitmap(bitmapHandle);
