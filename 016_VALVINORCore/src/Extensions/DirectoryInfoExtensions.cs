@@ -50,9 +50,9 @@ namespace VALVINOR.Core.Extensions
                 }
                 else
                 {
-                    // Any other value is AND-ed with the existing bits, so the result keeps only
-                    // bits present in both. Normal (0x80) on a ReadOnly | Archive file gives 0.
-                    fsInfo.Attributes = attributes & fsInfo.Attributes;
+                    // Any other value replaces the existing bits, so Normal on a ReadOnly | Archive
+                    // file gives Normal.
+                    fsInfo.Attributes = attributes;
                 }
             });
         }
@@ -290,8 +290,8 @@ namespace VALVINOR.Core.Extensions
                 // Remove all attributes from dir and subdir
                 instance.SetAttributes(FileAttributes.Normal, true);
             }
-            // The delete is always recursive, whatever the recursive parameter says.
-            instance.Delete(true);
+            // The delete is recursive only when the recursive parameter asks for it.
+            instance.Delete(recursive);
         }
 
         /// <summary>
