@@ -180,7 +180,10 @@ namespace VALVINOR.Core.Extensions
                 {
                     // The existing file is deleted before the move, because MoveTo fails on an
                     // existing target. If the move then fails, the deleted file is lost.
-                    File.Delete(newPath);
+                    if (!String.Equals(System.IO.Path.GetFullPath(newPath), instance.FullName, StringComparison.Ordinal))
+                    {
+                        File.Delete(newPath);
+                    }
                 }
                 else
                 {
