@@ -87,8 +87,8 @@ namespace VALVINOR.Core.Extensions.Path
                 targetBaseFolder = targetBaseFolder.Replace("/", @"\");
             }
             // This check runs before the target check, so paths rooted with a backslash always
-            // become absolute. It throws when prjBaseFolder is null.
-            if (path.StartsWith(@"\"))
+            // become absolute when prjBaseFolder is given.
+            if (prjBaseFolder != null && path.StartsWith(@"\"))
             {
                 return prjBaseFolder.TrimEnd('\\') + path;
             }
@@ -104,7 +104,8 @@ namespace VALVINOR.Core.Extensions.Path
                 // style path.
                 return path.GetRelativePath(targetBaseFolder);
             }
-            if (!prjBaseFolder.IsNullOrEmpty() && path.StartsWith(prjBaseFolder, StringComparison.OrdinalIgnoreCase))
+            if (!prjBaseFolder.IsNullOrEmpty() && path.StartsWith(prjBaseFolder, StringComparison.OrdinalIgnoreCase)
+                && (path.Length == prjBaseFolder.Length || prjBaseFolder.EndsWith(@"\") || path[prjBaseFolder.Length] == '\\'))
             {
                 // A path under the project folder becomes rooted at it: "C:\prj\src\a.cs" with
                 // "C:\prj" gives "\src\a.cs".
