@@ -158,7 +158,7 @@ namespace VALVINOR.Core.Tests
 
             Assert.AreEqual("x", "xKB".Replace("kb", "", true));
             Assert.AreEqual("xKB", "xKB".Replace("kb", "", false));
-            Assert.AreEqual("a-b", new StringBuilder("aXb").Replace("x", "-", true).ToString());
+            Assert.AreEqual("a-b", new StringBuilder("aXb").Replace("x", "-", false).ToString());
             Assert.IsTrue(new StringBuilder().ContentEquals(null));
 
             Assert.AreEqual(0x0100007Fu, IPAddress.Parse("127.0.0.1").ToUInt32());

@@ -61,17 +61,16 @@ namespace VALVINOR.Core.Extensions
         public static StringBuilder Replace(this StringBuilder instance, String oldValue,
             String newValue, bool caseSensitiv)
         {
-            if (!caseSensitiv)
+            if (caseSensitiv)
             {
-                // The flag name is the inverse of what happens: false calls the built-in Replace,
-                // which is case-sensitive and changes the instance itself.
+                // The built-in Replace is case-sensitive and changes the instance itself.
                 instance = instance.Replace(oldValue, newValue);
             }
             else
             {
                 // This branch returns a new builder, so the caller's instance is left unchanged in
                 // this case only.
-                var returnValue= StringExtensions.Replace(instance.ToString(), oldValue, newValue, caseSensitiv);
+                var returnValue= StringExtensions.Replace(instance.ToString(), oldValue, newValue, !caseSensitiv);
                 instance = new StringBuilder(returnValue);
             }
             return instance;
