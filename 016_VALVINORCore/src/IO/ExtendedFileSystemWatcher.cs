@@ -38,7 +38,12 @@ namespace VALVINOR.Core.IO
 
         private void RaiseChangedEvent()
         {
-            if (Changed == null) return;
+            if (Changed == null)
+            {
+                ExtendedFileSystemWatcherEventArgs droppedEventData;
+                _fileSystemWatcherEventDataList.TryTake(out droppedEventData);
+                return;
+            }
             // Reads the oldest entry without removing it, so the entry stays visible to the repeat
             // check while the handler runs.
             var eventData = _fileSystemWatcherEventDataList.FirstOrDefault();
