@@ -19,8 +19,8 @@ namespace VALVINOR.Core.Iec
         #region class data
 
         /// <summary>
-        /// Month lengths indexed by month minus one. ConvertDateTimeToUInt32 overwrites the
-        /// February entry on each call, so this shared array is mutated at run time.
+        /// Month lengths indexed by month minus one. ConvertDateTimeToUInt32 works on a per-call
+        /// copy and sets the February entry of that copy, so this shared array is not mutated.
         /// </summary>
         [DebuggerBrowsable( DebuggerBrowsableState.Never )]
         [SuppressMessage( "ReSharper", "InconsistentNaming" )]
@@ -376,11 +376,11 @@ namespace VALVINOR.Core.Iec
             // 2100 is not a leap year, so dates after it lose one day from the 4-year rule.
             if( year > 2100u )
                 dateSeconds--;
-            // Sets February to 29 or 28 for this year. This is a write to shared static state, not
-            // a local variable.
-            DayOfMonthTable[ 1 ] = (byte)( year % 4u == 0u && year != 2100u ? 29 : 28 );
+            // Sets February to 29 or 28 for this year in a per-call copy of the shared table.
+            var dayOfMonthTable = (byte[])DayOfMonthTable.Clone();
+            dayOfMonthTable[ 1 ] = (byte)( year % 4u == 0u && year != 2100u ? 29 : 28 );
             for( var monthIndex = 0; monthIndex < (int)( month - 1u ) && monthIndex < 12; monthIndex++ )
-                dateSeconds += DayOfMonthTable[ monthIndex ];
+                dateSeconds += dayOfMonthTable[ monthIndex ];
             dateSeconds += day - 1u;
             // Converts days to seconds before the time-of-day seconds are added. The uint overflow
             // for late dates is caught by the bounds checks only in that the result is rejected.
@@ -395,7 +395,7 @@ namespace VALVINOR.Core.Iec
             if( month < 1u || month > 12u || atUpperLimit && month > 2u )
                 outOfRange = true;
             atUpperLimit &= month == 2u;
-            if( day < 1u || day > DayOfMonthTable[ month - 1u ] || atUpperLimit && day > 7u )
+            if( day < 1u || day > dayOfMonthTable[ month - 1u ] || atUpperLimit && day > 7u )
                 outOfRange = true;
             atUpperLimit &= day == 7u;
             var timeSeconds = hour;
