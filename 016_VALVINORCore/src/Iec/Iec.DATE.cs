@@ -245,10 +245,10 @@ namespace VALVINOR.Core.Iec
     public override string ToString()
     {
       StringBuilder output = new StringBuilder();
-      // Always writes the type prefix; "yyyy-MM-dd" uses the current culture's calendar and date
+      // Always writes the type prefix; "yyyy-MM-dd" uses the invariant culture's Gregorian calendar and date
       // separator is not used since '-' is literal.
       output.AppendFormat("{0}#{1}", (this.longTypeFormat ? DATE.LongName : DATE.shortTypeTrefix),
-        this.Value.ToString("yyyy-MM-dd"));
+        this.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
 
       return output.ToString();
     }
