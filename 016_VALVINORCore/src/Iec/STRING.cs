@@ -28,8 +28,8 @@ namespace VALVINOR.Core.Iec
         /// </summary>
         static STRING()
         {
-            // Only decimal conversion is flagged as supported, yet ToIecDecimalString below throws
-            // NotSupportedException.
+            // No number base conversion is flagged as supported, since the conversion methods
+            // below throw NotSupportedException.
             Name = IecTypeCode.STRING.ToString();
             LongName = IecTypeCode.STRING.ToString();
             Description = DatatypeDescriptions.STRING;
@@ -49,7 +49,7 @@ namespace VALVINOR.Core.Iec
 
             CanConvertToIecBinaryString = false;
             CanConvertToIecOctalString = false;
-            CanConvertToIecDecimalString = true;
+            CanConvertToIecDecimalString = false;
             CanConvertToIecHexadecimalString = false;
         }
 
