@@ -708,9 +708,9 @@ namespace VALVINOR.Core.Iec
       iecFormattable = null;
       convertible = null;
 
-      // This overload calls the four-out version, so convertedValue and convertible always stay
-      // null here.
-      return Enum.IsDefined( typeof( IecTypeCode ), name ) && TryParse( (IecTypeCode)Enum.Parse( typeof( IecTypeCode ), name, false ), value, minValue, maxValue, out isInRange, out iecFormattable );
+      // This overload calls the full version, so convertedValue and convertible are filled in on
+      // success.
+      return Enum.IsDefined( typeof( IecTypeCode ), name ) && TryParse( (IecTypeCode)Enum.Parse( typeof( IecTypeCode ), name, false ), value, minValue, maxValue, out isInRange, out convertedValue, out iecFormattable, out convertible );
     }
     #endregion
 
@@ -1116,6 +1116,7 @@ namespace VALVINOR.Core.Iec
         return null;
       }
 
+      dataType = dataType.ToUpperInvariant();
       string minValue = m.Result( "${MinValue}" );
       if ( string.IsNullOrEmpty( minValue ) || minValue.Equals( "${MinValue}" ) )
       {
@@ -1192,6 +1193,13 @@ namespace VALVINOR.Core.Iec
       if ( !string.IsNullOrEmpty( stringLength ) )
       {
         stringBuilder.AppendFormat( "[{0}]", stringLength );
+      }
+
+      string minValue = m.Result( "${MinValue}" );
+      string maxValue = m.Result( "${MaxValue}" );
+      if ( !string.IsNullOrEmpty( minValue ) && !minValue.Equals( "${MinValue}" ) && !string.IsNullOrEmpty( maxValue ) && !maxValue.Equals( "${MaxValue}" ) )
+      {
+        stringBuilder.AppendFormat( " ({0}..{1})", minValue, maxValue );
       }
 
       return stringBuilder.ToString();
