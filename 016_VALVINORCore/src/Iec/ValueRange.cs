@@ -138,15 +138,15 @@ namespace VALVINOR.Core.Iec
 		/// <returns></returns>
 		public object Clone()
 		{
-			// In this initializer the LowerBound and UpperBound setters run after the flags are
-			// copied and set both flags to true, so a clone always reports both bounds as numeric.
+			// In this initializer the bound fields are copied directly, so the LowerBound and
+			// UpperBound setters do not run and the copied flags stay as they are.
 			ValueRange range = new ValueRange()
 			{
 				IsLowerBoundNumeric = this.IsLowerBoundNumeric,
-				LowerBound = this.LowerBound,
+				lowerBound = this.lowerBound,
 				LowerBoundString = this.LowerBoundString,
 				IsUpperBoundNumeric = this.IsUpperBoundNumeric,
-				UpperBound = this.UpperBound,
+				upperBound = this.upperBound,
 				UpperBoundString = this.UpperBoundString
 			};
 			return range;
