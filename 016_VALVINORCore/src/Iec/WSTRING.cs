@@ -153,9 +153,9 @@ namespace VALVINOR.Core.Iec
 				sb.AppendFormat("{0}#", Name);
 			}
 
-			// Output is enclosed in double quotes even when the type prefix is written, whereas
-			// parsing a typed value expects single quotes.
-			sb.AppendFormat("\"{0}\"", Value);
+			// A typed value is enclosed in single quotes and an untyped one in double quotes, as
+			// parsing expects.
+			sb.AppendFormat(hasTypeDefinition ? "'{0}'" : "\"{0}\"", Value);
 			return sb.ToString();
 		}
 
