@@ -76,9 +76,8 @@ namespace VALVINOR.Core
 
         public virtual int OnCompare(string lhs, string rhs)
         {
-            // Note the third argument of string.Compare is ignoreCase, so CaseSensitiv true makes
-            // the comparison ignore case.
-            return (string.Compare(lhs, rhs, CaseSensitiv));
+            // The third argument of string.Compare is ignoreCase.
+            return (string.Compare(lhs, rhs, !CaseSensitiv));
         }
     }
 
@@ -283,9 +282,11 @@ namespace VALVINOR.Core
                 {
                     if (SortEnabled) return;
 
+                    _listView.ColumnClick -= ListView_ColumnClick;
                     _listView.ColumnClick += ListView_ColumnClick;
 
-                    // Throws if Sort has not yet been called, since Column is still -1.
+                    // Until Sort has been called, Column is -1 and no sorter is applied.
+                    if (Column < 0) return;
                     var comparer = _comparers[Column];
                     comparer.Column = Column;
                     comparer.Ascending = SortOrder == SortOrder.Ascending;
@@ -430,12 +431,15 @@ namespace VALVINOR.Core
             var groupings = new Hashtable();
             foreach (ListViewItem lvi in _listView.Items)
             {
-                groupings[lvi] = lvi.Group.Header;
+                if (lvi.Group != null)
+                    groupings[lvi] = lvi.Group.Header;
             }
 
             // Sort items and create groups
             foreach (ListViewItem lvi in _listView.Items)
             {
+                if (groupings[lvi] == null)
+                    continue;
                 var txt = -1;
                 // The last group with a matching header wins; a header with no group gets a new
                 // one.
