@@ -676,6 +676,7 @@ namespace VALVINOR.OPC.Declaration.Model.Mapping
             {
                 if (this.parent == null) { return null; }
                 List<MapObjectBase> m_list = parent.Children;
+                if (m_list == null) { return null; }
                 MapObjectBase item = null;
                 int count = m_list.Count;
                 for (int i = 0; i < count; i++)
@@ -701,6 +702,7 @@ namespace VALVINOR.OPC.Declaration.Model.Mapping
             {
                 if (this.parent == null) { return null; }
                 List<MapObjectBase> m_list = parent.Children;
+                if (m_list == null) { return null; }
                 MapObjectBase item = null;
                 int count = m_list.Count;
                 for (int i = count - 1; i >= 0; i--)
