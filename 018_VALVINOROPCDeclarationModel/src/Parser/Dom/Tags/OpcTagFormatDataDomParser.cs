@@ -94,7 +94,7 @@ namespace VALVINOR.OPC.Declaration.Model.Parser.Dom.Tags
 
         /// <summary>
         /// IsVector must precede Elements in the attribute order; otherwise the count is forced to
-        /// 1. LowerBound and UpperBound are written but not read back here.
+        /// 1.
         /// </summary>
         public void FillValues(XmlNode xmlElementFormatDataNode)
         {
@@ -119,6 +119,16 @@ namespace VALVINOR.OPC.Declaration.Model.Parser.Dom.Tags
                     {
                         opcTagFormatData.ElementCount = 1;
                     }
+                    continue;
+                }
+                else if (key.Equals("LowerBound"))
+                {
+                    opcTagFormatData.LowerBound = Convert.ToInt32(value);
+                    continue;
+                }
+                else if (key.Equals("UpperBound"))
+                {
+                    opcTagFormatData.UpperBound = Convert.ToInt32(value);
                     continue;
                 }
                 else if (key.Equals("IsArrayElement"))
