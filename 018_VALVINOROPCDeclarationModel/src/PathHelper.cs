@@ -109,8 +109,9 @@ namespace VALVINOR.OPC.Declaration.Model
             // one divider.
             normPath = normPath.Replace(WINDOWS_PATH_DIVIDER, LOGICAL_PATH_DIVIDER);
 
-            // logical index of the Logical folder.
-            int logicalFolderIndex = normPath.IndexOf(LOGICAL_PACKAGE_NAME);
+            // logical index of the Logical folder, found as a whole folder name: with a divider
+            // put before and after the path, the match's index is that of the name in the path.
+            int logicalFolderIndex = (LOGICAL_PATH_DIVIDER + normPath + LOGICAL_PATH_DIVIDER).IndexOf(LOGICAL_PATH_DIVIDER + LOGICAL_PACKAGE_NAME + LOGICAL_PATH_DIVIDER);
             if (logicalFolderIndex < 0)
             {
                 return "";
