@@ -827,7 +827,7 @@ namespace VALVINOR.OPC.Declaration.Model.Tags
                     {
                         value = false;
                     }
-                    else if ((isVector != null && (bool)isVector && (isArrayElement != null && !((bool)isArrayElement))) || (isVector != null && !((bool)isVector)))
+                    else if ((isVector != null && (bool)isVector && (isArrayElement != null && ((bool)isArrayElement))) || (isVector != null && !((bool)isVector)))
                     {
                         value = true;
                     }
