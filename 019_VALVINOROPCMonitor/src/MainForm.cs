@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using VALVINOR.OPC.Monitor.Auxiliaries;
 using VALVINOR.OPC.Monitor.Controls;
+using System.Collections;
 using System.Collections.Specialized;
 using VALVINOR.OPC.Monitor.Remoting;
 using System.Runtime.Remoting.Channels.Tcp;
@@ -69,7 +70,10 @@ namespace VALVINOR.OPC.Monitor
 			SplashScreen.HideSplashScreen();
 
       // .NET Remoting for external apps
-      TcpChannel channel = new TcpChannel(8080);
+      IDictionary channelProperties = new Hashtable();
+      channelProperties["port"] = 8080;
+      channelProperties["rejectRemoteRequests"] = true;
+      TcpChannel channel = new TcpChannel(channelProperties, null, null);
       ChannelServices.RegisterChannel(channel, false);
       RemotingConfiguration.RegisterWellKnownServiceType(typeof(ControlInterface), "VALVINOR.OPC.Monitor.Remoting", WellKnownObjectMode.Singleton);
       Cache.Attach(this);
