@@ -107,7 +107,7 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries
             settingElement = xmlDoc.CreateElement(value.Name);
             settingsElement.AppendChild(settingElement);
           }
-          settingElement.InnerText = value.SerializedValue.ToString();
+          settingElement.InnerText = Convert.ToString(value.SerializedValue);
         }
 
         // The whole document is rewritten on each save; failures are ignored.
