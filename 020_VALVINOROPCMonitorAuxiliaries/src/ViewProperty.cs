@@ -60,7 +60,7 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries
         #region Constructors
 
         /// <summary>
-        /// Value must not be null, because its runtime type is read below.
+        /// A null Value leaves the type unset.
         /// </summary>
         public ViewProperty(bool IsEditable, bool IsInternal, string Name, object Value, string TextName, bool ValueIsEnum, bool StoreToXml)
         {
@@ -75,7 +75,7 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries
             this.valueIsEnum = ValueIsEnum;
             this.storeToXml = StoreToXml;
 
-            this._type = Value.GetType();
+            this._type = Value == null ? null : Value.GetType();
         }
 
         public ViewProperty(bool IsInternal, string Name, string TextName, string TextValue, object Value)
