@@ -44,7 +44,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 		private MIVEZA.Docking.Menus.MenuCommand mnuColumnsActor;
 		private Dictionary<string, IServer> serverCollection;
 		/// <summary>
-		/// Maps server name + cookie text to the row showing that alarm, so a later notification
+		/// Maps server name + "|" + cookie text to the row showing that alarm, so a later notification
 		/// for the same alarm updates the row instead of adding a second one.
 		/// </summary>
 		private Dictionary<string, MIVEZA.TreeView.Node> nodeCollection;
@@ -338,7 +338,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 		}
 
 		/// <summary>
-		/// Column widths are floored at 50 px while resizing. The widths of all eight columns are
+		/// Column widths are floored at 50 px while resizing. The widths of all visible columns are
 		/// then written to the settings on every resize, not only the one that changed.
 		/// </summary>
 		private void treeview_ColumnSizeChanged(object sender, ColumnEventArgs e)
@@ -348,14 +348,14 @@ namespace VALVINOR.OPC.Monitor.Controls
 				this.treeview.ColumnStyles[e.Column].Width = 50;
 			}
 
-			Properties.Settings.Default.AlarmViewColumnSource_Width = this.treeview.ColumnStyles[0].Width;
-			Properties.Settings.Default.AlarmViewColumnServer_Width = this.treeview.ColumnStyles[1].Width;
-			Properties.Settings.Default.AlarmViewColumnCondition_Width = this.treeview.ColumnStyles[2].Width;
-			Properties.Settings.Default.AlarmViewColumnSubcondition_Width = this.treeview.ColumnStyles[3].Width;
-			Properties.Settings.Default.AlarmViewColumnSeverity_Width = this.treeview.ColumnStyles[4].Width;
-			Properties.Settings.Default.AlarmViewColumnMessage_Width = this.treeview.ColumnStyles[5].Width;
-			Properties.Settings.Default.AlarmViewColumnTimestamp_Width = this.treeview.ColumnStyles[6].Width;
-			Properties.Settings.Default.AlarmViewColumnActor_Width = this.treeview.ColumnStyles[7].Width;
+			if (this.treeview.ColumnStyles[0].CanResize) Properties.Settings.Default.AlarmViewColumnSource_Width = this.treeview.ColumnStyles[0].Width;
+			if (this.treeview.ColumnStyles[1].CanResize) Properties.Settings.Default.AlarmViewColumnServer_Width = this.treeview.ColumnStyles[1].Width;
+			if (this.treeview.ColumnStyles[2].CanResize) Properties.Settings.Default.AlarmViewColumnCondition_Width = this.treeview.ColumnStyles[2].Width;
+			if (this.treeview.ColumnStyles[3].CanResize) Properties.Settings.Default.AlarmViewColumnSubcondition_Width = this.treeview.ColumnStyles[3].Width;
+			if (this.treeview.ColumnStyles[4].CanResize) Properties.Settings.Default.AlarmViewColumnSeverity_Width = this.treeview.ColumnStyles[4].Width;
+			if (this.treeview.ColumnStyles[5].CanResize) Properties.Settings.Default.AlarmViewColumnMessage_Width = this.treeview.ColumnStyles[5].Width;
+			if (this.treeview.ColumnStyles[6].CanResize) Properties.Settings.Default.AlarmViewColumnTimestamp_Width = this.treeview.ColumnStyles[6].Width;
+			if (this.treeview.ColumnStyles[7].CanResize) Properties.Settings.Default.AlarmViewColumnActor_Width = this.treeview.ColumnStyles[7].Width;
 		}
 
 		/// <summary>
@@ -812,6 +812,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 						}
 						foreach(MIVEZA.TreeView.Node nodeToRemove in nodeRemoveCollection)
 						{
+							this.nodeCollection.Remove(server.Name + "|" + ((ViewPropertyCollection)nodeToRemove.UserData)["AlarmPropertyCookie"].TextValue);
 							treeview.Nodes.Remove(nodeToRemove);
 						}
 					}
@@ -937,7 +938,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 							if(server != null && this.serverCollection.ContainsKey(server.Name))
 							{
 								AlarmState state = (AlarmState)properties["AlarmColumnState"].Value;
-								string cookie = properties["AlarmPropertyCookie"].TextValue;
+								string cookie = "|" + properties["AlarmPropertyCookie"].TextValue;
 								int imageIndex = (int)properties["AlarmPropertyBitmapIndex"].Value;
 								// Any state other than Reset (inactive and acknowledged) keeps the row, so it
 								// is added or updated. Reset removes it. Any other
@@ -947,8 +948,8 @@ namespace VALVINOR.OPC.Monitor.Controls
 									case AlarmState.Acked:
 									case AlarmState.Active:
 									case AlarmState.Inactive:
-										// The key is the server name followed by the cookie text.
-										// For example, server "S1" with cookie 7 gives "S17".
+										// The key is the server name, "|" and the cookie text.
+										// For example, server "S1" with cookie 7 gives "S1|7".
 										if(this.nodeCollection.ContainsKey(server.Name + cookie))
 										{
 											MIVEZA.TreeView.Node node = this.nodeCollection[server.Name + cookie];
