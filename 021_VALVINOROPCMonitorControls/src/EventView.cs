@@ -150,13 +150,13 @@ namespace VALVINOR.OPC.Monitor.Controls
             }
             
             // write the column widths in the settings
-            Properties.Settings.Default.EventViewColumnSource_Width = this.treeview.ColumnStyles[0].Width;			
-            Properties.Settings.Default.EventViewColumnServer_Width = this.treeview.ColumnStyles[1].Width;			
-            Properties.Settings.Default.EventViewColumnType_Width = this.treeview.ColumnStyles[2].Width;			
-            Properties.Settings.Default.EventViewColumnSeverity_Width = this.treeview.ColumnStyles[3].Width;			
-            Properties.Settings.Default.EventViewColumnMessage_Width = this.treeview.ColumnStyles[4].Width;			
-            Properties.Settings.Default.EventViewColumnTimestamp_Width = this.treeview.ColumnStyles[5].Width;			
-            Properties.Settings.Default.EventViewColumnActor_Width = this.treeview.ColumnStyles[6].Width;
+            if (this.treeview.ColumnStyles[0].CanResize) Properties.Settings.Default.EventViewColumnSource_Width = this.treeview.ColumnStyles[0].Width;
+            if (this.treeview.ColumnStyles[1].CanResize) Properties.Settings.Default.EventViewColumnServer_Width = this.treeview.ColumnStyles[1].Width;
+            if (this.treeview.ColumnStyles[2].CanResize) Properties.Settings.Default.EventViewColumnType_Width = this.treeview.ColumnStyles[2].Width;
+            if (this.treeview.ColumnStyles[3].CanResize) Properties.Settings.Default.EventViewColumnSeverity_Width = this.treeview.ColumnStyles[3].Width;
+            if (this.treeview.ColumnStyles[4].CanResize) Properties.Settings.Default.EventViewColumnMessage_Width = this.treeview.ColumnStyles[4].Width;
+            if (this.treeview.ColumnStyles[5].CanResize) Properties.Settings.Default.EventViewColumnTimestamp_Width = this.treeview.ColumnStyles[5].Width;
+            if (this.treeview.ColumnStyles[6].CanResize) Properties.Settings.Default.EventViewColumnActor_Width = this.treeview.ColumnStyles[6].Width;
 		}
 		
 		private void InitTreeViewColumns()
@@ -717,6 +717,8 @@ namespace VALVINOR.OPC.Monitor.Controls
                 if (viewQueue != null)
                 {
                     this.treeview.BeginUpdate();
+                    try
+                    {
                     while (viewQueue.Count > 0)
                     {
                         ViewPropertyCollection viewItem = viewQueue.Dequeue();
@@ -750,7 +752,11 @@ namespace VALVINOR.OPC.Monitor.Controls
                     {
                         this.treeview.TopRow = 0;
                     }
-                    this.treeview.EndUpdate();
+                    }
+                    finally
+                    {
+                        this.treeview.EndUpdate();
+                    }
                 }
             }
             catch (Exception ex)
@@ -817,6 +823,14 @@ namespace VALVINOR.OPC.Monitor.Controls
 		{
 			if( disposing )
 			{
+				GlobalEvents.ServerAdded -= new EventHandler(GlobalEvents_ServerAdded);
+				GlobalEvents.ServerRemoved -= new EventHandler(GlobalEvents_ServerRemoved);
+				GlobalEvents.EventEntriesChanged -= new EventHandler(GlobalEvents_EventEntriesChanged);
+				if (tmrEventUpdate != null)
+				{
+					tmrEventUpdate.Stop();
+					tmrEventUpdate.Dispose();
+				}
 				if(components != null)
 				{
 					components.Dispose();
