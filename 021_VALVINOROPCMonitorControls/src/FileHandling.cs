@@ -746,7 +746,8 @@ namespace VALVINOR.OPC.Monitor.Controls
 
                     if (_node.Nodes != null
                         && _node.Nodes.Count > 0)
-                        AddNodeCollectionToXmlDocument(_node.Nodes, _xmlFolder, doc, true, serverCollection);
+                        if (!AddNodeCollectionToXmlDocument(_node.Nodes, _xmlFolder, doc, true, serverCollection))
+                            return false;
                 }
                 #endregion
 #region Element
