@@ -353,20 +353,20 @@ namespace VALVINOR.OPC.Monitor.Controls
         }
 
         private void treeview_ColumnSizeChanged(Object sender, ColumnEventArgs e) {
-            // Only the resized column is held to a 50-pixel minimum. Then all nine widths are
-            // written to settings, including columns whose current width is 0.
+            // Only the resized column is held to a 50-pixel minimum. Then the widths of the shown
+            // columns are written to settings; hidden columns keep their saved width.
             if (treeview.ColumnStyles[e.Column].Width < 50)
                 treeview.ColumnStyles[e.Column].Width = 50;
 
-            Properties.Settings.Default.HistoryViewColumnSource_Width = treeview.ColumnStyles[0].Width;
-            Properties.Settings.Default.HistoryViewColumnServer_Width = treeview.ColumnStyles[1].Width;
-            Properties.Settings.Default.HistoryViewColumnState_Width = treeview.ColumnStyles[2].Width;
-            Properties.Settings.Default.HistoryViewColumnCondition_Width = treeview.ColumnStyles[3].Width;
-            Properties.Settings.Default.HistoryViewColumnSubcondition_Width = treeview.ColumnStyles[4].Width;
-            Properties.Settings.Default.HistoryViewColumnSeverity_Width = treeview.ColumnStyles[5].Width;
-            Properties.Settings.Default.HistoryViewColumnMessage_Width = treeview.ColumnStyles[6].Width;
-            Properties.Settings.Default.HistoryViewColumnTimestamp_Width = treeview.ColumnStyles[7].Width;
-            Properties.Settings.Default.HistoryViewColumnActor_Width = treeview.ColumnStyles[8].Width;
+            if (treeview.ColumnStyles[0].CanResize) Properties.Settings.Default.HistoryViewColumnSource_Width = treeview.ColumnStyles[0].Width;
+            if (treeview.ColumnStyles[1].CanResize) Properties.Settings.Default.HistoryViewColumnServer_Width = treeview.ColumnStyles[1].Width;
+            if (treeview.ColumnStyles[2].CanResize) Properties.Settings.Default.HistoryViewColumnState_Width = treeview.ColumnStyles[2].Width;
+            if (treeview.ColumnStyles[3].CanResize) Properties.Settings.Default.HistoryViewColumnCondition_Width = treeview.ColumnStyles[3].Width;
+            if (treeview.ColumnStyles[4].CanResize) Properties.Settings.Default.HistoryViewColumnSubcondition_Width = treeview.ColumnStyles[4].Width;
+            if (treeview.ColumnStyles[5].CanResize) Properties.Settings.Default.HistoryViewColumnSeverity_Width = treeview.ColumnStyles[5].Width;
+            if (treeview.ColumnStyles[6].CanResize) Properties.Settings.Default.HistoryViewColumnMessage_Width = treeview.ColumnStyles[6].Width;
+            if (treeview.ColumnStyles[7].CanResize) Properties.Settings.Default.HistoryViewColumnTimestamp_Width = treeview.ColumnStyles[7].Width;
+            if (treeview.ColumnStyles[8].CanResize) Properties.Settings.Default.HistoryViewColumnActor_Width = treeview.ColumnStyles[8].Width;
         }
 
         private void mnuExport_Click(Object sender, EventArgs e) {
@@ -627,8 +627,10 @@ namespace VALVINOR.OPC.Monitor.Controls
                     // The whole batch is inserted, trimmed and scrolled between BeginUpdate and
                     // EndUpdate, so the tree redraws once per tick rather than once per entry.
                     treeview.BeginUpdate();
+                    try {
                     while (localHistoryQueue.Count > 0) {
                         ViewPropertyCollection collection = localHistoryQueue.Dequeue();
+                        try {
 
                         IServer server = collection["server_object"].Value as IServer;
                         if (server != null) {
@@ -660,6 +662,9 @@ namespace VALVINOR.OPC.Monitor.Controls
                                 treeview.Nodes.Insert(0, node);
                             }
                         }
+                        } catch (Exception ex) {
+                            Logger.AddMessage(this, "HistoryView/tmrHistoryUpdate_Tick, exception: " + ex.Message);
+                        }
                     }
 
                     // Trimming after the batch keeps the list at the limit even when one tick adds
@@ -671,7 +676,9 @@ namespace VALVINOR.OPC.Monitor.Controls
                         treeview.TopRow = 0;
                         }
                     }
+                    } finally {
                     treeview.EndUpdate();
+                    }
                 }
             } catch (Exception ex) {
                 Logger.AddMessage(this, "HistoryView/tmrHistoryUpdate_Tick, exception: " + ex.Message);
