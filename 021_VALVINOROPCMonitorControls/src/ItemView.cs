@@ -912,6 +912,15 @@ namespace VALVINOR.OPC.Monitor.Controls
 
 		private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (backgroundWorker.CancellationPending)
+				return;
+
+			if (_mutex.WaitOne(10000))
+			{
+				if (_backgroundWorkerHashtable.Count > 0 && !backgroundWorker.IsBusy)
+					backgroundWorker.RunWorkerAsync();
+				_mutex.ReleaseMutex();
+			}
 		}
 
 		private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
@@ -928,6 +937,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 					// COPY ITEMS THAT SHOULD BE INITIALIZED TO LOCAL HASHTABLE
 					if (_backgroundWorkerHashtable.Count > 0)
 					{
+						list.Clear();
 						foreach (DictionaryEntry temp in _backgroundWorkerHashtable)
 						{
 							list.Add(temp.Key, temp.Value);
@@ -2117,7 +2127,11 @@ namespace VALVINOR.OPC.Monitor.Controls
 			if (clipboardNodes.Count <= 0)
 				return;
 
-			InsertNodes(clipboardNodes);
+			NodeCollection pasteNodes = new NodeCollection();
+			foreach (MIVEZA.TreeView.Node node in clipboardNodes)
+				pasteNodes.Add(node.Clone() as MIVEZA.TreeView.Node);
+
+			InsertNodes(pasteNodes);
 		}
 
 		private void DestroyItemsInNodeCollection(NodeCollection nodes, bool setRecursiveErrors)
@@ -2717,8 +2731,10 @@ namespace VALVINOR.OPC.Monitor.Controls
 							{
 								MIVEZA.TreeView.Node node = item.Node;
 
+								bool showsError = (node.BitmapIndex == 13 || node.BitmapIndex == 16);
+
 								// CHANGED TO ERROR
-								if (item.HasError && node.BitmapIndex != 13)
+								if (item.HasError && !showsError)
 								{
 									SetNodeIcon(node);
 									UpdateIconsRecursive(node, 1);
@@ -2732,7 +2748,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 								}
 
 								// BACK ON NORMAL FROM ERROR
-								else if (!item.HasError && node.BitmapIndex == 13)
+								else if (!item.HasError && showsError)
 								{
 									SetNodeIcon(node);
 									UpdateIconsRecursive(node, -1);
@@ -3190,7 +3206,8 @@ namespace VALVINOR.OPC.Monitor.Controls
 					UpdateFolderName(Item, e.Node.Nodes, Item.FullPath);
 
 				// update property pane
-				PropertiesWindow.Instance.UpdateProperties(treeview);
+				if (PropertiesWindow.Instance != null)
+					PropertiesWindow.Instance.UpdateProperties(treeview);
 				RaiseItemViewChanged();
 			}
 
