@@ -255,6 +255,17 @@ namespace VALVINOR.OPC.Monitor.Controls
 
       if (disposing)
       {
+        Logger.MessageAdded -= new MessageAddedEventHandler(LoggerMessageAdded);
+        if (tmrUpdate != null)
+        {
+          tmrUpdate.Stop();
+          tmrUpdate.Tick -= new System.EventHandler(tmrUpdate_Tick);
+          tmrUpdate.Dispose();
+        }
+        if (outputMutex != null)
+        {
+          outputMutex.Close();
+        }
         if (components != null)
         {
           components.Dispose();
