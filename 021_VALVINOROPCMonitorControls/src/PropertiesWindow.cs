@@ -260,7 +260,7 @@ namespace VALVINOR.OPC.Monitor.Controls
 						{
 							if (temp.Contains(props[index].Name) && !props[index].IsInternal)
 							{
-								if (temp[props[index].Name].Value.Equals(props[index].Value))
+								if (object.Equals(temp[props[index].Name].Value, props[index].Value))
 								{
 									index++;
 								}
