@@ -793,7 +793,15 @@ namespace VALVINOR.OPC.MonitorData
 				if (this.isDataServer)
 				{
 					this.itemNode = new TreeView.Node(false, (int)BitmapImageIndices.Items, Properties.Resources.ServerItems);
-					BrowseDataServer(itemNode, this.filters);
+					try
+					{
+						BrowseDataServer(itemNode, this.filters);
+					}
+					catch
+					{
+						this.itemNode = null;
+						Logger.AddMessage(this, "Error while browsing data items of server " + this.name, LogLevel.Error);
+					}
 				}
 
 
@@ -1261,6 +1269,7 @@ namespace VALVINOR.OPC.MonitorData
 				if (this.isAlarmServer)
 				{
 					opcAeServer.Connect();
+					this.aeSubscriptionConnected = false;
 					// enable server status monitoring
 					opcAeServer.StatusRefreshRate = 1000;
 					opcAeServer.ServerStatusChanged += new TsCAeGetStatusHandler(opcAeServer_ServerStatusChanged);
@@ -1298,6 +1307,7 @@ namespace VALVINOR.OPC.MonitorData
 					TsCAeServerStatus Status = this.opcAeServer.GetStatus();
 					if (Status.ServerState != TsCAeServerState.Running)
 					{
+						this.aeSubscriptionConnected = false;
 						errorCount++;
 					}
 					else
