@@ -123,7 +123,7 @@ namespace VALVINOR.TechnologyGuarding.Utility.ListView
         public virtual int OnCompare(string lhs, string rhs)
         {
             // Default text comparison. Derived sorters override this for other value types.
-            return string.Compare(lhs, rhs, CaseSensitiv);
+            return string.Compare(lhs, rhs, !CaseSensitiv);
         }
 
         #endregion Methods
