@@ -79,17 +79,21 @@ namespace VALVINOR.TechnologyGuarding.Utility.ListView
                     if (!SortEnabled)
                     {
                         // subscribe to column clicking
+                        _listView.ColumnClick -= ListView_ColumnClick;
                         _listView.ColumnClick += ListView_ColumnClick;
 
-                        // set sorter state (desc/asc)
-                        ListViewItemSorter sorter = _comparers[Column];
-                        sorter.Column = Column;
-                        // The sorter is configured before it is assigned, because assigning
-                        // ListViewItemSorter makes the list view sort at once.
-                        sorter.Ascending = SortOrder == SortOrder.Ascending;
+                        if (Column >= 0)
+                        {
+                            // set sorter state (desc/asc)
+                            ListViewItemSorter sorter = _comparers[Column];
+                            sorter.Column = Column;
+                            // The sorter is configured before it is assigned, because assigning
+                            // ListViewItemSorter makes the list view sort at once.
+                            sorter.Ascending = SortOrder == SortOrder.Ascending;
 
-                        // apply sorter
-                        _listView.ListViewItemSorter = sorter;
+                            // apply sorter
+                            _listView.ListViewItemSorter = sorter;
+                        }
                     }
                 }
                 else
@@ -277,12 +281,15 @@ namespace VALVINOR.TechnologyGuarding.Utility.ListView
             {
                 // Each item's header is recorded first, so items are later matched to groups by
                 // header text, not by reference.
+                if (item.Group == null) continue;
                 hashtable[item] = item.Group.Header;
             }
 
             // recreate groups as per sorted column
             foreach (ListViewItem item in _listView.Items)
             {
+                if (item.Group == null) continue;
+
                 // Index of the group whose header matches. With duplicate headers, the last match
                 // wins.
                 int tag = -1;
