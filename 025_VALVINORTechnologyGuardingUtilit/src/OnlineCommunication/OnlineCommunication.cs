@@ -528,7 +528,10 @@ namespace VALVINOR.TechnologyGuarding.Utility.OnlineCommunication
 				Connected(new PviEventArgs("", "", 0, "", VALVINOR.AN.PviServices.Action.ChangeConnection));
 			}
 			else
+			{
 				onlineLogger.Write("ChangeConnection() returned ErrorCode: ", result.ToString(), LoggingType.Debug);
+				ExecuteNextCommand();
+			}
 		}
 
 		private void DisposeCpu()
