@@ -897,7 +897,7 @@ namespace VALVINOR.TechnologyGuarding.Utility.OnlineCommunication
                     break;
 
                 case Action.Disconnected:
-                    snmpService.Disconnect();
+                    if (snmpService != null) snmpService.Disconnect();
                     break;
             }
         }
@@ -983,6 +983,13 @@ namespace VALVINOR.TechnologyGuarding.Utility.OnlineCommunication
                 if (duplicatePrimaryKey)
                 {
                     BootState = BootState.Error;
+                    base.Connect();
+                    return;
+                }
+
+                if (networkAdapter.Count == 0)
+                {
+                    ActivateSnmpNetworkChangedMonitoring();
                     base.Connect();
                     return;
                 }
