@@ -139,12 +139,15 @@ namespace VALVINOR.TechnologyGuarding.Utility.OnlineCommunication
 
         public static double SwapDouble(double pValue)
         {
-            return 0.0 + ((((ulong) pValue) & 0xffUL) << 0x38) + ((((ulong) pValue) & 0xff00UL) << 0x28) + ((((ulong) pValue) & 0xff0000UL) << 0x18) + ((((ulong) pValue) & 0xff000000UL) << 8) + ((((ulong) pValue) & 0xff00000000UL) >> 8) + ((((ulong) pValue) & 0xff0000000000UL) >> 0x18) + ((((ulong) pValue) & 0xff000000000000UL) >> 40) + ((((ulong) pValue) & 0xff00000000000000UL) >> 0x38);
+            ulong bits = (ulong) BitConverter.DoubleToInt64Bits(pValue);
+            return BitConverter.Int64BitsToDouble((long) (((bits & 0xffUL) << 0x38) + ((bits & 0xff00UL) << 0x28) + ((bits & 0xff0000UL) << 0x18) + ((bits & 0xff000000UL) << 8) + ((bits & 0xff00000000UL) >> 8) + ((bits & 0xff0000000000UL) >> 0x18) + ((bits & 0xff000000000000UL) >> 40) + ((bits & 0xff00000000000000UL) >> 0x38)));
         }
 
         public static float SwapFloat(float pValue)
         {
-            return 0f + (float) ((((uint) pValue) & 0xffU) << 0x18) + (float) ((((uint) pValue) & 0xff00U) << 8) + (float) ((((uint) pValue) & 0xff0000U) >> 8) + (float) ((((uint) pValue) & 0xff000000U) >> 0x18);
+            uint bits = BitConverter.ToUInt32(BitConverter.GetBytes(pValue), 0);
+            uint swapped = ((bits & 0xffU) << 0x18) + ((bits & 0xff00U) << 8) + ((bits & 0xff0000U) >> 8) + ((bits & 0xff000000U) >> 0x18);
+            return BitConverter.ToSingle(BitConverter.GetBytes(swapped), 0);
         }
 
         public static int SwapInt(int pValue)
