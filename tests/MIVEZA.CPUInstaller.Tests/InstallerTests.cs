@@ -51,9 +51,13 @@ namespace MIVEZA.CPUInstaller.Tests
                 Assert.AreEqual(MODULEDOWNLOADRESULT.mdrRETRY, system.WaitForDownloadFinished());
                 StringAssert.Contains(transferCpu.GetToc(), "Name=\"Installer\"");
 
+                int reported = 0;
+                transferCpu.DownloadFinishedEvent += (sender, e) => reported++;
+                transferCpu.DownloadErrorEvent += (sender, e) => reported++;
                 system.StartDownloadModule(new FileInfo(Path.Combine(Path.GetTempPath(), "missing.br")), InstallOption.Consistent);
                 Assert.AreEqual(MODULEDOWNLOADRESULT.mdrERROR, system.WaitForDownloadFinished());
                 Assert.IsFalse(transferCpu.GetToc().Contains("Name=\"missing\""), "a failed download is not on the CPU");
+                Assert.AreEqual(1, reported, "the second download reports its end once");
             }
         }
 

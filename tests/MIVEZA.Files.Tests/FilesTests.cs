@@ -140,6 +140,8 @@ namespace MIVEZA.Files.Tests
             var template = new Template { InputFile = input, OutputFile = output };
             template.Replace("NAME", "Motor");
             Assert.AreEqual("Motor by " + Environment.UserName + " in " + Environment.GetEnvironmentVariable("HOME") + " <$UNKNOWN$>\r\n", File.ReadAllText(output));
+            template.Replace("NAME", "Pump");
+            Assert.AreEqual("Pump by " + Environment.UserName + " in " + Environment.GetEnvironmentVariable("HOME") + " <$UNKNOWN$>\r\n", File.ReadAllText(output), "a second run replaces the output");
 
             template.InputBuffer = "<$A$>-<$B$>-<$AS_USER_NAME$>";
             template.ReplaceStringBuffer(new[] { "A", "B" }, new[] { "<$B$>", "2" });
@@ -179,6 +181,14 @@ namespace MIVEZA.Files.Tests
             Assert.IsTrue(new ZipArchive().Decompress(zip, "secret", target, entries));
             Assert.AreEqual("b", File.ReadAllText(Path.Combine(target, "sub", "b.txt")));
             Assert.AreEqual(1000, new FileInfo(Path.Combine(target, "a.txt")).Length);
+
+            // A smaller archive written over it without overwrite leaves none of the old one behind.
+            var small = new ZipArchive();
+            small.AddEntry(Path.Combine(source, "sub"), true, "", false, source);
+            string smallZip = Path.Combine(folder, "small.zip");
+            File.Copy(zip, smallZip);
+            Assert.IsTrue(small.Compress(smallZip, "small", 9, null, false));
+            Assert.AreEqual("small", ZipArchive.GetCommentFromFile(smallZip));
 
             // A wrong password opens the password dialog; the right one typed there opens the archive.
             string asked = null;

@@ -174,6 +174,12 @@ namespace MIVEZA.Forms.Tests
             stack.Push(new Step(log, "e"));
             Assert.AreEqual(3, stack.Count, "the capacity drops the oldest command");
             Assert.IsTrue(stack.Overflow);
+
+            // Popping an undone command leaves the applied ones counted as applied.
+            Assert.IsTrue(stack.Undo());
+            stack.Pop();
+            Assert.AreEqual(2, stack.Position);
+            Assert.IsFalse(stack.CanRedo);
         }
 
         [TestMethod]

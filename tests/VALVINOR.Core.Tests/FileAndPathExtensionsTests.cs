@@ -53,6 +53,12 @@ namespace VALVINOR.Core.Tests
             File.WriteAllText(file.FullName, "x");
             Assert.AreEqual(@".\a.txt", file.GetRelativePath(folder, true));
             Assert.IsFalse(file.IsLocked());
+
+            // Renaming a file to its own name keeps it; a non-recursive delete keeps a folder's content.
+            file.Rename("a.txt", true);
+            Assert.AreEqual("x", File.ReadAllText(file.FullName));
+            Assert.ThrowsException<IOException>(() => folder.Delete(false, false));
+            Assert.IsTrue(File.Exists(file.FullName));
         }
 
         [TestMethod]

@@ -1,8 +1,11 @@
 using System.IO;
 using System.Linq;
+using System.Xml;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using VALVINOR.OPC.Declaration.Model.Mapping;
 using VALVINOR.OPC.Declaration.Model.Parser.Dom.Mapping;
+using VALVINOR.OPC.Declaration.Model.Parser.Dom.Tags;
+using VALVINOR.OPC.Declaration.Model.Tags;
 
 namespace VALVINOR.OPC.Declaration.Model.Tests
 {
@@ -22,6 +25,20 @@ namespace VALVINOR.OPC.Declaration.Model.Tests
             CollectionAssert.AreEqual(tags.Select(tag => tag.Name).ToList(), loaded.Select(tag => tag.Name).ToList());
             CollectionAssert.AreEqual(tags.Select(tag => tag.Pvi.Name).ToList(), loaded.Select(tag => tag.Pvi.Name).ToList());
             Assert.IsTrue(loaded.All(tag => tag.Scope == "Plant.Area1"), "a scope's slashes are stored as dots");
+        }
+
+        [TestMethod]
+        public void VectorFormatIsLoadedBackWithItsBounds()
+        {
+            var document = new XmlDocument();
+            XmlElement tag = document.CreateElement("Tag");
+            new OpcTagFormatDataDomParser(new OpcTagFormatData { IsVector = true, ElementCount = 5, LowerBound = 3, UpperBound = 7 }).AddTagFormatData(document, tag, false);
+
+            var loaded = new OpcTagFormatData();
+            new OpcTagFormatDataDomParser(loaded).FillValues(tag.FirstChild);
+            Assert.AreEqual(5, loaded.ElementCount);
+            Assert.AreEqual(3, loaded.LowerBound);
+            Assert.AreEqual(7, loaded.UpperBound);
         }
     }
 }
