@@ -7,7 +7,7 @@ namespace MIVEZA.TreeView {
     
     public partial class Control : UserControl, IControl {
         
-        // Backing delegates of the events below and of those in Control.3.cs.
+        // Backing delegates of the events below and of those in Control.Events.cs.
         private CellEditEventHandler kh, kj, kk;
         private CellValidatingEventHandler ki;
         private StructureEditEventHandler kl, km, kn, ko, kr, ks, kt;
