@@ -16,7 +16,7 @@ namespace MIVEZA.TreeView
         {
             // The delegate is copied to a local first so a handler removed on another thread
             // between the null check and the call cannot cause a null dereference.
-            ColumnEventHandler handler = lo;
+            ColumnEventHandler handler = columnSizeChangedHandler;
             if (handler != null)
                 handler(sender, e);
         }
@@ -29,15 +29,15 @@ namespace MIVEZA.TreeView
             // Synchronized accessors lock the instance while adding or removing handlers, so
             // concurrent subscriptions do not lose a delegate.
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { lp += value; }
+            add { queryVirtualNodeHandler += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { lp -= value; }
+            remove { queryVirtualNodeHandler -= value; }
         }
         protected void raise_QueryVirtualNode(object sender, VirtualNodeEventArgs e)
         {
             // Copy to a local before invoking for the same reason as the other raise methods: the
             // field may change after the null check.
-            VirtualNodeEventHandler handler = lp;
+            VirtualNodeEventHandler handler = queryVirtualNodeHandler;
             if (handler != null)
                 handler(sender, e);
         }
@@ -48,15 +48,15 @@ namespace MIVEZA.TreeView
         public event ClipboardEventHandler QueryClipboardData
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { lq += value; }
+            add { queryClipboardDataHandler += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { lq -= value; }
+            remove { queryClipboardDataHandler -= value; }
         }
         protected void raise_QueryClipboardData(object sender, ClipboardEventArgs e)
         {
             // Copy to a local before invoking so an unsubscribe between the check and the call is
             // harmless.
-            ClipboardEventHandler handler = lq;
+            ClipboardEventHandler handler = queryClipboardDataHandler;
             if (handler != null)
                 handler(sender, e);
         }

@@ -8,31 +8,31 @@ namespace MIVEZA.TreeView {
     public partial class Control : UserControl, IControl {
         
         // Backing delegates of the events below and of those in Control.Events.cs.
-        private CellEditEventHandler kh, kj, kk;
-        private CellValidatingEventHandler ki;
-        private StructureEditEventHandler kl, km, kn, ko, kr, ks, kt;
-        private InsertEventHandler kp, kq;
-        private TreeEventHandler ku, kv, kw, kx, ky, lh, ll;
-        private EventHandler kz, la, le, lf, li, lj, lk;
-        private MenuClickEventHandler lb;
-        private SortEventHandler lc, ld;
-        private KeyEventHandler lg;
-        private CompareNodesEventHandler lm;
-        private ToolTipEventHandler ln;
-        private ColumnEventHandler lo;
-        private VirtualNodeEventHandler lp;
-        private ClipboardEventHandler lq;
+        private CellEditEventHandler cellEditingHandler, cellEditedHandler, cellEditCancelledHandler;
+        private CellValidatingEventHandler cellValidatingHandler;
+        private StructureEditEventHandler nodesDeletingHandler, nodesDeletedHandler, nodesCuttingHandler, nodesCutHandler, queryDropNodesHandler, nodesCopyingHandler, nodesCopiedHandler;
+        private InsertEventHandler nodesInsertedHandler, nodesInsertingHandler;
+        private TreeEventHandler nodeCollapsingHandler, nodeCollapsedHandler, nodeExpandingHandler, nodeExpandedHandler, nodeDoubleClickHandler, labelClickHandler, zoomedHandler;
+        private EventHandler selectionChangedHandler, contextMenuPopupHandler, treeGotFocusHandler, treeLostFocusHandler, scrolledHorizontallyHandler, scrolledVerticallyHandler, caretChangedHandler;
+        private MenuClickEventHandler contextMenuClickHandler;
+        private SortEventHandler nodesSortingHandler, nodesSortedHandler;
+        private KeyEventHandler treeKeyDownHandler;
+        private CompareNodesEventHandler queryCompareNodesHandler;
+        private ToolTipEventHandler queryToolTipHandler;
+        private ColumnEventHandler columnSizeChangedHandler;
+        private VirtualNodeEventHandler queryVirtualNodeHandler;
+        private ClipboardEventHandler queryClipboardDataHandler;
         
         public event CellEditEventHandler CellEditing {
             add {
                 // Combine and Remove build a new delegate each time, and the result is stored
                 // without locking. Two threads adding handlers at once can lose one of them.
-                this.kh = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Combine(this.kh, value)));
+                this.cellEditingHandler = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Combine(this.cellEditingHandler, value)));
             }
             remove {
                 // Removing a handler that was never added leaves the field unchanged. Removing the
                 // last one sets it back to null, which the raise_ methods test for.
-                this.kh = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Remove(this.kh, value)));
+                this.cellEditingHandler = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Remove(this.cellEditingHandler, value)));
             }
         }
         
@@ -40,7 +40,7 @@ namespace MIVEZA.TreeView {
             // The delegate field is copied to a local before the null check. A handler removed on
             // another thread between the check and the call then cannot cause a null call. Every
             // raise_ method below follows the same pattern.
-            CellEditEventHandler handler = this.kh;
+            CellEditEventHandler handler = this.cellEditingHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -48,15 +48,15 @@ namespace MIVEZA.TreeView {
         
         public event CellValidatingEventHandler CellValidating {
             add {
-                this.ki = ((MIVEZA.TreeView.CellValidatingEventHandler)(System.Delegate.Combine(this.ki, value)));
+                this.cellValidatingHandler = ((MIVEZA.TreeView.CellValidatingEventHandler)(System.Delegate.Combine(this.cellValidatingHandler, value)));
             }
             remove {
-                this.ki = ((MIVEZA.TreeView.CellValidatingEventHandler)(System.Delegate.Remove(this.ki, value)));
+                this.cellValidatingHandler = ((MIVEZA.TreeView.CellValidatingEventHandler)(System.Delegate.Remove(this.cellValidatingHandler, value)));
             }
         }
         
         protected void raise_CellValidating(object value0, CellValidatingEventArgs value1) {
-            CellValidatingEventHandler handler = this.ki;
+            CellValidatingEventHandler handler = this.cellValidatingHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -64,15 +64,15 @@ namespace MIVEZA.TreeView {
         
         public event CellEditEventHandler CellEdited {
             add {
-                this.kj = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Combine(this.kj, value)));
+                this.cellEditedHandler = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Combine(this.cellEditedHandler, value)));
             }
             remove {
-                this.kj = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Remove(this.kj, value)));
+                this.cellEditedHandler = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Remove(this.cellEditedHandler, value)));
             }
         }
         
         protected void raise_CellEdited(object value0, CellEditEventArgs value1) {
-            CellEditEventHandler handler = this.kj;
+            CellEditEventHandler handler = this.cellEditedHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -80,15 +80,15 @@ namespace MIVEZA.TreeView {
         
         public event CellEditEventHandler CellEditCancelled {
             add {
-                this.kk = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Combine(this.kk, value)));
+                this.cellEditCancelledHandler = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Combine(this.cellEditCancelledHandler, value)));
             }
             remove {
-                this.kk = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Remove(this.kk, value)));
+                this.cellEditCancelledHandler = ((MIVEZA.TreeView.CellEditEventHandler)(System.Delegate.Remove(this.cellEditCancelledHandler, value)));
             }
         }
         
         protected void raise_CellEditCancelled(object value0, CellEditEventArgs value1) {
-            CellEditEventHandler handler = this.kk;
+            CellEditEventHandler handler = this.cellEditCancelledHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -96,10 +96,10 @@ namespace MIVEZA.TreeView {
         
         public event StructureEditEventHandler NodesDeleting {
             add {
-                this.kl = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.kl, value)));
+                this.nodesDeletingHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.nodesDeletingHandler, value)));
             }
             remove {
-                this.kl = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.kl, value)));
+                this.nodesDeletingHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.nodesDeletingHandler, value)));
             }
         }
         
@@ -109,7 +109,7 @@ namespace MIVEZA.TreeView {
         /// same instance after this returns.
         /// </summary>
         protected void raise_NodesDeleting(object value0, StructureEditEventArgs value1) {
-            StructureEditEventHandler handler = this.kl;
+            StructureEditEventHandler handler = this.nodesDeletingHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -117,15 +117,15 @@ namespace MIVEZA.TreeView {
         
         public event StructureEditEventHandler NodesDeleted {
             add {
-                this.km = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.km, value)));
+                this.nodesDeletedHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.nodesDeletedHandler, value)));
             }
             remove {
-                this.km = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.km, value)));
+                this.nodesDeletedHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.nodesDeletedHandler, value)));
             }
         }
         
         protected void raise_NodesDeleted(object value0, StructureEditEventArgs value1) {
-            StructureEditEventHandler handler = this.km;
+            StructureEditEventHandler handler = this.nodesDeletedHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -133,15 +133,15 @@ namespace MIVEZA.TreeView {
         
         public event StructureEditEventHandler NodesCutting {
             add {
-                this.kn = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.kn, value)));
+                this.nodesCuttingHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.nodesCuttingHandler, value)));
             }
             remove {
-                this.kn = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.kn, value)));
+                this.nodesCuttingHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.nodesCuttingHandler, value)));
             }
         }
         
         protected void raise_NodesCutting(object value0, StructureEditEventArgs value1) {
-            StructureEditEventHandler handler = this.kn;
+            StructureEditEventHandler handler = this.nodesCuttingHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -149,15 +149,15 @@ namespace MIVEZA.TreeView {
         
         public event StructureEditEventHandler NodesCut {
             add {
-                this.ko = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.ko, value)));
+                this.nodesCutHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.nodesCutHandler, value)));
             }
             remove {
-                this.ko = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.ko, value)));
+                this.nodesCutHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.nodesCutHandler, value)));
             }
         }
         
         protected void raise_NodesCut(object value0, StructureEditEventArgs value1) {
-            StructureEditEventHandler handler = this.ko;
+            StructureEditEventHandler handler = this.nodesCutHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -165,15 +165,15 @@ namespace MIVEZA.TreeView {
         
         public event InsertEventHandler NodesInserted {
             add {
-                this.kp = ((MIVEZA.TreeView.InsertEventHandler)(System.Delegate.Combine(this.kp, value)));
+                this.nodesInsertedHandler = ((MIVEZA.TreeView.InsertEventHandler)(System.Delegate.Combine(this.nodesInsertedHandler, value)));
             }
             remove {
-                this.kp = ((MIVEZA.TreeView.InsertEventHandler)(System.Delegate.Remove(this.kp, value)));
+                this.nodesInsertedHandler = ((MIVEZA.TreeView.InsertEventHandler)(System.Delegate.Remove(this.nodesInsertedHandler, value)));
             }
         }
         
         protected void raise_NodesInserted(object value0, InsertEventArgs value1) {
-            InsertEventHandler handler = this.kp;
+            InsertEventHandler handler = this.nodesInsertedHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -181,15 +181,15 @@ namespace MIVEZA.TreeView {
         
         public event InsertEventHandler NodesInserting {
             add {
-                this.kq = ((MIVEZA.TreeView.InsertEventHandler)(System.Delegate.Combine(this.kq, value)));
+                this.nodesInsertingHandler = ((MIVEZA.TreeView.InsertEventHandler)(System.Delegate.Combine(this.nodesInsertingHandler, value)));
             }
             remove {
-                this.kq = ((MIVEZA.TreeView.InsertEventHandler)(System.Delegate.Remove(this.kq, value)));
+                this.nodesInsertingHandler = ((MIVEZA.TreeView.InsertEventHandler)(System.Delegate.Remove(this.nodesInsertingHandler, value)));
             }
         }
         
         protected void raise_NodesInserting(object value0, InsertEventArgs value1) {
-            InsertEventHandler handler = this.kq;
+            InsertEventHandler handler = this.nodesInsertingHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -197,15 +197,15 @@ namespace MIVEZA.TreeView {
         
         public event StructureEditEventHandler QueryDropNodes {
             add {
-                this.kr = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.kr, value)));
+                this.queryDropNodesHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.queryDropNodesHandler, value)));
             }
             remove {
-                this.kr = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.kr, value)));
+                this.queryDropNodesHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.queryDropNodesHandler, value)));
             }
         }
         
         protected void raise_QueryDropNodes(object value0, StructureEditEventArgs value1) {
-            StructureEditEventHandler handler = this.kr;
+            StructureEditEventHandler handler = this.queryDropNodesHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -213,15 +213,15 @@ namespace MIVEZA.TreeView {
         
         public event StructureEditEventHandler NodesCopying {
             add {
-                this.ks = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.ks, value)));
+                this.nodesCopyingHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.nodesCopyingHandler, value)));
             }
             remove {
-                this.ks = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.ks, value)));
+                this.nodesCopyingHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.nodesCopyingHandler, value)));
             }
         }
         
         protected void raise_NodesCopying(object value0, StructureEditEventArgs value1) {
-            StructureEditEventHandler handler = this.ks;
+            StructureEditEventHandler handler = this.nodesCopyingHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -229,15 +229,15 @@ namespace MIVEZA.TreeView {
         
         public event StructureEditEventHandler NodesCopied {
             add {
-                this.kt = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.kt, value)));
+                this.nodesCopiedHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Combine(this.nodesCopiedHandler, value)));
             }
             remove {
-                this.kt = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.kt, value)));
+                this.nodesCopiedHandler = ((MIVEZA.TreeView.StructureEditEventHandler)(System.Delegate.Remove(this.nodesCopiedHandler, value)));
             }
         }
         
         protected void raise_NodesCopied(object value0, StructureEditEventArgs value1) {
-            StructureEditEventHandler handler = this.kt;
+            StructureEditEventHandler handler = this.nodesCopiedHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -245,15 +245,15 @@ namespace MIVEZA.TreeView {
         
         public event TreeEventHandler NodeCollapsing {
             add {
-                this.ku = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.ku, value)));
+                this.nodeCollapsingHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.nodeCollapsingHandler, value)));
             }
             remove {
-                this.ku = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.ku, value)));
+                this.nodeCollapsingHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.nodeCollapsingHandler, value)));
             }
         }
         
         protected void raise_NodeCollapsing(object value0, TreeEventArgs value1) {
-            TreeEventHandler handler = this.ku;
+            TreeEventHandler handler = this.nodeCollapsingHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -261,15 +261,15 @@ namespace MIVEZA.TreeView {
         
         public event TreeEventHandler NodeCollapsed {
             add {
-                this.kv = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.kv, value)));
+                this.nodeCollapsedHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.nodeCollapsedHandler, value)));
             }
             remove {
-                this.kv = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.kv, value)));
+                this.nodeCollapsedHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.nodeCollapsedHandler, value)));
             }
         }
         
         protected void raise_NodeCollapsed(object value0, TreeEventArgs value1) {
-            TreeEventHandler handler = this.kv;
+            TreeEventHandler handler = this.nodeCollapsedHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -277,15 +277,15 @@ namespace MIVEZA.TreeView {
         
         public event TreeEventHandler NodeExpanding {
             add {
-                this.kw = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.kw, value)));
+                this.nodeExpandingHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.nodeExpandingHandler, value)));
             }
             remove {
-                this.kw = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.kw, value)));
+                this.nodeExpandingHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.nodeExpandingHandler, value)));
             }
         }
         
         protected void raise_NodeExpanding(object value0, TreeEventArgs value1) {
-            TreeEventHandler handler = this.kw;
+            TreeEventHandler handler = this.nodeExpandingHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -293,15 +293,15 @@ namespace MIVEZA.TreeView {
         
         public event TreeEventHandler NodeExpanded {
             add {
-                this.kx = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.kx, value)));
+                this.nodeExpandedHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.nodeExpandedHandler, value)));
             }
             remove {
-                this.kx = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.kx, value)));
+                this.nodeExpandedHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.nodeExpandedHandler, value)));
             }
         }
         
         protected void raise_NodeExpanded(object value0, TreeEventArgs value1) {
-            TreeEventHandler handler = this.kx;
+            TreeEventHandler handler = this.nodeExpandedHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -309,15 +309,15 @@ namespace MIVEZA.TreeView {
         
         public event TreeEventHandler NodeDoubleClick {
             add {
-                this.ky = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.ky, value)));
+                this.nodeDoubleClickHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.nodeDoubleClickHandler, value)));
             }
             remove {
-                this.ky = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.ky, value)));
+                this.nodeDoubleClickHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.nodeDoubleClickHandler, value)));
             }
         }
         
         protected void raise_NodeDoubleClick(object value0, TreeEventArgs value1) {
-            TreeEventHandler handler = this.ky;
+            TreeEventHandler handler = this.nodeDoubleClickHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -325,15 +325,15 @@ namespace MIVEZA.TreeView {
         
         public event EventHandler SelectionChanged {
             add {
-                this.kz = ((System.EventHandler)(System.Delegate.Combine(this.kz, value)));
+                this.selectionChangedHandler = ((System.EventHandler)(System.Delegate.Combine(this.selectionChangedHandler, value)));
             }
             remove {
-                this.kz = ((System.EventHandler)(System.Delegate.Remove(this.kz, value)));
+                this.selectionChangedHandler = ((System.EventHandler)(System.Delegate.Remove(this.selectionChangedHandler, value)));
             }
         }
         
         protected void raise_SelectionChanged(object value0, EventArgs value1) {
-            EventHandler handler = this.kz;
+            EventHandler handler = this.selectionChangedHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -341,15 +341,15 @@ namespace MIVEZA.TreeView {
         
         public event EventHandler ContextMenuPopup {
             add {
-                this.la = ((System.EventHandler)(System.Delegate.Combine(this.la, value)));
+                this.contextMenuPopupHandler = ((System.EventHandler)(System.Delegate.Combine(this.contextMenuPopupHandler, value)));
             }
             remove {
-                this.la = ((System.EventHandler)(System.Delegate.Remove(this.la, value)));
+                this.contextMenuPopupHandler = ((System.EventHandler)(System.Delegate.Remove(this.contextMenuPopupHandler, value)));
             }
         }
         
         protected void raise_ContextMenuPopup(object value0, EventArgs value1) {
-            EventHandler handler = this.la;
+            EventHandler handler = this.contextMenuPopupHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -357,15 +357,15 @@ namespace MIVEZA.TreeView {
         
         public event MenuClickEventHandler ContextMenuClick {
             add {
-                this.lb = ((MIVEZA.TreeView.MenuClickEventHandler)(System.Delegate.Combine(this.lb, value)));
+                this.contextMenuClickHandler = ((MIVEZA.TreeView.MenuClickEventHandler)(System.Delegate.Combine(this.contextMenuClickHandler, value)));
             }
             remove {
-                this.lb = ((MIVEZA.TreeView.MenuClickEventHandler)(System.Delegate.Remove(this.lb, value)));
+                this.contextMenuClickHandler = ((MIVEZA.TreeView.MenuClickEventHandler)(System.Delegate.Remove(this.contextMenuClickHandler, value)));
             }
         }
         
         protected void raise_ContextMenuClick(object value0, MenuClickEventArgs value1) {
-            MenuClickEventHandler handler = this.lb;
+            MenuClickEventHandler handler = this.contextMenuClickHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -373,15 +373,15 @@ namespace MIVEZA.TreeView {
         
         public event SortEventHandler NodesSorting {
             add {
-                this.lc = ((MIVEZA.TreeView.SortEventHandler)(System.Delegate.Combine(this.lc, value)));
+                this.nodesSortingHandler = ((MIVEZA.TreeView.SortEventHandler)(System.Delegate.Combine(this.nodesSortingHandler, value)));
             }
             remove {
-                this.lc = ((MIVEZA.TreeView.SortEventHandler)(System.Delegate.Remove(this.lc, value)));
+                this.nodesSortingHandler = ((MIVEZA.TreeView.SortEventHandler)(System.Delegate.Remove(this.nodesSortingHandler, value)));
             }
         }
         
         protected void raise_NodesSorting(object value0, SortEventArgs value1) {
-            SortEventHandler handler = this.lc;
+            SortEventHandler handler = this.nodesSortingHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -389,15 +389,15 @@ namespace MIVEZA.TreeView {
         
         public event SortEventHandler NodesSorted {
             add {
-                this.ld = ((MIVEZA.TreeView.SortEventHandler)(System.Delegate.Combine(this.ld, value)));
+                this.nodesSortedHandler = ((MIVEZA.TreeView.SortEventHandler)(System.Delegate.Combine(this.nodesSortedHandler, value)));
             }
             remove {
-                this.ld = ((MIVEZA.TreeView.SortEventHandler)(System.Delegate.Remove(this.ld, value)));
+                this.nodesSortedHandler = ((MIVEZA.TreeView.SortEventHandler)(System.Delegate.Remove(this.nodesSortedHandler, value)));
             }
         }
         
         protected void raise_NodesSorted(object value0, SortEventArgs value1) {
-            SortEventHandler handler = this.ld;
+            SortEventHandler handler = this.nodesSortedHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -410,15 +410,15 @@ namespace MIVEZA.TreeView {
         [Browsable(false)]
         public event EventHandler TreeGotFocus {
             add {
-                this.le = ((System.EventHandler)(System.Delegate.Combine(this.le, value)));
+                this.treeGotFocusHandler = ((System.EventHandler)(System.Delegate.Combine(this.treeGotFocusHandler, value)));
             }
             remove {
-                this.le = ((System.EventHandler)(System.Delegate.Remove(this.le, value)));
+                this.treeGotFocusHandler = ((System.EventHandler)(System.Delegate.Remove(this.treeGotFocusHandler, value)));
             }
         }
         
         protected void raise_TreeGotFocus(object value0, EventArgs value1) {
-            EventHandler handler = this.le;
+            EventHandler handler = this.treeGotFocusHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -427,15 +427,15 @@ namespace MIVEZA.TreeView {
         [Browsable(false)]
         public event EventHandler TreeLostFocus {
             add {
-                this.lf = ((System.EventHandler)(System.Delegate.Combine(this.lf, value)));
+                this.treeLostFocusHandler = ((System.EventHandler)(System.Delegate.Combine(this.treeLostFocusHandler, value)));
             }
             remove {
-                this.lf = ((System.EventHandler)(System.Delegate.Remove(this.lf, value)));
+                this.treeLostFocusHandler = ((System.EventHandler)(System.Delegate.Remove(this.treeLostFocusHandler, value)));
             }
         }
         
         protected void raise_TreeLostFocus(object value0, EventArgs value1) {
-            EventHandler handler = this.lf;
+            EventHandler handler = this.treeLostFocusHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -444,15 +444,15 @@ namespace MIVEZA.TreeView {
         [Browsable(false)]
         public event KeyEventHandler TreeKeyDown {
             add {
-                this.lg = ((MIVEZA.TreeView.KeyEventHandler)(System.Delegate.Combine(this.lg, value)));
+                this.treeKeyDownHandler = ((MIVEZA.TreeView.KeyEventHandler)(System.Delegate.Combine(this.treeKeyDownHandler, value)));
             }
             remove {
-                this.lg = ((MIVEZA.TreeView.KeyEventHandler)(System.Delegate.Remove(this.lg, value)));
+                this.treeKeyDownHandler = ((MIVEZA.TreeView.KeyEventHandler)(System.Delegate.Remove(this.treeKeyDownHandler, value)));
             }
         }
         
         protected void raise_TreeKeyDown(object value0, KeyEventArgs value1) {
-            KeyEventHandler handler = this.lg;
+            KeyEventHandler handler = this.treeKeyDownHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -460,15 +460,15 @@ namespace MIVEZA.TreeView {
         
         public event TreeEventHandler LabelClick {
             add {
-                this.lh = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.lh, value)));
+                this.labelClickHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.labelClickHandler, value)));
             }
             remove {
-                this.lh = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.lh, value)));
+                this.labelClickHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.labelClickHandler, value)));
             }
         }
         
         protected void raise_LabelClick(object value0, TreeEventArgs value1) {
-            TreeEventHandler handler = this.lh;
+            TreeEventHandler handler = this.labelClickHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -476,15 +476,15 @@ namespace MIVEZA.TreeView {
         
         public event EventHandler ScrolledHorizontally {
             add {
-                this.li = ((System.EventHandler)(System.Delegate.Combine(this.li, value)));
+                this.scrolledHorizontallyHandler = ((System.EventHandler)(System.Delegate.Combine(this.scrolledHorizontallyHandler, value)));
             }
             remove {
-                this.li = ((System.EventHandler)(System.Delegate.Remove(this.li, value)));
+                this.scrolledHorizontallyHandler = ((System.EventHandler)(System.Delegate.Remove(this.scrolledHorizontallyHandler, value)));
             }
         }
         
         protected void raise_ScrolledHorizontally(object value0, EventArgs value1) {
-            EventHandler handler = this.li;
+            EventHandler handler = this.scrolledHorizontallyHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -492,15 +492,15 @@ namespace MIVEZA.TreeView {
         
         public event EventHandler ScrolledVertically {
             add {
-                this.lj = ((System.EventHandler)(System.Delegate.Combine(this.lj, value)));
+                this.scrolledVerticallyHandler = ((System.EventHandler)(System.Delegate.Combine(this.scrolledVerticallyHandler, value)));
             }
             remove {
-                this.lj = ((System.EventHandler)(System.Delegate.Remove(this.lj, value)));
+                this.scrolledVerticallyHandler = ((System.EventHandler)(System.Delegate.Remove(this.scrolledVerticallyHandler, value)));
             }
         }
         
         protected void raise_ScrolledVertically(object value0, EventArgs value1) {
-            EventHandler handler = this.lj;
+            EventHandler handler = this.scrolledVerticallyHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -508,15 +508,15 @@ namespace MIVEZA.TreeView {
         
         public event EventHandler CaretChanged {
             add {
-                this.lk = ((System.EventHandler)(System.Delegate.Combine(this.lk, value)));
+                this.caretChangedHandler = ((System.EventHandler)(System.Delegate.Combine(this.caretChangedHandler, value)));
             }
             remove {
-                this.lk = ((System.EventHandler)(System.Delegate.Remove(this.lk, value)));
+                this.caretChangedHandler = ((System.EventHandler)(System.Delegate.Remove(this.caretChangedHandler, value)));
             }
         }
         
         protected void raise_CaretChanged(object value0, EventArgs value1) {
-            EventHandler handler = this.lk;
+            EventHandler handler = this.caretChangedHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -524,15 +524,15 @@ namespace MIVEZA.TreeView {
         
         public event TreeEventHandler Zoomed {
             add {
-                this.ll = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.ll, value)));
+                this.zoomedHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Combine(this.zoomedHandler, value)));
             }
             remove {
-                this.ll = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.ll, value)));
+                this.zoomedHandler = ((MIVEZA.TreeView.TreeEventHandler)(System.Delegate.Remove(this.zoomedHandler, value)));
             }
         }
         
         protected void raise_Zoomed(object value0, TreeEventArgs value1) {
-            TreeEventHandler handler = this.ll;
+            TreeEventHandler handler = this.zoomedHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -540,15 +540,15 @@ namespace MIVEZA.TreeView {
         
         public event CompareNodesEventHandler QueryCompareNodes {
             add {
-                this.lm = ((MIVEZA.TreeView.CompareNodesEventHandler)(System.Delegate.Combine(this.lm, value)));
+                this.queryCompareNodesHandler = ((MIVEZA.TreeView.CompareNodesEventHandler)(System.Delegate.Combine(this.queryCompareNodesHandler, value)));
             }
             remove {
-                this.lm = ((MIVEZA.TreeView.CompareNodesEventHandler)(System.Delegate.Remove(this.lm, value)));
+                this.queryCompareNodesHandler = ((MIVEZA.TreeView.CompareNodesEventHandler)(System.Delegate.Remove(this.queryCompareNodesHandler, value)));
             }
         }
         
         protected void raise_QueryCompareNodes(object value0, CompareNodesEventArgs value1) {
-            CompareNodesEventHandler handler = this.lm;
+            CompareNodesEventHandler handler = this.queryCompareNodesHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -557,15 +557,15 @@ namespace MIVEZA.TreeView {
         [Browsable(false)]
         public event ToolTipEventHandler QueryToolTip {
             add {
-                this.ln = ((MIVEZA.TreeView.ToolTipEventHandler)(System.Delegate.Combine(this.ln, value)));
+                this.queryToolTipHandler = ((MIVEZA.TreeView.ToolTipEventHandler)(System.Delegate.Combine(this.queryToolTipHandler, value)));
             }
             remove {
-                this.ln = ((MIVEZA.TreeView.ToolTipEventHandler)(System.Delegate.Remove(this.ln, value)));
+                this.queryToolTipHandler = ((MIVEZA.TreeView.ToolTipEventHandler)(System.Delegate.Remove(this.queryToolTipHandler, value)));
             }
         }
         
         protected void raise_QueryToolTip(object value0, ToolTipEventArgs value1) {
-            ToolTipEventHandler handler = this.ln;
+            ToolTipEventHandler handler = this.queryToolTipHandler;
             if ((handler != null)) {
                 handler(value0, value1);
             }
@@ -577,10 +577,10 @@ namespace MIVEZA.TreeView {
         /// </summary>
         public event ColumnEventHandler ColumnSizeChanged {
             add {
-                this.lo = ((MIVEZA.TreeView.ColumnEventHandler)(System.Delegate.Combine(this.lo, value)));
+                this.columnSizeChangedHandler = ((MIVEZA.TreeView.ColumnEventHandler)(System.Delegate.Combine(this.columnSizeChangedHandler, value)));
             }
             remove {
-                this.lo = ((MIVEZA.TreeView.ColumnEventHandler)(System.Delegate.Remove(this.lo, value)));
+                this.columnSizeChangedHandler = ((MIVEZA.TreeView.ColumnEventHandler)(System.Delegate.Remove(this.columnSizeChangedHandler, value)));
             }
         }
         
