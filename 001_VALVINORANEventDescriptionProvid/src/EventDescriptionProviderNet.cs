@@ -75,8 +75,8 @@ namespace VALVINOR.AN.EventDescriptionProviderNet
 		/// </summary>
 		private unsafe int FormatterCallback(void* opt, sbyte* lang, sbyte* description)
 		{
-			int num2 = (int)NativeMethods.strlen(description);
-			_formattedText = new string(description, 0, num2, Encoding.UTF8);
+			int length = (int)NativeMethods.strlen(description);
+			_formattedText = new string(description, 0, length, Encoding.UTF8);
 
 			GC.KeepAlive(this);
 			return 0;
@@ -103,9 +103,9 @@ namespace VALVINOR.AN.EventDescriptionProviderNet
 		/// Dispose().
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoOptimization)]
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				ReleaseResources();
 			}

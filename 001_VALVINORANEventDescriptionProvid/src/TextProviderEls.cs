@@ -51,8 +51,8 @@ namespace VALVINOR.AN.EventDescriptionProviderNet
 
 		private unsafe int TextCallback(void* opt, sbyte* ns, sbyte* lang, sbyte* key, sbyte* text)
 		{
-			int num2 = (int)NativeMethods.strlen(text);
-			_resultText = new string(text, 0, num2, Encoding.UTF8);
+			int length = (int)NativeMethods.strlen(text);
+			_resultText = new string(text, 0, length, Encoding.UTF8);
 
 			GC.KeepAlive(this);
 			return 0;
@@ -98,9 +98,9 @@ namespace VALVINOR.AN.EventDescriptionProviderNet
 		}
 
 		[MethodImpl(MethodImplOptions.NoOptimization)]
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				ReleaseResources();
 			}

@@ -25,9 +25,9 @@ namespace VALVINOR.AN.EventDescriptionProviderNet
 		/// Holds no resources; Dispose exists only to match the pattern of the other types.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoOptimization)]
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				ReleaseResources();
 			}

@@ -44,7 +44,7 @@ namespace MIVEZA.CPUInstaller
 		{
 			Dispose(true);
 			GC.SuppressFinalize((object)this);
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 		}
 	}
 }

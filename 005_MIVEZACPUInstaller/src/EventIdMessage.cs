@@ -12,22 +12,20 @@ namespace MIVEZA.CPUInstaller
 		
 		public override string GetReason()
 		{
-			string text6;
+			string reason;
 			// The resource type picks which stored reason is reported; cancellation resources read
 			// cancelReason, everything else reads messageReason.
 			if (resourceType == ResourceType.CanceledEvent)
 			{
-				string text3 = cancelReason.ToString();
-				GC.KeepAlive((object)this);
-				text6 = text3;
+				reason = cancelReason.ToString();
+				GC.KeepAlive(this);
 			}
 			else
 			{
-				string text = messageReason.ToString();
-				GC.KeepAlive((object)this);
-				text6 = text;
+				reason = messageReason.ToString();
+				GC.KeepAlive(this);
 			}
-			return text6;
+			return reason;
 		}
 		
 		public int GetEventId()

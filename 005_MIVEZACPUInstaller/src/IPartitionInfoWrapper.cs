@@ -46,7 +46,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				string text = new string(NativeModule.GetCString((std.NativeString*)internalPartitionInfo));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return text;
 			}
 		}
@@ -57,7 +57,7 @@ namespace MIVEZA.CPUInstaller
 			{
 				// Strings sit 24 bytes apart: id at 0, label at 24, drive letter at 80.
 				string text = new string(NativeModule.GetCString((std.NativeString*)((byte*)internalPartitionInfo + 24L)));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return text;
 			}
 		}
@@ -70,7 +70,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				ulong num = (ulong)(*(long*)((byte*)internalPartitionInfo + 48L));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return num;
 			}
 			set
@@ -84,7 +84,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				ulong num = (ulong)(*(long*)((byte*)internalPartitionInfo + 56L));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return num;
 			}
 			set
@@ -102,7 +102,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				uint num = (uint)(*(int*)((byte*)internalPartitionInfo + 64L));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return num;
 			}
 			set
@@ -116,7 +116,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				uint num = (uint)(*(int*)((byte*)internalPartitionInfo + 68L));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return num;
 			}
 			set
@@ -130,7 +130,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				uint num = (uint)(*(int*)((byte*)internalPartitionInfo + 72L));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return num;
 			}
 			set
@@ -161,7 +161,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				string text = new string(NativeModule.GetCString((std.NativeString*)((byte*)internalPartitionInfo + 80L)));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return text;
 			}
 		}
@@ -183,7 +183,7 @@ namespace MIVEZA.CPUInstaller
 		{
 			Dispose(true);
 			GC.SuppressFinalize((object)this);
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 		}
 	}
 }

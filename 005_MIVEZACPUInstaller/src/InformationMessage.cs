@@ -12,7 +12,7 @@ namespace MIVEZA.CPUInstaller
 		public override string GetReason()
 		{
 			string text = reason.ToString();
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 			return text;
 		}
 	}

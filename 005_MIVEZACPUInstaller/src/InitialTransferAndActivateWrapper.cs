@@ -77,11 +77,11 @@ namespace MIVEZA.CPUInstaller
         }
 
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Both branches free this object's native state first; the finally then always passes
             // the same flag to the base, even if deleteImpl throws.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -89,11 +89,11 @@ namespace MIVEZA.CPUInstaller
         }
 
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // deleteImpl runs in both branches, and the base is always disposed afterwards with
             // the same flag, even if deleteImpl throws.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -34,7 +34,7 @@ namespace MIVEZA.CPUInstaller
 		public CanceledEventTypeWrapper GetReason()
 		{
 			CanceledEventTypeWrapper canceledEventTypeWrapper = _reason;
-			System.GC.KeepAlive((object)this);
+			System.GC.KeepAlive(this);
 			return canceledEventTypeWrapper;
 		}
 		

@@ -24,7 +24,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				uint num = (uint)(*(int*)((byte*)internalDeviceInfo + 16L));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return num;
 			}
 			set
@@ -38,7 +38,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				uint num = (uint)(*(int*)((byte*)internalDeviceInfo + 20L));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return num;
 			}
 			set
@@ -52,7 +52,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				ulong num = (ulong)(*(long*)((byte*)internalDeviceInfo + 24L));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return num;
 			}
 			set
@@ -70,7 +70,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				string text = new string(NativeModule.GetCString((std.NativeString*)((byte*)internalDeviceInfo + 36L)));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return text;
 			}
 		}
@@ -80,7 +80,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				uint num = (uint)(*(int*)((byte*)internalDeviceInfo + 32L));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return num;
 			}
 			set
@@ -94,7 +94,7 @@ namespace MIVEZA.CPUInstaller
 			get
 			{
 				string text = new string(NativeModule.GetCString((std.NativeString*)((byte*)internalDeviceInfo + 60L)));
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return text;
 			}
 		}
@@ -125,7 +125,7 @@ namespace MIVEZA.CPUInstaller
 		{
 			Dispose(true);
 			GC.SuppressFinalize((object)this);
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 		}
 	}
 }

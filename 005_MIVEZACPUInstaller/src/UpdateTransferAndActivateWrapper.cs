@@ -38,11 +38,11 @@ namespace MIVEZA.CPUInstaller
         }
 
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected unsafe override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected unsafe override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
             // Both branches release native resources before the base class disposes, so derived
             // state is gone before base cleanup runs.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -91,11 +91,11 @@ namespace MIVEZA.CPUInstaller
         }
 
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected unsafe override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected unsafe override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
             // The base Dispose runs in a finally block, so it still runs when releasing native
             // resources throws.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
