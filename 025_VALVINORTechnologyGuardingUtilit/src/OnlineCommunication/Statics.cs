@@ -87,18 +87,18 @@ namespace VALVINOR.TechnologyGuarding.Utility.OnlineCommunication
         /// </summary>
         public static string ConvertByteArrayToString(byte[] pValue, int pLength)
         {
-            string str = string.Empty;
+            string text = string.Empty;
             IntPtr destination = IntPtr.Zero;
             try
             {
                 destination = Marshal.AllocHGlobal(pLength);
                 Marshal.Copy(pValue, 0, destination, pLength);
-                str = Marshal.PtrToStringAnsi(destination, pLength);
+                text = Marshal.PtrToStringAnsi(destination, pLength);
             }
             catch (Exception exception)
             {
                 TraceException(exception, OutputLocation.None);
-                str = string.Empty;
+                text = string.Empty;
             }
             finally
             {
@@ -106,7 +106,7 @@ namespace VALVINOR.TechnologyGuarding.Utility.OnlineCommunication
                 // FreeHGlobal accepts a zero pointer.
                 Marshal.FreeHGlobal(destination);
             }
-            return str;
+            return text;
         }
 
         /// <summary>
@@ -358,14 +358,14 @@ namespace VALVINOR.TechnologyGuarding.Utility.OnlineCommunication
                 {
                     pAssemblyVersion = "0.0.0.0";
                 }
-                bool flag = (outputLocation & OutputLocation.DebugWindow) == OutputLocation.DebugWindow;
-                bool flag2 = (outputLocation & OutputLocation.Dialog) == OutputLocation.Dialog;
-                bool flag3 = (outputLocation & OutputLocation.File) == OutputLocation.File;
-                if (flag)
+                bool toDebugWindow = (outputLocation & OutputLocation.DebugWindow) == OutputLocation.DebugWindow;
+                bool toDialog = (outputLocation & OutputLocation.Dialog) == OutputLocation.Dialog;
+                bool toFile = (outputLocation & OutputLocation.File) == OutputLocation.File;
+                if (toDebugWindow)
                 {
                     Trace.WriteLine(string.Format("<-- [{0}]: {1}: {2} -->", pAssemblyTitle, DateTime.Now.ToString("F"), pErrorText));
                 }
-                if (flag2)
+                if (toDialog)
                 {
                     StringBuilder builder = new StringBuilder();
                     builder.Append("An error has occurred but the program can be continued.\r\n");
@@ -375,7 +375,7 @@ namespace VALVINOR.TechnologyGuarding.Utility.OnlineCommunication
                     string caption = AssemblyTitle + "(" + AssemblyVersion + ")";
                     MessageBox.Show(builder.ToString(), caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
-                if (flag3)
+                if (toFile)
                 {
                     StringBuilder builder2 = new StringBuilder();
                     builder2.AppendFormat("{0} (Version {1}): Begin of error information\r\n", pAssemblyTitle, pAssemblyVersion);
@@ -416,32 +416,32 @@ namespace VALVINOR.TechnologyGuarding.Utility.OnlineCommunication
                 {
                     pAssemblyVersion = "0.0.0.0";
                 }
-                string str = RendererMap.FindAndRender(pException);
-                bool flag = (location & OutputLocation.DebugWindow) == OutputLocation.DebugWindow;
-                bool flag2 = (location & OutputLocation.Dialog) == OutputLocation.Dialog;
-                bool flag3 = (location & OutputLocation.File) == OutputLocation.File;
-                if (flag)
+                string exceptionText = RendererMap.FindAndRender(pException);
+                bool toDebugWindow = (location & OutputLocation.DebugWindow) == OutputLocation.DebugWindow;
+                bool toDialog = (location & OutputLocation.Dialog) == OutputLocation.Dialog;
+                bool toFile = (location & OutputLocation.File) == OutputLocation.File;
+                if (toDebugWindow)
                 {
                     Trace.WriteLine(string.Format("<-- {0} (Version {1}): Begin of exception information -->", pAssemblyTitle, pAssemblyVersion));
                     Trace.WriteLine(string.Format("Entry Date: {0}", DateTime.Now.ToString("F")));
-                    Trace.WriteLine(str);
+                    Trace.WriteLine(exceptionText);
                     Trace.WriteLine(string.Format("<-- {0} (Version {1}): End of exception information -->", pAssemblyTitle, pAssemblyVersion));
                 }
-                if (flag2)
+                if (toDialog)
                 {
                     StringBuilder builder2 = new StringBuilder();
                     builder2.Append("An unexpected error has occurred but the program can be continued.\r\n");
                     builder2.Append("More exact information:\r\n");
-                    builder2.Append(str);
+                    builder2.Append(exceptionText);
                     string caption = string.Format("{0} (Version {1})", pAssemblyTitle, pAssemblyVersion);
                     MessageBox.Show(builder2.ToString(), caption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
-                if (flag3)
+                if (toFile)
                 {
                     StringBuilder builder = new StringBuilder();
                     builder.AppendFormat("{0} (Version {1}): Begin of exception information\r\n", pAssemblyTitle, pAssemblyVersion);
                     builder.AppendFormat("Entry Date: {0}\r\n", DateTime.Now.ToString("F"));
-                    builder.AppendFormat("{0}\r\n", str);
+                    builder.AppendFormat("{0}\r\n", exceptionText);
                     builder.AppendFormat("{0} (Version {1}): End of exception information\r\n", pAssemblyTitle, pAssemblyVersion);
                     Logger.Write(builder.ToString(), LoggingType.Error);
                 }
