@@ -248,10 +248,6 @@ namespace MIVEZA.Files
                     indexBegin = 0;
                 }
             }
-            catch (Exception)
-            {
-                throw;
-            }
             finally
             {
                 sr.Close();
