@@ -32,16 +32,18 @@ namespace MIVEZA.CPUInstaller
         #endregion Members
 
         /// <summary>
-        /// Handlers are attached before the worker starts, so DoWork and completion reach this
-        /// wrapper. RunWorkerAsync is only called while idle, because BackgroundWorker throws
-        /// InvalidOperationException if it is started while busy.
+        /// Handlers are attached once before the worker starts, so DoWork and completion reach
+        /// this wrapper once per run. RunWorkerAsync is only called while idle, because
+        /// BackgroundWorker throws InvalidOperationException if it is started while busy.
         /// </summary>
         public virtual void Do()
         {
-            ConnectEventHandlers();
-
             if (!commandWorker.IsBusy)
+            {
+                DisconnectEventHandlers();
+                ConnectEventHandlers();
                 commandWorker.RunWorkerAsync();
+            }
 
             // Keeps the wrapper reachable until the call ends, so its finalizer cannot run
             // ReleaseNative while this method still uses the worker.
@@ -417,13 +419,15 @@ namespace MIVEZA.CPUInstaller
             { }
 
             // Must run before the worker is set to null, because it dereferences commandWorker.
-            DisconnectEventHandlers();
+            if (commandWorker != null)
+                DisconnectEventHandlers();
             commandWorker = null;
             var c_factory = factory_;
             if (c_factory != null)
             {
-                // A null factory is skipped.
+                // A null factory is skipped, so a second release deletes nothing.
                 Module1.delete((void*)c_factory, 4);
+                factory_ = null;
             }
 
             GC.KeepAlive(this);
