@@ -95,16 +95,13 @@ namespace MIVEZA.CPUInstaller
 
 
         /// <summary>
-        /// Only the finalizer path unregisters. An explicit Dispose leaves the adapter set, so
-        /// handlers keep forwarding afterwards.
+        /// Both an explicit Dispose and the finalizer unregister, so no handler forwards to the
+        /// adapter afterwards.
         /// </summary>
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
         protected virtual void Dispose(System.Boolean disposing)
         {
-            if(disposing == false)
-            {
-                this.UnregisterAdapter();
-            }
+            this.UnregisterAdapter();
         }
         public void Dispose()
         {

@@ -67,21 +67,14 @@ namespace MIVEZA.CPUInstaller
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
         protected virtual void Dispose(System.Boolean disposing)
         {
-            // Explicit disposal does nothing. Only the finalizer clears the adapter, so events
-            // keep reaching it after Dispose().
-            if (disposing)
-            {
-            }
-            else
-            {
-                this.UnregisterAdapter();
-            }
+            // Both explicit disposal and the finalizer clear the adapter, so no event reaches it
+            // after Dispose().
+            this.UnregisterAdapter();
         }
         public void Dispose()
         {
             Dispose(true);
-            // After this the finalizer no longer runs, so on this path the adapter pointer is
-            // never cleared.
+            // After this the finalizer no longer runs; Dispose(true) has cleared the adapter.
             GC.SuppressFinalize(this);
             GC.KeepAlive(this);
         }
