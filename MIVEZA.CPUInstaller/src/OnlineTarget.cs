@@ -363,17 +363,17 @@ namespace MIVEZA.CPUInstaller
         /// <param name="tryToBootInRunMode">if set to <c>true</c> [try to boot in run mode].</param>
         public virtual void Restart([MarshalAs(UnmanagedType.U1)] bool tryToBootInRunMode)
         {
-            // A cold reset is chosen only when the caller does not ask for run mode and the
+            // Service mode is chosen only when the caller does not ask for run mode and the
             // controller was booted with SwRestore or was stopped before the transfer. In every
-            // other case, including a run-mode request, it restarts in Service mode. The two
+            // other case, including a run-mode request, it restarts with a cold reset. The two
             // values tested are the ones captured in StartDownloadModule.
             if ((!tryToBootInRunMode && ((this.bootModeBeforeTransfer == BootMode.SwRestore) || (this.cpuStateBeforeTransfer == CpuState.Stopped))) == true)
             {
-                this.cpu.Restart(BootMode.ColdReset);
+                this.cpu.Restart(BootMode.Service);
             }
             else
             {
-                this.cpu.Restart(BootMode.Service);
+                this.cpu.Restart(BootMode.ColdReset);
             }
         }
 
