@@ -816,9 +816,6 @@ namespace MIVEZA.TreeView
 								}
 
 								++replaced;
-								// Only the first column of a row that had a replacement is
-								// changed; later columns in that row are left as they were.
-								break;
 							}
 						}
 

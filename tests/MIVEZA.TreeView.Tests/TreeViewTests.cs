@@ -178,6 +178,8 @@ namespace MIVEZA.TreeView.Tests
             Assert.IsFalse(tree.Find("line", FindFlags.MatchCase | FindFlags.WrapAround));
             Assert.AreEqual(2, tree.ReplaceAll("Line", "Cell", FindFlags.None));
             CollectionAssert.AreEqual(new[] { "Plant=1", " Cell1=5", "  Motor=30", "  Valve=4", " Cell2=12", "Office=2" }, Rows());
+            Assert.AreEqual(3, tree.ReplaceAll("2", "7", FindFlags.None), "both cells of a row are replaced");
+            CollectionAssert.AreEqual(new[] { "Plant=1", " Cell1=5", "  Motor=30", "  Valve=4", " Cell7=17", "Office=7" }, Rows());
         }
 
         [TestMethod]
