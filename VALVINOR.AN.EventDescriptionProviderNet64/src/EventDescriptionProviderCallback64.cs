@@ -64,11 +64,14 @@ namespace VALVINOR.AN.EventDescriptionProviderNet64 {
         }
 
         /// <summary>
-        /// Announces shutdown to the helper, then disconnects the event pipe.
+        /// Announces shutdown to the helper, then disconnects the event pipe and waits until the
+        /// helper has ended, so the next use of Instance starts and connects to a new helper.
         /// </summary>
         internal void Dispose() {
             this.EventDescriptionProvider64Service.SendMessage("Ending..");
             this.EventDescriptionProvider64Service.DisConnect();
+            this.helperProcess.WaitForExit();
+            instance = null;
         }
 
         /// <summary>
