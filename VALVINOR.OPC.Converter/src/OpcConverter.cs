@@ -815,8 +815,8 @@ class OpcConverter
         string sPviName = "";
 		XmlElement PviNode = Parser.XmlDoc.CreateElement("Connection");
 
-        // A connection row without a name leaves the element without a Name attribute; the
-        // duplicate check below then reads that missing attribute and throws.
+        // A connection row without a name leaves the element without a Name attribute, which the
+        // duplicate checks read as null.
         if (sConnectParameter[1].Length != 0)
         {
             sPviName = "@/Pvi";
@@ -861,10 +861,10 @@ class OpcConverter
         bool same = false;
 
         // Connections are unique by name; a later row with the same name is dropped, so the first
-        // one wins. Every child must have a Name attribute or this loop throws.
+        // one wins.
         foreach (XmlNode temp in Parser.ParentConnectionsNode.ChildNodes)
         {
-            if (temp.Attributes["Name"].Value == sPviName)
+            if (temp.Attributes["Name"]?.Value == sPviName)
             {
                 same = true;
                 break;
@@ -950,7 +950,7 @@ class OpcConverter
 
         foreach ( XmlNode temp in Parser.ParentConnectionsNode.ChildNodes)
         {
-            if ( temp.Attributes["Name"].Value == sPviName)
+            if ( temp.Attributes["Name"]?.Value == sPviName)
                 { 
                     same = true;
                     break;

@@ -101,6 +101,9 @@ namespace VALVINOR.OPC.Converter.Tests
         {
             ConvertLines("WIN", out XmlDocument opcs, "#PviConnections", @"""\\Communication Paths\Pvi"",Pvi,5000,Yes,LM=2,10.0.0.9,20000");
             Assert.AreEqual("LM=2 IP=10.0.0.9 PN=20000", opcs.SelectSingleNode("//@InitParam").Value);
+            // A connection row without a name does not stop the rows after it.
+            ConvertLines("WIN", out opcs, "#Lines", @"""\\Communication Paths\Pvi"",,,CD=""LnAnsl"",1", @"""\\Communication Paths\Pvi"",Line1,,CD=""LnAnsl"",1");
+            Assert.IsNotNull(opcs.SelectSingleNode("//Connection[@Name='@/Pvi/Line1']"));
         }
 
         [TestMethod]
