@@ -40,5 +40,22 @@ namespace VALVINOR.OPC.Declaration.Model.Tests
             Assert.AreEqual(3, loaded.LowerBound);
             Assert.AreEqual(7, loaded.UpperBound);
         }
+
+        [TestMethod]
+        public void PvIsLoadedBackWithItsTypeVectorAndBit()
+        {
+            foreach (var pv in new[] { new PvObject { DataType = PvObject.PvDataTypes.vt_u16, BitNumber = "3" }, new PvObject { DataType = PvObject.PvDataTypes.vt_f64, IsVector = true } })
+            {
+                var document = new XmlDocument();
+                XmlElement tag = document.CreateElement("Tag");
+                new PvObjectDomParser(pv).AddPvData(document, tag, false);
+
+                var loaded = new PvObject();
+                new PvObjectDomParser(loaded).FillValues(tag.FirstChild);
+                Assert.AreEqual(pv.DataType, loaded.DataType);
+                Assert.AreEqual(pv.IsVector, loaded.IsVector);
+                Assert.AreEqual(pv.BitNumber, loaded.BitNumber);
+            }
+        }
     }
 }

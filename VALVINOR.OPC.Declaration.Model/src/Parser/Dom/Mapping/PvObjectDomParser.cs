@@ -150,8 +150,8 @@ namespace VALVINOR.OPC.Declaration.Model.Parser.Dom.Mapping
             string attrName = "";
             string attrValue = "";
 
-            // Only Name and Task are restored; DataType, IsVector and BitNumber from the PV node
-            // are left unchanged in the model.
+            // DataType precedes BitNumber in the attribute order, so the bit number is not reset by
+            // the data type's range check.
             foreach (XmlNode attr in xmlElementNode.Attributes)
             {
                 attrName = (attr as XmlAttribute).Name;
@@ -161,6 +161,12 @@ namespace VALVINOR.OPC.Declaration.Model.Parser.Dom.Mapping
                     pvObject.Name = attrValue;
                 else if (attrName.Equals("Task"))
                     pvObject.Task = attrValue;
+                else if (attrName.Equals("DataType"))
+                    pvObject.DataType = PvObject.GetPvDataTypeByStringValue(attrValue);
+                else if (attrName.Equals("IsVector"))
+                    pvObject.IsVector = Tools.GetBoolFromString(attrValue);
+                else if (attrName.Equals("BitNumber"))
+                    pvObject.BitNumber = attrValue;
             }
         }
 
