@@ -46,6 +46,8 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries
 			// A second call while a message is shown is ignored; its reason text is not applied.
 			if (_thread == null)
 			{
+				// reset trigger before the worker starts, so a hide that comes first is not lost
+				_trigger = false;
 				_thread = new Thread(new ParameterizedThreadStart(WaitMessageForm.ThreadShowWaitMessage));
 				_thread.Start(reason);
 			}
@@ -94,9 +96,6 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries
 		/// </summary>
 		static private void ThreadShowWaitMessage(object tmpPar)
 		{
-			// reset trigger
-			_trigger = false;
-
 			//Create form instance
 			_instance = new WaitMessageForm();
 			_instance.lblMessage.Text = tmpPar as string;

@@ -115,6 +115,15 @@ namespace VALVINOR.OPC.Monitor.Auxiliaries.Tests
             StringAssert.Contains(File.ReadAllText(file), "AlwaysIdle");
         }
 
+        [TestMethod]
+        public void WaitMessageHiddenRightAfterShowingIsClosed()
+        {
+            WaitMessageForm.ShowWaitMessage("Saving", null);
+            WaitMessageForm.HideWaitMessage();
+            System.Threading.Thread.Sleep(500);
+            Assert.IsFalse(Application.OpenForms.OfType<WaitMessageForm>().Any());
+        }
+
         private static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();
